@@ -104,6 +104,69 @@ namespace driveLibUart
             int rtn = DiscoverySDrive();
             return rtn;
         }
+        // Name of interface number index, as DiscoveryIN counts them; 0 = ok.
+        unsafe public int GetInterfaceName(int index, ref String name)
+        {
+            sbyte* buf = stackalloc sbyte[256];
+            buf[0] = 0;
+            int rtn = GetInterfaceName(index, buf);
+            if (rtn == 0)
+                name = new String(buf);
+            return rtn;
+        }
+        // SDO parameter read/write with the stored timeouts or a given one.
+        public int Read(byte par, ref int value, byte axis, byte ident)
+        {
+            return Read(par, ref value, axis, ident, m_Receive_timeout);
+        }
+        unsafe public int Read(byte par, ref int value, byte axis, byte ident, int timeout)
+        {
+            int v = value;
+            int rtn = ReadSDO(par, &v, axis, ident, timeout);
+            value = v;
+            return rtn;
+        }
+        public int Write(byte par, int value, byte axis, byte ident)
+        {
+            return Write(par, value, axis, ident, m_Transmite_timeout);
+        }
+        public int Write(byte par, int value, byte axis, byte ident, int timeout)
+        {
+            return WriteSDO(par, value, axis, ident, timeout);
+        }
+        // Raw byte link: Read gives one received byte (returns 1 when one came);
+        // Write collects the bytes of a string and sends them when end is 1.
+        private System.Collections.Generic.List<byte> m_raw_out = new System.Collections.Generic.List<byte>();
+        unsafe public int Read(ref byte c)
+        {
+            byte b = 0;
+            int rtn = ReadRaw(&b, 1, m_Receive_timeout);
+            if (rtn == 1)
+                c = b;
+            return rtn;
+        }
+        unsafe public int Write(byte c, int end)
+        {
+            if (end != 1)
+            {
+                m_raw_out.Add(c);
+                return 0;
+            }
+            byte[] buf = m_raw_out.ToArray();
+            m_raw_out.Clear();
+            fixed (byte* p = buf)
+                return WriteRaw(p, buf.Length, m_Transmite_timeout);
+        }
 
+    }
+
+    public enum DriveStatus
+    {
+        REPLY_CONNECTED = 1
+    }
+    public enum SDOReturnValue
+    {
+        SDO_NOT_OK = -200,
+        SDO_IGNORED = -1234567
     }
 }
