@@ -53,6 +53,37 @@ namespace EllaNex.EvvinexCharts{
 		private System.Drawing.Color LegColor;
 
 		/// <summary>
+		/// Starts with no X values and no series, a drawn Y range of -1..1 (the range the chart
+		/// window draws scaled series in), a white background and AutoScale on.
+		/// </summary>
+		public TwoDLineGraph() {
+			XPoints = new System.Collections.ArrayList();
+			YSeries = new System.Collections.ArrayList();
+			PointClicked = new double[2];
+			MinYDraw = -1;
+			MaxYDraw = 1;
+			AutoScale = true;
+
+			BackGround = System.Drawing.Color.White;
+			AxesColor = System.Drawing.Color.Black;
+			TitColor = System.Drawing.Color.Black;
+			SubTitColor = System.Drawing.Color.DimGray;
+			LegColor = System.Drawing.Color.LightYellow;
+			LegAlpha = 255;
+			LegSizeX = 150;
+
+			GraphTitle = "";
+			GraphSubTitle = "";
+			GraphXAxisLabel = "";
+			GraphYAxisLabel = "";
+			TitleFont = new System.Drawing.Font(System.Drawing.FontFamily.GenericSansSerif.Name, 14, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Pixel);
+			TitFormat = new System.Drawing.StringFormat();
+			TitFormat.Alignment = System.Drawing.StringAlignment.Center;
+			SubTitFormat = new System.Drawing.StringFormat();
+			SubTitFormat.Alignment = System.Drawing.StringAlignment.Center;
+		}
+
+		/// <summary>
 		/// Replaces all X values. When AutoScale is set, the drawn X range is reset to the new min
 		/// and max.
 		/// </summary>
@@ -631,6 +662,144 @@ namespace EllaNex.EvvinexCharts{
 			tmpFormat.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
 			SizeMismatchBrush = new System.Drawing.Pen(System.Drawing.Color.Red).Brush; 
 			g.DrawString("Data Size Mismatch in Series '" + SeriesName + "'", SizeMismatchFont, SizeMismatchBrush, tmpRect, tmpFormat);
+		}
+
+		/// <summary>
+		/// Draws the whole graph into bounds: background, titles, axes with their labels and
+		/// ranges, the grid, every series, the legend and the clicked point. It also sets the
+		/// plot corners that MouseDown maps clicks with.
+		/// </summary>
+		public void Draw(System.Drawing.Graphics g, System.Drawing.Rectangle bounds) {
+			// Margins leave room for the titles above, the Y range on the left and the X range and
+			// label below.
+			GraphOrigin = new System.Drawing.Point(bounds.Left + 60, bounds.Bottom - 40);
+			GraphExtent = new System.Drawing.Point(bounds.Right - 20, bounds.Top + 45);
+			AxesOrigin = GraphOrigin;
+			System.Drawing.RectangleF plot = new System.Drawing.RectangleF(GraphOrigin.X, GraphExtent.Y, GraphExtent.X - GraphOrigin.X, GraphOrigin.Y - GraphExtent.Y);
+			System.Drawing.Pen axesPen = new System.Drawing.Pen(AxesColor);
+			System.Drawing.SolidBrush axesBrush = new System.Drawing.SolidBrush(AxesColor);
+			System.Drawing.Font labelFont = new System.Drawing.Font(System.Drawing.FontFamily.GenericSansSerif.Name, 11, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel);
+			System.Drawing.StringFormat rightFormat = new System.Drawing.StringFormat();
+			System.Drawing.StringFormat centerFormat = new System.Drawing.StringFormat();
+			rightFormat.Alignment = System.Drawing.StringAlignment.Far;
+			centerFormat.Alignment = System.Drawing.StringAlignment.Center;
+			double xMin = FindXMin( XPoints );
+			double xMax = FindXMax( XPoints );
+			double yMin = MinYDraw;
+			double yMax = MaxYDraw;
+			double yValue;
+
+			g.FillRectangle(new System.Drawing.SolidBrush(BackGround), bounds);
+
+			TitRectangle = new System.Drawing.RectangleF(bounds.Left, bounds.Top + 5, bounds.Width, 20);
+			SubTitRectangle = new System.Drawing.RectangleF(bounds.Left, bounds.Top + 25, bounds.Width, 15);
+			g.DrawString(GraphTitle, TitFont, new System.Drawing.SolidBrush(TitColor), TitRectangle, TitFormat);
+			g.DrawString(GraphSubTitle, SubTitFont, new System.Drawing.SolidBrush(SubTitColor), SubTitRectangle, SubTitFormat);
+
+			if(Grid) {
+				System.Drawing.Pen gridPen = new System.Drawing.Pen(System.Drawing.Color.LightGray);
+				gridPen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dot;
+				// Ten divisions each way; in the -1..1 range that is the 5 per half which
+				// SetScaling's per-division values count.
+				for(int k = 1; k < 10; k++) {
+					g.DrawLine(gridPen, plot.Left + plot.Width * k / 10, plot.Top, plot.Left + plot.Width * k / 10, plot.Bottom);
+					g.DrawLine(gridPen, plot.Left, plot.Top + plot.Height * k / 10, plot.Right, plot.Top + plot.Height * k / 10);
+				}
+			}
+
+			g.DrawLine(axesPen, GraphOrigin.X, GraphOrigin.Y, GraphOrigin.X, GraphExtent.Y);
+			g.DrawLine(axesPen, GraphOrigin.X, GraphOrigin.Y, GraphExtent.X, GraphOrigin.Y);
+			g.DrawString(GraphYAxisLabel, labelFont, axesBrush, bounds.Left + 5, GraphExtent.Y - 16);
+			g.DrawString(yMax.ToString("G4"), labelFont, axesBrush, new System.Drawing.RectangleF(bounds.Left, GraphExtent.Y - 6, GraphOrigin.X - bounds.Left - 4, 14), rightFormat);
+			g.DrawString(yMin.ToString("G4"), labelFont, axesBrush, new System.Drawing.RectangleF(bounds.Left, GraphOrigin.Y - 8, GraphOrigin.X - bounds.Left - 4, 14), rightFormat);
+			g.DrawString(GraphXAxisLabel, labelFont, axesBrush, new System.Drawing.RectangleF(plot.Left, GraphOrigin.Y + 18, plot.Width, 14), centerFormat);
+
+			// As in MouseDown, two X values are the least that can be mapped.
+			if(XPoints.Count < 2) {
+				return;
+			}
+			g.DrawString(xMin.ToString("G4"), labelFont, axesBrush, new System.Drawing.RectangleF(GraphOrigin.X - 20, GraphOrigin.Y + 4, 40, 14), centerFormat);
+			g.DrawString(xMax.ToString("G4"), labelFont, axesBrush, new System.Drawing.RectangleF(GraphExtent.X - 20, GraphOrigin.Y + 4, 40, 14), centerFormat);
+
+			System.Drawing.Drawing2D.GraphicsState state = g.Save();
+			g.IntersectClip(plot);
+			for(int s = 0; s < YSeries.Count; s++) {
+				LineSeries tmp = (LineSeries)YSeries[s];
+				if(tmp.Data.Count != XPoints.Count) {
+					ShowSizeMismatch(tmp.Name, g);
+					continue;
+				}
+				System.Drawing.PointF[] pts = new System.Drawing.PointF[XPoints.Count];
+				for(int j = 0; j < pts.Length; j++) {
+					// The same map as MouseDown: scaled types are drawn in divisions.
+					yValue = (double)tmp.Data[j];
+					if( (tmp.Scaling_Type >= 1) && (tmp.Scaling_Type <= 3) ) {
+						yValue = (yValue + tmp.Offset) / (tmp.Scaling * 5);
+					}
+					pts[j].X = (float)( ( ((double)XPoints[j] - xMin) / (xMax - xMin) ) * (GraphExtent.X - GraphOrigin.X) + GraphOrigin.X );
+					pts[j].Y = (float)( GraphOrigin.Y - ( (yValue - yMin) / (yMax - yMin) ) * (GraphOrigin.Y - GraphExtent.Y) );
+				}
+				System.Drawing.Pen seriesPen = new System.Drawing.Pen(tmp.Color, tmp.thickness);
+				if(tmp.DrawSpline) {
+					g.DrawCurve(seriesPen, pts);
+				}
+				else {
+					g.DrawLines(seriesPen, pts);
+				}
+				if(tmp.DrawPoints) {
+					for(int j = 0; j < pts.Length; j++) {
+						DrawTick(g, seriesPen, tmp.Tick, pts[j].X, pts[j].Y);
+					}
+				}
+			}
+			g.Restore(state);
+
+			if(ShowLegend) {
+				PaintLegend(g);
+			}
+
+			if(DrawCoords && MouseClicked) {
+				CoordLabelPoint = new System.Drawing.Point((int)Coords[0] + 6, (int)Coords[1] - 16);
+				g.DrawEllipse(new System.Drawing.Pen(ClosestColor, 2), (float)Coords[0] - 4, (float)Coords[1] - 4, 8, 8);
+				g.DrawString("(" + PointClicked[0].ToString("G4") + "; " + PointClicked[1].ToString("G4") + ")", labelFont, new System.Drawing.SolidBrush(ClosestColor), CoordLabelPoint);
+			}
+		}
+
+		/// <summary>
+		/// Marks one data point with the series' tick, in the shapes the legend shows; Undefined
+		/// and Outside draw the default dot.
+		/// </summary>
+		private void DrawTick(System.Drawing.Graphics g, System.Drawing.Pen pen, TickMark tick, float x, float y) {
+			System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(pen.Color);
+			switch( tick ) {
+				case TickMark.Plus:
+					g.DrawLine(pen, x, y - 3, x, y + 3);
+					g.DrawLine(pen, x - 3, y, x + 3, y);
+					break;
+
+				case TickMark.Cross:
+					g.DrawLine(pen, x - 3, y - 3, x + 3, y + 3);
+					g.DrawLine(pen, x + 3, y - 3, x - 3, y + 3);
+					break;
+
+				case TickMark.Triangle:
+					System.Drawing.PointF[] tri = { new System.Drawing.PointF(x, y - 3.5f), new System.Drawing.PointF(x - 3.5f, y + 3.5f), new System.Drawing.PointF(x + 3.5f, y + 3.5f) };
+					g.FillPolygon(brush, tri);
+					break;
+
+				case TickMark.Square:
+					g.FillRectangle(brush, x - 2.25f, y - 2.25f, 4.5f, 4.5f);
+					break;
+
+				case TickMark.Caret:
+					g.DrawLine(pen, x - 3, y - 3, x, y);
+					g.DrawLine(pen, x, y, x + 3, y - 3);
+					break;
+
+				default:
+					g.FillEllipse(brush, x - 2.5f, y - 2.5f, 5, 5);
+					break;
+			}
 		}
 
 		/// <summary>
