@@ -5,10 +5,11 @@ NUGET_PACKAGES ?= $(HOME)/.nuget/packages
 XUNIT    := $(NUGET_PACKAGES)/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe
 APP_OUT  := 003_evdeRel/bin/$(CONFIG)/net48
 TEST_OUT := tests/bin/$(CONFIG)/net48
-# Projects in the build; 003 joins when it compiles as a whole.
-PROJECTS := tests/tests.csproj
+PROJECTS := 003_evdeRel/evdeRel.csproj tests/tests.csproj
 # A window needs a display: use Xvfb where there is none.
 XRUN     := $(if $(DISPLAY),,xvfb-run -a)
+# Mono's registry (the serial-port map) from a temp copy of stubs/registry.
+REGISTRY := reg=$$(mktemp -d) && cp -r stubs/registry/. $$reg/ && export MONO_REGISTRY_PATH=$$reg
 
 .PHONY: build test run clean
 
@@ -16,11 +17,10 @@ build:
 	for p in $(PROJECTS); do $(DOTNET) build $$p -c $(CONFIG) -nologo -v q || exit 1; done
 
 test: build
-	cd $(TEST_OUT) && xvfb-run -a mono $(XUNIT) tests.dll -parallel none -noshadow
+	$(REGISTRY) && cd $(TEST_OUT) && xvfb-run -a mono $(XUNIT) tests.dll -parallel none -noshadow
 
 run: build
-	reg=$$(mktemp -d) && cp -r stubs/registry/. $$reg/ && cd $(APP_OUT) && \
-	MONO_REGISTRY_PATH=$$reg $(XRUN) mono evdeRel.exe
+	$(REGISTRY) && cd $(APP_OUT) && $(XRUN) mono evdeRel.exe
 
 clean:
 	rm -rf */bin */obj

@@ -9,11 +9,10 @@ using System.Xml.Xsl;
 using System.Text;
 using System.Diagnostics;
 using System.Resources;
-using EllaNex.ComTools;
 using rpaulo.toolbar;
 
 using ZedGraph;
-using MeterControl;
+using Label = System.Windows.Forms.Label;
 
 using driveLibUart;
 

@@ -4,7 +4,6 @@ using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
 using ListViewEx;
-using evdeRel.XML_files.memoryViewTableAdapters;
 using System.Data;
 using ZedGraph;
 using EllaNex;

@@ -6,7 +6,6 @@ using Microsoft.Win32;
 using driveLibUart;
 using System.Xml.Serialization;
 using ZedGraph;
-using MeterControl;
 using evdeRel.XML_files;
 
 namespace evdeRel

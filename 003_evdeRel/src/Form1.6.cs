@@ -6,7 +6,6 @@ using System.IO.Ports;
 
 using evdeRel;
 using rpaulo;
-using zedGraph_test;
 
 namespace evdeRel
 {

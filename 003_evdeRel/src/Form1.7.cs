@@ -46,7 +46,7 @@ namespace evdeRel
                     errann *= -1;
                     errann &= 0x0f;
                     Main_request_focus = true;
-                    Form1.SdoMessage(errann, 32);
+                    SdoMessage(errann, 32);
                 }
                 else
                 {
@@ -68,7 +68,7 @@ namespace evdeRel
                     errann *= -1;
                     errann &= 0x0f;
                     Main_request_focus = true;
-                    Form1.SdoMessage(errann, 32);
+                    SdoMessage(errann, 32);
                 }
                 else
                 {
@@ -122,11 +122,11 @@ namespace evdeRel
                     toolTip1.SetToolTip(this.label6, "");
                     toolTip1.SetToolTip(this.label7, "");
                     toolTip1.SetToolTip(this.label8, "");
-                    statusBarPanel1.Text = Form1.GetIniString("statusBarPanel1", "STATUS_BAR", 0);
+                    statusBarPanel1.Text = GetIniString("statusBarPanel1", "STATUS_BAR", 0);
                     statusBarPanel1.Icon = System.Drawing.Icon.FromHandle(((System.Drawing.Bitmap)(this.notify_imagelist.Images[0])).GetHicon());                   
-                    label6.Text = Form1.GetIniString("statusBarStatus", "STATUS_BAR", 0);
-                    label7.Text = Form1.GetIniString("statusBarStatus", "STATUS_BAR", 0);
-                    label8.Text = Form1.GetIniString("statusBarStatus", "STATUS_BAR", 0);
+                    label6.Text = GetIniString("statusBarStatus", "STATUS_BAR", 0);
+                    label7.Text = GetIniString("statusBarStatus", "STATUS_BAR", 0);
+                    label8.Text = GetIniString("statusBarStatus", "STATUS_BAR", 0);
                     comboBox1.Enabled = false;
                     comboBox2.Enabled = false;
                     comboBox3.Enabled = false;
@@ -278,7 +278,7 @@ namespace evdeRel
                     m_activity_indicator = 1;
                     // The activity code decides how a parameter is stored. A missing or
                     // non-numeric code counts as 0, so the parameter is left out.
-                    String t = Form1.GetParaMeterActivity(index);
+                    String t = GetParaMeterActivity(index);
                     int i;
                     try
                     {
@@ -349,7 +349,7 @@ namespace evdeRel
 				saveFileDialog1.Filter = "txt files (*.txt)|*.txt|xml files (*.xml)|*.xml|All files (*.*)|*.*";
                 saveFileDialog1.FilterIndex = 1;
                 saveFileDialog1.AddExtension = true;
-                saveFileDialog1.Title = Form1.GetIniString("DOWNLOAD_PARAMETERS", "MSGBOX");
+                saveFileDialog1.Title = GetIniString("DOWNLOAD_PARAMETERS", "MSGBOX");
 				if( saveFileDialog1.ShowDialog() == System.Windows.Forms.DialogResult.Cancel )							
 					eventLock = 0; 
 				else
@@ -438,7 +438,7 @@ namespace evdeRel
                                 index = int.Parse(r.Parameter_Number.Substring(1));
                                 int err_un = sd.Read((byte)index, ref n, (byte)j, 0);
                                 m_activity_indicator = 1;
-                                String tmp2 = Form1.GetParaMeterActivity(index);
+                                String tmp2 = GetParaMeterActivity(index);
                                 int i;
                                 try
                                 {
@@ -681,7 +681,7 @@ namespace evdeRel
                                                 case 224:
                                                 case 232:
                                                     err_un = sd.Write((byte)number, n, (byte)mode, 0, 8000);
-                                                    Thread.Sleep (Form1.GetIniParamI ("FIRMWARE_REBOOT_TIMEOUT"));
+                                                    Thread.Sleep (GetIniParamI ("FIRMWARE_REBOOT_TIMEOUT"));
                                                     break;
                                                 default:
                                                     err_un = sd.Write((byte)number, n, (byte)mode, 0);
@@ -694,7 +694,7 @@ namespace evdeRel
                                             err_un *= -1;
                                             err_un &= 0x0f;
                                             Main_request_focus = true;
-                                            dr = Form1.SdoMessage(err_un, number, true,Form1.GetIniString("PARAMETER_ERROR_VALUE", "MSGBOX") + i);
+                                            dr = SdoMessage(err_un, number, true,GetIniString("PARAMETER_ERROR_VALUE", "MSGBOX") + i);
                                             // Abort ends the whole load. Retry repeats the same
                                             // write, and any other answer moves on to the next
                                             // line.
@@ -717,9 +717,9 @@ namespace evdeRel
                                         // the load. Otherwise the search carries on with the
                                         // remaining rows; since index is already 1, no "unknown"
                                         // message follows.
-                                        String warnung_text = Form1.GetIniString("PARAMETER_ERROR_VALUE", "MSGBOX");                                        
+                                        String warnung_text = GetIniString("PARAMETER_ERROR_VALUE", "MSGBOX");                                        
                                         Main_request_focus = true;
-                                        dr = Form1.SdoMessage(123, 123, true, warnung_text + i);
+                                        dr = SdoMessage(123, 123, true, warnung_text + i);
                                         if (dr == DialogResult.Cancel)
                                         {
                                             progressBar1.Value = 0;
@@ -738,8 +738,8 @@ namespace evdeRel
                                 // load.
                                 if (index == 0)
                                 {
-                                    String warnung_text = Form1.GetIniString("PARAMETER_ERROR_VALUE", "MSGBOX");
-                                    String warnung_title = Form1.GetIniString("PARAMETER_ERROR", "MSGBOX");
+                                    String warnung_text = GetIniString("PARAMETER_ERROR_VALUE", "MSGBOX");
+                                    String warnung_title = GetIniString("PARAMETER_ERROR", "MSGBOX");
                                                                        
                                     dr = MessageBox.Show( warnung_text + i, "ERROR " + warnung_title, MessageBoxButtons.OKCancel, MessageBoxIcon.Stop, System.Windows.Forms.MessageBoxDefaultButton.Button2, System.Windows.Forms.MessageBoxOptions.DefaultDesktopOnly);
                                     if (dr == DialogResult.Cancel)
@@ -839,7 +839,7 @@ namespace evdeRel
 				openFileDialog1.Filter = "txt files (*.txt)|*.txt|xml files (*.xml)|*.xml|All files (*.*)|*.*";
 				openFileDialog1.FilterIndex = 1;
                 openFileDialog1.AddExtension = true;
-                openFileDialog1.Title = Form1.GetIniString("UPLOAD_PARAMETERS", "MSGBOX");
+                openFileDialog1.Title = GetIniString("UPLOAD_PARAMETERS", "MSGBOX");
 				if( openFileDialog1.ShowDialog() == System.Windows.Forms.DialogResult.Cancel )				
 					eventLock = 0; 
 				else
@@ -921,7 +921,7 @@ namespace evdeRel
 							}
 							if( r.Index == 0 )
 							{
-                                String tmp2 = Form1.GetParaMeterActivity( r.PraNumber );
+                                String tmp2 = GetParaMeterActivity( r.PraNumber );
                                 int x;
                                 try
                                 {
@@ -942,7 +942,7 @@ namespace evdeRel
                                             case 224:
                                             case 232:
                                                 err_un = sd.Write((byte)r.PraNumber, r.Value, (byte)r.Axis, 0, 8000);
-                                                Thread.Sleep(Form1.GetIniParamI("FIRMWARE_REBOOT_TIMEOUT"));
+                                                Thread.Sleep(GetIniParamI("FIRMWARE_REBOOT_TIMEOUT"));
                                                 break;
                                             default:
                                                 err_un = sd.Write((byte)r.PraNumber, r.Value, (byte)r.Axis, 0);
@@ -954,7 +954,7 @@ namespace evdeRel
 												err_un *= -1;
 												err_un &= 0x0f;
                                                 Main_request_focus = true;
-												dr = Form1.SdoMessage(err_un, r.PraNumber, true);
+												dr = SdoMessage(err_un, r.PraNumber, true);
 												// Abort ends the load with the lock released. Retry
 												// repeats the write.
 												if ( dr == DialogResult.Abort)
@@ -1013,7 +1013,7 @@ namespace evdeRel
 				// Released before the reboot wait, so the connect handler called below is not
 				// blocked.
 				eventLock = 0;
-                System.Threading.Thread.Sleep(Form1.GetIniParamI("BOOT_REBOOT_TIMEOUT_USB"));
+                System.Threading.Thread.Sleep(GetIniParamI("BOOT_REBOOT_TIMEOUT_USB"));
                   toolBar1_ButtonClick(sender, buttonClick);
 			}			
 		}
@@ -1041,7 +1041,7 @@ namespace evdeRel
 				System.Threading.Thread.Sleep(100);
 				DisconnectAndCleenup();
 				eventLock = 0;
-                System.Threading.Thread.Sleep(Form1.GetIniParamI("BOOT_REBOOT_TIMEOUT_USB"));
+                System.Threading.Thread.Sleep(GetIniParamI("BOOT_REBOOT_TIMEOUT_USB"));
                 toolBar1_ButtonClick(sender, buttonClick);
 			}			
 		}
@@ -1070,7 +1070,7 @@ namespace evdeRel
 				System.Threading.Thread.Sleep(100);
 				DisconnectAndCleenup();
 				eventLock = 0;
-                System.Threading.Thread.Sleep(Form1.GetIniParamI("FIRMWARE_REBOOT_TIMEOUT"));
+                System.Threading.Thread.Sleep(GetIniParamI("FIRMWARE_REBOOT_TIMEOUT"));
                 toolBar1_ButtonClick(sender, buttonClick);
 			}			
 		}

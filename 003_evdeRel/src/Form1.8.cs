@@ -13,7 +13,6 @@ using Microsoft.VisualC;
 using EllaNex;
 using EllaNex.EvvinexCharts;
 using ZedGraph;
-using MeterControl;
 using Microsoft.Win32;
 
 

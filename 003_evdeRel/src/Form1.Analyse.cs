@@ -124,7 +124,7 @@ namespace evdeRel
 /// removes the three zoom-related items. The loop runs backwards so that removing an item does not
 /// shift the positions still to be visited.
 /// </summary>
-void MyContextMenuBuilder( ZedGraphControl sender, ContextMenu menu, System.Drawing.Point mousePt )
+void MyContextMenuBuilder( ZedGraphControl sender, ContextMenuStrip menu, System.Drawing.Point mousePt, ZedGraphControl.ContextMenuObjectState objState )
 {
 	int count;
 	int mark = 0;
@@ -132,11 +132,11 @@ void MyContextMenuBuilder( ZedGraphControl sender, ContextMenu menu, System.Draw
 	// Any exception ends the loop silently, and the menu keeps the translations made so far.
 	try
 	{
-	    mark = menu.MenuItems.Count;
+	    mark = menu.Items.Count;
 
       for ( count = mark-1; count >= 0; count-- )
       {
-        System.Windows.Forms.MenuItem item = ((System.Windows.Forms.Menu)menu ).MenuItems[ count ];
+        System.Windows.Forms.ToolStripItem item = menu.Items[ count ];
         // change the language of the context menu
         // Copy
         if ( item.Text == "Copy" )
@@ -157,18 +157,18 @@ void MyContextMenuBuilder( ZedGraphControl sender, ContextMenu menu, System.Draw
         else if ( item.Text == "Un-Zoom" )
 					{
           item.Text = m_parent.GetIniString("UNZOOM", "CHART_POPUP");
-				((System.Windows.Forms.Menu)menu ).MenuItems.Remove(item);
+				menu.Items.Remove(item);
 					}
 					// ZoomAll
         else if ( item.Text == "Undo All Zoom/Pan" )
 					{
           item.Text = m_parent.GetIniString("ZOOM", "CHART_POPUP");
-				((System.Windows.Forms.Menu)menu ).MenuItems.Remove(item);
+				menu.Items.Remove(item);
 					}
         else if ( item.Text == "Set Scale to Default" )
 					{
           item.Text = m_parent.GetIniString("SETSCALE", "CHART_POPUP");
-				((System.Windows.Forms.Menu)menu ).MenuItems.Remove(item);
+				menu.Items.Remove(item);
 					}
         else     
           count=12; //most things inserted in first 10 items!

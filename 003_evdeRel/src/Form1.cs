@@ -8,6 +8,7 @@ using driveLibUart;
 using rpaulo.toolbar;
 using ListViewEx;
 using ZedGraph;
+using Label = System.Windows.Forms.Label;
 using evdeRel.XML_files;
 
 
