@@ -186,6 +186,8 @@ namespace evdeRel
 
 				drive_status_pooling_disable = 0;
 
+				// Load language ....
+				LoadStrings();
 				m_axis1_string = GetIniString("Axis1String", "MAIN");
 				m_axis2_string = GetIniString("Axis2String", "MAIN");
 				m_axis3_string = GetIniString("Axis3String", "MAIN");
@@ -318,9 +320,7 @@ namespace evdeRel
 				} else {
 					menuItem39.Enabled = true;
 				}
-				// Load language ....
 				int cc = 1;
-				LoadStrings();
 				progressBar1.Increment(1);
 				progressBar1_Check();
 				Application.DoEvents();
@@ -347,6 +347,8 @@ namespace evdeRel
 					TreeNodeDrive.Nodes.Add(OtreeNodeTerminal);
 				}
 				cc++;
+				if (IsOffline == 0)
+					TreeNodeDrive.Nodes.Add(new TreeNode(treeNodeMemoriview, cc, cc));
 				if ((IsOffline == 0) && (treeNodeErrorHistory.Length>4)) {
 					return_value = sd.Read(0xBC, ref sub_index, 1, 0);
 					// The error history node appears only when register 0xBC is above this

@@ -1763,8 +1763,8 @@ void MyContextMenuBuilder( ZedGraphControl sender, ContextMenuStrip menu, System
 
 			path  =  str;
 
-			int chart_points;		// amount of data points
-			chart_points    =  this.lineChart1.GetnDataPoints();
+			int chart_points;		// index of the last data point
+			chart_points    =  this.lineChart1.GetnDataPoints() - 1;
 
 			int i,j;
 			int chart_defs1,pra_num;
@@ -2218,8 +2218,8 @@ void MyContextMenuBuilder( ZedGraphControl sender, ContextMenuStrip menu, System
 
 			path  =  str;
 
-			int chart_points;		// amount of data points
-			chart_points    =  this.lineChart1.GetnDataPoints();
+			int chart_points;		// index of the last data point
+			chart_points    =  this.lineChart1.GetnDataPoints() - 1;
 
 			int i;
 
