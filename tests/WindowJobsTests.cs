@@ -72,11 +72,13 @@ namespace tests
 		}
 
 		[Fact]
-		public void ChartSettingsAreStoredAndUsedByCapture()
+		public void ChartSettingsFromTheChartWindowAreStoredAndUsedByCapture()
 		{
 			using (App app = new App())
 			{
 				app.Connect();
+				app.Menu("menuItem21");
+				Analyse chart = app.Form.MultiView;
 				using (new Modal(f =>
 				{
 					ComboBox[] names = App.Get<ComboBox[]>(f, "ChartSettings_name");
@@ -86,7 +88,7 @@ namespace tests
 					App.Get<NumericUpDown>(f, "ChartSettings_trigpoint").Value = 0;
 					return "OK";
 				}))
-					app.Menu("menuItem18");
+					App.Call(chart, "toolBar1_ButtonClick", chart, new ToolBarButtonClickEventArgs(App.Get<ToolBarButton>(chart, "settings")));
 				Assert.Contains("I-CURRENT", app.Text("settings.xml"));
 				app.Menu("menuItem24");
 				Assert.Equal(app.Form.GetParamNumber("I-CURRENT"), app.Read(246, 2) & 0xff);

@@ -1524,7 +1524,10 @@ void MyContextMenuBuilder( ZedGraphControl sender, ContextMenuStrip menu, System
 			}
 			else
 			{
-				this.ChartAutoscaleAxis(myPane.Y2AxisList[1].Scale);
+				// Mono disables and re-enables every window around a modal dialog, which lands
+				// here before the first capture has made the third axis.
+				if (myPane.Y2AxisList[1] != null)
+					this.ChartAutoscaleAxis(myPane.Y2AxisList[1].Scale);
                 lineChart2Refresh();
 				this.chart_comboBox3.Enabled    =  false;
 				this.comboBox3.Enabled          =  false;
