@@ -70,10 +70,22 @@ namespace tests
 		public T Get<T>(string name) { return Get<T>(Form, name); }
 
 		// A toolbar button click, as the toolbar raises it.
-		public void Press(string handler, string button)
+		public static void Press(Form window, string handler, string button)
 		{
-			Call(handler, Form, new ToolBarButtonClickEventArgs(Get<ToolBarButton>(button)));
+			Call(window, handler, window, new ToolBarButtonClickEventArgs(Get<ToolBarButton>(window, button)));
 			Application.DoEvents();
+		}
+		public void Press(string handler, string button) { Press(Form, handler, button); }
+
+		// How many pixels of a drawn page match.
+		public static int Count(System.Drawing.Bitmap b, Func<System.Drawing.Color, bool> match)
+		{
+			int n = 0;
+			for (int x = 0; x < b.Width; x++)
+				for (int y = 0; y < b.Height; y++)
+					if (match(b.GetPixel(x, y)))
+						n++;
+			return n;
 		}
 		public void Menu(string item)
 		{

@@ -91,12 +91,7 @@ namespace tests
 
 		static int Count(Bitmap b, Color color)
 		{
-			int n = 0;
-			for (int x = 0; x < b.Width; x++)
-				for (int y = 0; y < b.Height; y++)
-					if (b.GetPixel(x, y).ToArgb() == color.ToArgb())
-						n++;
-			return n;
+			return App.Count(b, c => c.ToArgb() == color.ToArgb());
 		}
 
 		[Fact]

@@ -29,16 +29,6 @@ namespace tests
 			return item.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text).ToArray();
 		}
 
-		static int Count(Bitmap b, Func<Color, bool> match)
-		{
-			int n = 0;
-			for (int x = 0; x < b.Width; x++)
-				for (int y = 0; y < b.Height; y++)
-					if (match(b.GetPixel(x, y)))
-						n++;
-			return n;
-		}
-
 		// Calls a PrintPage handler for one page on a bitmap.
 		static Bitmap Page(Action<PrintPageEventArgs> printPage)
 		{
@@ -89,8 +79,7 @@ namespace tests
 
 		static void Press(Form window, string button)
 		{
-			App.Call(window, "toolBar1_ButtonClick", window, new ToolBarButtonClickEventArgs(App.Get<ToolBarButton>(window, button)));
-			Application.DoEvents();
+			App.Press(window, "toolBar1_ButtonClick", button);
 		}
 
 		[Fact]
@@ -225,7 +214,7 @@ namespace tests
 				// Printing draws the three series of the preview in their colours.
 				Bitmap page = Page(e => App.Call(chart, "printDocument1_PrintPage", chart, e));
 				foreach (Color colour in new[] { Color.Blue, Color.Red, Color.Green })
-					Assert.True(Count(page, c => c.ToArgb() == colour.ToArgb()) > 50);
+					Assert.True(App.Count(page, c => c.ToArgb() == colour.ToArgb()) > 50);
 				string saved = app.Dir + "/c.xml", excel = app.Dir + "/e.xml";
 				App.Call(chart, "SaveChart", chart, saved);
 
@@ -342,7 +331,7 @@ namespace tests
 				PrintDocument document = App.Get<PrintDocument>(app.List, "m_document");
 				Bitmap page = Page(e => App.Call(document, "OnPrintPage", e));
 				Assert.Equal(Color.LightGray.ToArgb(), page.GetPixel(745, 105).ToArgb());
-				Assert.True(Count(page.Clone(new Rectangle(100, 116, 650, 100), page.PixelFormat), c => c.R + c.G + c.B < 200) > 600);
+				Assert.True(App.Count(page.Clone(new Rectangle(100, 116, 650, 100), page.PixelFormat), c => c.R + c.G + c.B < 200) > 600);
 				// The main window's own page handler draws nothing (nothing prints its document).
 				Page(e => app.Call("printDocument1_PrintPage", app.Form, e));
 			}

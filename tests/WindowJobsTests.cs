@@ -88,7 +88,7 @@ namespace tests
 					App.Get<NumericUpDown>(f, "ChartSettings_trigpoint").Value = 0;
 					return "OK";
 				}))
-					App.Call(chart, "toolBar1_ButtonClick", chart, new ToolBarButtonClickEventArgs(App.Get<ToolBarButton>(chart, "settings")));
+					App.Press(chart, "toolBar1_ButtonClick", "settings");
 				Assert.Contains("I-CURRENT", app.Text("settings.xml"));
 				app.Menu("menuItem24");
 				Assert.Equal(app.Form.GetParamNumber("I-CURRENT"), app.Read(246, 2) & 0xff);
