@@ -186,11 +186,8 @@ namespace evdeRel
 
 				drive_status_pooling_disable = 0;
 
-				// Load language ....
+				// Load language ...., which also resets the axis names the drive may replace below
 				LoadStrings();
-				m_axis1_string = GetIniString("Axis1String", "MAIN");
-				m_axis2_string = GetIniString("Axis2String", "MAIN");
-				m_axis3_string = GetIniString("Axis3String", "MAIN");
 
 				//drive device type
 				string str1 = "";
