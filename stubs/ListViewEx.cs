@@ -179,10 +179,14 @@ namespace ListViewEx
 		}
 
 		/// <summary>
-		/// Shows the print dialog and prints the list when it is confirmed.
+		/// Shows the print dialog and prints the list when it is confirmed. The print and
+		/// preview dialogs each wrap the document's print controller and keep it there, so each
+		/// starts from its own: a preview after a print would print, a print after a preview
+		/// would only preview.
 		/// </summary>
 		public void Print()
 		{
+			m_document.PrintController = new StandardPrintController();
 			PrintDialog dialog = new PrintDialog();
 			dialog.Document = m_document;
 			if (dialog.ShowDialog() == DialogResult.OK)
@@ -201,6 +205,7 @@ namespace ListViewEx
 
 		public void PrintPreview()
 		{
+			m_document.PrintController = null;
 			PrintPreviewDialog dialog = new PrintPreviewDialog();
 			dialog.Document = m_document;
 			dialog.ShowDialog();

@@ -316,22 +316,42 @@ namespace tests
 			{
 				app.Connect();
 				app.Select("G-OPERATION");
-				using (Modal modal = new Modal("Cancel"))
-				{
-					app.Menu("menuItem34");
-					Assert.StartsWith("DialogForm: Print", modal.Seen.Last());
-					app.Menu("menuItem35");
-					Assert.Contains(modal.Seen, s => s.StartsWith("PrintPreviewDialog"));
-					// Mono has no page setup without a printer; it tells so.
-					int seen = modal.Seen.Count;
-					app.Menu("menuItem36");
-					Assert.True(modal.Seen.Count > seen);
-				}
 				// The list's page: headers on grey across the width (fit to page), then the rows.
 				PrintDocument document = App.Get<PrintDocument>(app.List, "m_document");
 				Bitmap page = Page(e => App.Call(document, "OnPrintPage", e));
 				Assert.Equal(Color.LightGray.ToArgb(), page.GetPixel(745, 105).ToArgb());
 				Assert.True(App.Count(page.Clone(new Rectangle(100, 116, 650, 100), page.PixelFormat), c => c.R + c.G + c.B < 200) > 600);
+				// Print, confirmed, hands the list to the stand-in printer (CUPS-PDF, set up by
+				// .ci/run), which writes it as a PDF into $HOME/PDF; a preview between two prints
+				// draws the page and prints nothing.
+				Assert.True(new PrinterSettings().IsValid, "no default printer: see the README");
+				string pdf = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
+				Func<int> pdfs = () => Directory.Exists(pdf) ? Directory.GetFiles(pdf, "*.pdf").Length : 0;
+				int printed = pdfs();
+				PrintDocument previewed = null;
+				int runs = 0, ticks = 0;
+				document.EndPrint += (s, e) => runs++;
+				// The preview stays open until it has drawn its page (or for 5 s).
+				using (Modal modal = new Modal(f =>
+				{
+					if (!(f is PrintPreviewDialog)) return "OK";
+					previewed = ((PrintPreviewDialog)f).Document;
+					return runs < 2 && ++ticks < 100 ? null : "OK";
+				}))
+				{
+					app.Menu("menuItem34");
+					Assert.StartsWith("DialogForm: Print", modal.Seen.Last());
+					app.Menu("menuItem35");
+					Assert.Same(document, previewed);
+					app.Menu("menuItem34");
+					app.Menu("menuItem36");
+					Assert.StartsWith("DialogForm: Page Setup", modal.Seen.Last());
+					Assert.DoesNotContain(modal.Seen, s => s.StartsWith("MessageBox"));
+				}
+				for (int i = 0; i < 300 && pdfs() < printed + 2; i++)
+					Thread.Sleep(100);
+				Assert.Equal(printed + 2, pdfs());
+				Assert.True(runs > 2, "the preview drew no page");
 				// The main window's own page handler draws nothing (nothing prints its document).
 				Page(e => app.Call("printDocument1_PrintPage", app.Form, e));
 			}
