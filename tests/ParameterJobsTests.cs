@@ -224,6 +224,9 @@ namespace tests
 				Assert.Equal(77, app.Read(40, 2));
 				Assert.Equal(3, app.Read(32, 2));
 				Assert.Equal(101, app.Read(40, 1));
+				// Abort on a bad value ends the load: the line after it is not written.
+				Upload(app, "K-AXIS 1\nG-POS-SET abc\nK-KP-SPEED 55\n", f => "Abort");
+				Assert.Equal(101, app.Read(40, 1));
 			}
 		}
 

@@ -144,6 +144,32 @@ namespace tests
 		}
 
 		[Fact]
+		public void MonitorMetersShowTheChannelValues()
+		{
+			using (App app = new App("1 52 1500\n1 53 -300\n1 54 77\n2 52 42\n2 53 9\n1 55 31\n"))
+			{
+				app.Connect();
+				using (new Modal(f => { App.Get<ComboBox>(f, "MonitoringSettings_type").SelectedIndex = 1; return "OK"; }))
+					app.Menu("menuItem19");
+				app.Menu("menuItem22");
+				monitor window = app.Form.MonitorView;
+				App.Call(window, "Monitortimer_Tick", window, EventArgs.Empty);
+				basMeterControl.Meter[] meters = App.Get<basMeterControl.Meter[]>(window, "meters");
+				Assert.Equal(new[] { 1500, -300, 77, 42, 9, 31 }, meters.Select(m => m.NeedleVal));
+				Assert.Equal("I-TEMP 1", meters[5].Text);
+				// Each dial is what the window shows at its centre.
+				foreach (basMeterControl.Meter meter in meters)
+				{
+					Point centre = meter.PointToScreen(new Point(meter.Width / 2, meter.Height / 2));
+					Control at = window;
+					for (Control c = window; c != null; c = at.GetChildAtPoint(at.PointToClient(centre), GetChildAtPointSkip.Invisible))
+						at = c;
+					Assert.Same(meter, at);
+				}
+			}
+		}
+
+		[Fact]
 		public void ChartCaptureArmsTheDriveAndPreviewsOnTrigger()
 		{
 			using (App app = new App(Capture))

@@ -98,6 +98,28 @@ namespace tests
 		}
 
 		[Fact]
+		public void ChartSettingsAcceptNoDownsampleThatLeavesNoPoint()
+		{
+			using (App app = new App())
+			{
+				app.Connect();
+				app.Menu("menuItem21");
+				Analyse chart = app.Form.MultiView;
+				// The shortest buffer (time base 10) with the largest downsample the window takes.
+				using (new Modal(f =>
+				{
+					App.Get<NumericUpDown>(f, "ChartSettings_timebase").Value = 10;
+					NumericUpDown downsample = App.Get<NumericUpDown>(f, "ChartSettings_downsample");
+					downsample.Value = downsample.Maximum;
+					return "OK";
+				}))
+					App.Press(chart, "toolBar1_ButtonClick", "settings");
+				App.Press(chart, "toolBar1_ButtonClick", "preview");
+				Assert.Equal(2, chart.lineChart2.GraphPane.CurveList[0].Points.Count);
+			}
+		}
+
+		[Fact]
 		public void MonitoringSettingsAreStored()
 		{
 			using (App app = new App())

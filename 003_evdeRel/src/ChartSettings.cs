@@ -221,10 +221,11 @@ namespace evdeRel
 			ChartSettings_trigpoint.Size = new System.Drawing.Size(160, 20);
 			ChartSettings_trigpoint.TabIndex = 11;
 			// 
-			// ChartSettings_downsample: ChartPreview divides by it
+			// ChartSettings_downsample: ChartPreview divides by it, and then by the points left; the
+			// shortest buffer of ChartGetnPoints (312) keeps at least one
 			// 
 			ChartSettings_downsample.Location = new System.Drawing.Point(176, 256);
-			ChartSettings_downsample.Maximum = 512;
+			ChartSettings_downsample.Maximum = 312;
 			ChartSettings_downsample.Minimum = 1;
 			ChartSettings_downsample.Name = "ChartSettings_downsample";
 			ChartSettings_downsample.Size = new System.Drawing.Size(160, 20);

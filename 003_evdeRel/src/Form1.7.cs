@@ -713,14 +713,14 @@ namespace evdeRel
                                     }
                                     catch (Exception)
                                     {
-                                        // Reached on a missing value or a bad number. Cancel ends
+                                        // Reached on a missing value or a bad number. Abort ends
                                         // the load. Otherwise the search carries on with the
                                         // remaining rows; since index is already 1, no "unknown"
                                         // message follows.
                                         String warnung_text = GetIniString("PARAMETER_ERROR_VALUE", "MSGBOX");                                        
                                         Main_request_focus = true;
                                         dr = SdoMessage(123, 123, true, warnung_text + i);
-                                        if (dr == DialogResult.Cancel)
+                                        if (dr == DialogResult.Abort)
                                         {
                                             progressBar1.Value = 0;
                                             progressBar1_Check();

@@ -603,7 +603,7 @@ namespace evdeRel
 				this.meters[i+3].ValueMin = -100;
 				this.meters[i+3].Hide();
 			}
-			this.Controls.AddRange(this.meters);
+			this.panel2.Controls.AddRange(this.meters);
 			ShowMeters(true);
 
 		
