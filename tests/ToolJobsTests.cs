@@ -18,6 +18,9 @@ namespace tests
 	{
 		// Captured chart data on axis 1: channel 1 (I-SPEED) 37, channel 2 -300, channel 3 7000.
 		const string Capture = "1 251 37\n1 252 -300\n1 253 7000\n";
+		// The six monitor channels: I-SPEED, I-CURRENT, I-POSITION on axis 1, I-SPEED and
+		// I-CURRENT on axis 2, I-TEMP on axis 1.
+		const string Monitored = "1 52 1500\n1 53 -300\n1 54 77\n2 52 42\n2 53 9\n1 55 31\n";
 
 		// A boot block (first record :020000040000): a word 0x12345678, a half word 0x0102 and,
 		// at the checksum address 0x20, the sum the tool computes for it.
@@ -128,7 +131,7 @@ namespace tests
 		[Fact]
 		public void MonitorWindowShowsTheChannelValues()
 		{
-			using (App app = new App("1 52 1500\n1 53 -300\n1 54 77\n2 52 42\n2 53 9\n1 55 31\n"))
+			using (App app = new App(Monitored))
 			{
 				app.Connect();
 				app.Menu("menuItem22");
@@ -146,7 +149,7 @@ namespace tests
 		[Fact]
 		public void MonitorMetersShowTheChannelValues()
 		{
-			using (App app = new App("1 52 1500\n1 53 -300\n1 54 77\n2 52 42\n2 53 9\n1 55 31\n"))
+			using (App app = new App(Monitored))
 			{
 				app.Connect();
 				using (new Modal(f => { App.Get<ComboBox>(f, "MonitoringSettings_type").SelectedIndex = 1; return "OK"; }))
