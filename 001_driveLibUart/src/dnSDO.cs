@@ -70,9 +70,8 @@ namespace driveLibUart
             {
                 int rtn;
                 rtn = ConnectSDO(port);
-                // Status is set to 1 whatever ConnectSDO returns, so a failed connect still reads
-                // as connected; callers must check the returned code.
-                if(status == 0)
+                // Only a successful connect marks the object connected.
+                if(rtn == 0)
                     status = 1;
                 return rtn;
             }

@@ -268,8 +268,9 @@ namespace EllaNex.EvvinexCharts{
 					// Walks i down through powers of ten and picks the first step of the 1-2-5
 					// sequence (2i, 5i or 10i) that is above the ratio. For example, a ratio of 37
 					// fails at i = 100 and at i = 10 for 50, passes 37 / 20 >= 1, and so sets
-					// Scaling to 50. If no step matches, Scaling keeps the value passed in.
-					for( i= 1000000000; i >= 1; i /= 10) {
+					// Scaling to 50. If no step matches, Scaling keeps the value passed in. i
+					// starts at 10^8, so 10i is the largest power of ten an int holds.
+					for( i= 100000000; i >= 1; i /= 10) {
 						if( yaxis_max / (i * 5) >= 1) {
 							var.Scaling = i * 10;
 							break;
@@ -486,8 +487,10 @@ namespace EllaNex.EvvinexCharts{
 			
 			for(int current_series = 0; current_series < YSeries.Count; current_series++) {
 				YCurrentSeries = (LineSeries)YSeries[current_series];
-				// j indexes both the series data and XPixel/XPoints, so a series must not hold
-				// more values than XPoints.
+				// j indexes both the series data and XPixel/XPoints, so a series whose size does
+				// not match XPoints (drawn as a size mismatch) takes no clicks.
+				if(YCurrentSeries.Data.Count != XPoints.Count)
+					continue;
 				YPixel = new double [YCurrentSeries.Data.Count];
 				for(int j=0; j < YCurrentSeries.Data.Count; j++) {
 					switch( YCurrentSeries.Scaling_Type ){
@@ -660,8 +663,11 @@ namespace EllaNex.EvvinexCharts{
 			SizeMismatchFont = new System.Drawing.Font(System.Drawing.FontFamily.GenericSansSerif.Name, 15, System.Drawing.FontStyle.Underline, System.Drawing.GraphicsUnit.Pixel);
 			tmpFormat.Alignment = System.Drawing.StringAlignment.Center;
 			tmpFormat.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
-			SizeMismatchBrush = new System.Drawing.Pen(System.Drawing.Color.Red).Brush; 
+			SizeMismatchBrush = new System.Drawing.SolidBrush(System.Drawing.Color.Red); 
 			g.DrawString("Data Size Mismatch in Series '" + SeriesName + "'", SizeMismatchFont, SizeMismatchBrush, tmpRect, tmpFormat);
+			SizeMismatchBrush.Dispose();
+			SizeMismatchFont.Dispose();
+			tmpFormat.Dispose();
 		}
 
 		/// <summary>
@@ -1693,10 +1699,9 @@ namespace EllaNex.EvvinexCharts{
 
 				case LegendPosition.SE:
 					legendwidth = LegendSizeX;
-					// This placement starts at 20 pixels per row and uses an 11-pixel font, while
-					// rows are still drawn 12 pixels apart. The box is therefore taller than its
-					// drawn rows and reaches higher.
-					legendheight = 20 * (YSeries.Count + 1);
+					// Rows are 12 pixels apart, as in the other placements; this one uses an
+					// 11-pixel font.
+					legendheight = 12 * (YSeries.Count + 1);
 					legendright = GraphExtent.X - 5;
 					legendbottom = GraphOrigin.Y - 15 - 2.5f;
 					legendtop = legendbottom - legendheight;
