@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using evdeRel;
 using evdeRel.XML_files;
 using ListViewEx;
+using Microsoft.Win32;
 using Xunit;
 
 namespace tests
@@ -134,9 +135,17 @@ namespace tests
 		{
 			using (App app = new App())
 			using (Modal modal = new Modal("OK"))
+			using (RegistryKey map = Registry.LocalMachine.OpenSubKey(@"Hardware\DEVICEMAP", true))
 			{
+				// A machine without a serial port map.
+				map.DeleteSubKeyTree("SERIALCOMM");
 				Environment.SetEnvironmentVariable("DRIVEW32_PORTS", "COM7");
-				app.Connect();
+				try { app.Connect(); }
+				finally
+				{
+					using (RegistryKey ports = map.CreateSubKey("SERIALCOMM"))
+						ports.SetValue(@"\Device\Serial0", "COM1");
+				}
 				Environment.SetEnvironmentVariable("DRIVEW32_PORTS", null);
 				Assert.Contains(modal.Seen, s => s.Contains("No drive answered. Work offline?"));
 				Assert.Equal("Offline", Status(app));
@@ -170,6 +179,8 @@ namespace tests
 				Assert.Equal(new[] { "K-KP-SPEED", "101", "102", "103", "100", "-" },
 					app.Row("P40").SubItems.Cast<ListViewItem.ListViewSubItem>().Skip(1).Take(6).Select(c => c.Text));
 				Assert.Equal("Axis 2", app.List.Columns[3].Text);
+				// A parameter number with no row has no range and no description.
+				Assert.Equal(new[] { "", "" }, new[] { app.Form.GetParaMeterRange(99), app.Form.GetParaMeterDescription(99) });
 			}
 		}
 
@@ -227,7 +238,37 @@ namespace tests
 				// Abort on a bad value ends the load: the line after it is not written.
 				Upload(app, "K-AXIS 1\nG-POS-SET abc\nK-KP-SPEED 55\n", f => "Abort");
 				Assert.Equal(101, app.Read(40, 1));
+				// A bad value after a raw number is reported once; text after the axis is ignored.
+				Assert.Single(Upload(app, "K-AXIS 1\nP40 abc\n", f => "Ignore").Seen);
+				Upload(app, "K-AXIS 3 Right\nK-KP-SPEED 66\n");
+				Assert.Equal(66, app.Read(40, 3));
+
+				// XML by its extension in any case; rows of one axis whose axis prompt is
+				// cancelled are skipped, and an unreadable file is reported.
+				using (SaveAs(app, "one.XML", 1))
+					app.Press("Edit_toolbar_buttonClick", "toolBarDown");
+				Assert.StartsWith("<", app.Text("one.XML"));
+				app.Write(40, 5, 1);
+				using (Modal modal = LoadXml(app, "one.XML", f => f is paraLoadDlg ? "Cancel" : "OK"))
+				{
+					Assert.Contains(modal.Seen, s => s.StartsWith("paraLoadDlg"));
+					Assert.DoesNotContain(modal.Seen, s => s.StartsWith("MessageBox"));
+				}
+				Assert.Equal(5, app.Read(40, 1));
+				File.WriteAllText(Path.Combine(app.Dir, "bad.xml"), "<save_load><ParaEntry>");
+				using (Modal modal = LoadXml(app, "bad.xml", f => "OK"))
+					Assert.Contains(modal.Seen, s => s.Contains("Parameter file"));
 			}
+		}
+
+		// Chooses the file in the window's open dialog (the toolbar's Load button), then
+		// answers what follows.
+		static Modal LoadXml(App app, string file, Func<Form, string> answer)
+		{
+			app.Get<OpenFileDialog>("openFileDialog1").FileName = Path.Combine(app.Dir, file);
+			Modal modal = new Modal(f => f.GetType().Name == "DialogForm" ? "Open" : answer(f));
+			app.Press("Edit_toolbar_buttonClick", "toolBarUP");
+			return modal;
 		}
 
 		[Fact]

@@ -134,8 +134,11 @@ namespace tests
 			using (App app = new App(Monitored))
 			{
 				app.Connect();
+				// An update time of 0 runs at the 1 s floor.
+				app.Form.GetIniParamRow("MONITOR_Update").ValueI = 0;
 				app.Menu("menuItem22");
 				monitor window = app.Form.MonitorView;
+				Assert.Equal(1000, App.Get<System.Windows.Forms.Timer>(window, "Monitortimer").Interval);
 				App.Call(window, "Monitortimer_Tick", window, EventArgs.Empty);
 				ListView list = App.Get<ListView>(window, "listView1");
 				Assert.Equal("Monitor (running)", window.Text);
@@ -224,6 +227,10 @@ namespace tests
 				App.Get<ComboBox>(chart, "chart_comboBox2").SelectedIndex = 1;
 				Assert.Equal(new double[] { -100, 100, 20, -100, 100 }, new[] { pane.YAxis.Scale.Min, pane.YAxis.Scale.Max,
 					pane.YAxis.Scale.MajorStep, pane.Y2Axis.Scale.Min, pane.Y2Axis.Scale.Max });
+				// A max not above a positive min moves to the next larger value.
+				min1.SelectedIndex = min1.Items.IndexOf("200");
+				max1.SelectedIndex = max1.Items.IndexOf("-100");
+				Assert.Equal(new object[] { 200.0, 500.0, "500" }, new object[] { pane.YAxis.Scale.Min, pane.YAxis.Scale.Max, max1.SelectedItem });
 
 				Press(chart, "Autoscale");
 				Assert.False(App.Get<CheckBox>(chart, "chart_checkBox1").Checked);
@@ -259,6 +266,20 @@ namespace tests
 				rows.ReadXml(excel);
 				Assert.Equal(101, rows.excel_el.Rows.Count);
 				Assert.Equal(new object[] { 300.0, 37.0, -300.0, 7000.0 }, rows.excel_el.Rows[100].ItemArray);
+
+				// Without channel 1, channels 2 and 3 are saved under their own numbers; manual
+				// scaling comes back with the file.
+				app.Form.GetIniParamRow("CHARTChannel1").Value = "_OFF_";
+				Press(chart, "preview");
+				App.Get<CheckBox>(chart, "chart_checkBox2").Checked = true;
+				ComboBox min2 = App.Get<ComboBox>(chart, "chart_comboBox2"), max2 = App.Get<ComboBox>(chart, "comboBox2");
+				min2.SelectedIndex = min2.Items.IndexOf("-1");
+				max2.SelectedIndex = max2.Items.IndexOf("100");
+				App.Call(chart, "SaveChart", chart, saved);
+				App.Call(chart, "LoadChart", chart, saved);
+				Assert.Equal(new double[] { -300, 7000 }, curves.Select(c => c.Points[100].Y));
+				ZedGraph.Scale y2 = chart.lineChart2.GraphPane.Y2Axis.Scale;
+				Assert.Equal(new double[] { -1, 100 }, new[] { y2.Min, y2.Max });
 			}
 		}
 
@@ -280,6 +301,13 @@ namespace tests
 				}
 				// The drive was asked for the checksum of the boot block (address 0x20).
 				Assert.Equal(new[] { 32, -1 }, new[] { app.Read(242, 1), app.Read(245, 1) });
+				// An SST boot start record alone is no known firmware.
+				File.WriteAllLines(app.Dir + "/boot.hex", new[] { ":020000040002F8" });
+				using (Modal modal = new Modal(f => f.Text == "Open" ? "Open" : "OK"))
+				{
+					app.Press("FirmwareToolbar_ButtonClick", "FlashRead");
+					Assert.Contains("The file holds no known firmware.", modal.Seen.Last());
+				}
 			}
 		}
 
@@ -436,7 +464,7 @@ namespace tests
 			using (App app = new App())
 			{
 				Assert.Equal(new float[] { -100, -50, 0, 50, 100, 150, 200, 250, 300 }, app.Form.ChartGetnXAxis(4, 1));
-				Assert.Null(app.Form.ChartGetnXAxis(4, 5));
+				Assert.Equal(new float[10], app.Form.ChartGetnXAxis(4, 5));
 				File.Delete(app.Dir + "/XAxisValues.xml");
 				Assert.Equal(new float[10], app.Form.ChartGetnXAxis(4, 1));
 			}

@@ -83,7 +83,7 @@ namespace evdeRel
 			row.Groupe="INTERFACE";
 			row.ValueI=Left;
 			row.ValueF=Top;
-			if(row.RowState!=System.Data.DataRowState.Added)
+			if(row.RowState == System.Data.DataRowState.Detached)
 				   m_parent.IniDataSet.element1.Addelement1Row(row);
 			row=m_parent.GetIniParamRow(s+"_SIZE");
 			if(row==null)
@@ -94,7 +94,7 @@ namespace evdeRel
 			row.Groupe="INTERFACE";
 			row.ValueI=Size.Width;
 			row.ValueF=Size.Height;
-			if(row.RowState!=System.Data.DataRowState.Added)
+			if(row.RowState == System.Data.DataRowState.Detached)
 				m_parent.IniDataSet.element1.Addelement1Row(row);
 			row=m_parent.GetIniParamRow("Monitor_Column1_size");
 
@@ -105,7 +105,7 @@ namespace evdeRel
 			row.Groupe="INTERFACE";
 			row.ValueI=this.column1_size;
 			row.ValueF=0;
-			if(row.RowState!=System.Data.DataRowState.Added)
+			if(row.RowState == System.Data.DataRowState.Detached)
 				m_parent.IniDataSet.element1.Addelement1Row(row);
 			row=m_parent.GetIniParamRow("Monitor_Column2_size");
 
@@ -116,7 +116,7 @@ namespace evdeRel
 			row.Groupe="INTERFACE";
 			row.ValueI=this.column2_size;
 			row.ValueF=0;
-			if(row.RowState!=System.Data.DataRowState.Added)
+			if(row.RowState == System.Data.DataRowState.Detached)
 				m_parent.IniDataSet.element1.Addelement1Row(row);
 			row=m_parent.GetIniParamRow("Monitor_Column3_size");
 
@@ -127,7 +127,7 @@ namespace evdeRel
 			row.Groupe="INTERFACE";
 			row.ValueI=this.column3_size;
 			row.ValueF=0;
-			if(row.RowState!=System.Data.DataRowState.Added)
+			if(row.RowState == System.Data.DataRowState.Detached)
 				m_parent.IniDataSet.element1.Addelement1Row(row);
 			row=m_parent.GetIniParamRow("Monitor_Column4_size");
 
@@ -138,7 +138,7 @@ namespace evdeRel
 			row.Groupe="INTERFACE";
 			row.ValueI=this.column4_size;
 			row.ValueF=0;
-			if(row.RowState!=System.Data.DataRowState.Added)
+			if(row.RowState == System.Data.DataRowState.Detached)
 				m_parent.IniDataSet.element1.Addelement1Row(row);
 		   	// All settings, not only this window's, are written back to settings.xml.
 		   	m_parent.IniDataSet.WriteXml(m_parent.WorkingDirectory+"/settings.xml");
@@ -597,10 +597,10 @@ namespace evdeRel
 			this.Text=m_parent.GetIniString("RunString","MONITOR");
 			m_Monitoring_type=m_parent.GetIniParamI("MONITOR_Type_setting");//0 zahlen, 1 anzeigen, 2 beides
 			// MONITOR_Update is in seconds, e.g. 2 gives 2000 ms.
-			Monitortimer.Interval=m_parent.GetIniParamI("MONITOR_Update")*1000;//Update=1sec;
-			intervall=Monitortimer.Interval;
+			intervall=m_parent.GetIniParamI("MONITOR_Update")*1000;//Update=1sec;
 			if(intervall<1000)
 				intervall=1000;
+			Monitortimer.Interval=intervall;
 			// Timer ticks run on the UI thread, so no tick can reach meters before the loops below
 			// have created all six.
 			Monitortimer.Start();//Timer=get value

@@ -43,7 +43,7 @@ namespace evdeRel
 			MyRow.ValueI = Left;
 			MyRow.ValueF = Top;
 			// A row new from Newelement1Row is Detached, so this adds it to the table.
-			if (MyRow.RowState != DataRowState.Added)
+			if (MyRow.RowState == DataRowState.Detached)
 				IniDataSet.element1.Addelement1Row(MyRow);
 
 			MyRow = GetIniParamRow(AppName + "_SIZE");
@@ -54,7 +54,7 @@ namespace evdeRel
 			MyRow.Groupe = "INTERFACE";
 			MyRow.ValueI = Size.Width;
 			MyRow.ValueF = Size.Height;
-			if (MyRow.RowState != DataRowState.Added)
+			if (MyRow.RowState == DataRowState.Detached)
 				IniDataSet.element1.Addelement1Row(MyRow);
 
 			MyRow = GetIniParamRow(AppName + "_STATE");
@@ -67,7 +67,7 @@ namespace evdeRel
 			// passes; the real value is in ValueF. Example: Maximized is stored as ValueF 2.
 			MyRow.ValueI = (int) 1;
 			MyRow.ValueF = (int) WindowState;
-			if (MyRow.RowState != DataRowState.Added)
+			if (MyRow.RowState == DataRowState.Detached)
 				IniDataSet.element1.Addelement1Row(MyRow);
 
      		MyRow = GetIniParamRow(AppName + "_SLIDER");
@@ -78,7 +78,7 @@ namespace evdeRel
 			MyRow.Groupe = "INTERFACE";
 			MyRow.ValueI = (int) 1;
 			MyRow.ValueF = treeView1.Width;
-			if (MyRow.RowState != DataRowState.Added)
+			if (MyRow.RowState == DataRowState.Detached)
 				IniDataSet.element1.Addelement1Row(MyRow);
 
 			MyRow = GetIniParamRow(AppName + "_SLIDER_HORIZONTAL");
@@ -89,7 +89,7 @@ namespace evdeRel
 			MyRow.Groupe = "INTERFACE";
 			MyRow.ValueI = (int) 1;
 			MyRow.ValueF = listView1.Height;
-			if (MyRow.RowState != DataRowState.Added)
+			if (MyRow.RowState == DataRowState.Detached)
 				IniDataSet.element1.Addelement1Row(MyRow);
 
 			IniDataSet.WriteXml(WorkingDirectory +"/settings.xml");
@@ -322,7 +322,7 @@ namespace evdeRel
 			// into ValueI of the DOCKSTYLE row.
 			MyRow.ValueI = FloatForm.Location.X;
 			MyRow.ValueF = FloatForm.Location.Y;
-			if (MyRow.RowState != DataRowState.Added)
+			if (MyRow.RowState == DataRowState.Detached)
 				IniDataSet.element1.Addelement1Row(MyRow);
 
 			MyRow = GetIniParamRow("WINDOW_STATUS_AXIS"+axis.ToString()+"_DOCKSTYLE");
@@ -333,7 +333,7 @@ namespace evdeRel
 			MyRow.Groupe = "INTERFACE";
 			MyRow.ValueI = (int) MyToolBarDockHolder.DockStyle;
 			MyRow.ValueF = 0;
-			if (MyRow.RowState != DataRowState.Added)
+			if (MyRow.RowState == DataRowState.Detached)
 				IniDataSet.element1.Addelement1Row(MyRow);
 		}
 
@@ -372,7 +372,7 @@ namespace evdeRel
 			MyRow.Groupe = "INTERFACE";
 			MyRow.ValueI = FloatForm.Location.X;
 			MyRow.ValueF = FloatForm.Location.Y;
-			if (MyRow.RowState != DataRowState.Added)
+			if (MyRow.RowState == DataRowState.Detached)
 				IniDataSet.element1.Addelement1Row(MyRow);
 
 			MyRow = GetIniParamRow("WINDOW_AXIS"+axis.ToString()+"_DOCKSTYLE");
@@ -383,7 +383,7 @@ namespace evdeRel
 			MyRow.Groupe = "INTERFACE";
 			MyRow.ValueI = (int) MyToolBarDockHolder.DockStyle;
 			MyRow.ValueF = 0;
-			if (MyRow.RowState != DataRowState.Added)
+			if (MyRow.RowState == DataRowState.Detached)
 				IniDataSet.element1.Addelement1Row(MyRow);
 
 		}
@@ -537,9 +537,13 @@ namespace evdeRel
 
 				/* liest Sdo-Nr ein */
 				sdo_adr = item.SubItems[0].Text;					//Axis1: "I2 Operation display"
-				// Parse sits outside the try, so the first cell must be one prefix character
-				// followed by a bare integer, or this throws.
-				parameter = System.Int32.Parse(sdo_adr.Substring(1));
+				// Only a row whose first cell is one prefix character followed by a bare integer
+				// is a parameter written here; any other row (an "Axis" row) keeps the typed text.
+				if (!System.Int32.TryParse(sdo_adr.Substring(1), out parameter))
+				{
+					eventLock = 0;
+					return;
+				}
 				// List columns 2..4 map to subitems 1..3, one per axis.
 				subitem = (int) (lv.SubItemIndex - 1);
 

@@ -81,18 +81,21 @@ namespace evdeRel
 
 					// Finds the SERIALCOMM entry whose value is the chosen port name. A device
 					// path starting with \Device\USBSER marks a USB link (interface_type 1); any
-					// other path marks a plain serial link (0). If no entry matches,
-					// interface_type keeps its previous value.
+					// other path marks a plain serial link (0). If no entry matches, or the
+					// machine has no serial port map, interface_type keeps its previous value.
 					rk1 = Registry.LocalMachine.OpenSubKey("Hardware");
-					rk2 = rk1.OpenSubKey("DEVICEMAP");
-					rk1 = rk2.OpenSubKey("SERIALCOMM");
-					string[] subkeys1 = rk1.GetValueNames();
-					for (sub_index = 0; sub_index < rk1.ValueCount; ++sub_index)
+					rk2 = rk1?.OpenSubKey("DEVICEMAP");
+					rk1?.Close();
+					rk1 = rk2?.OpenSubKey("SERIALCOMM");
+					rk2?.Close();
+					string[] subkeys1 = rk1 == null ? new string[0] : rk1.GetValueNames();
+					for (sub_index = 0; sub_index < subkeys1.Length; ++sub_index)
 						if (rk1.GetValue(subkeys1[sub_index]).ToString().CompareTo(sd.interfaceName) == 0)
 							if (subkeys1[sub_index].StartsWith(@"\Device\USBSER"))
 								interface_type = 1;
 							else
 								interface_type = 0;
+					rk1?.Close();
 
 					return_value = 0;
 				} else {
@@ -571,7 +574,7 @@ namespace evdeRel
 						iniRow.ValueI = 1;
 						iniRow.ValueF = j;
 
-						if (iniRow.RowState != System.Data.DataRowState.Added)
+						if (iniRow.RowState == System.Data.DataRowState.Detached)
 							IniDataSet.element1.Addelement1Row(iniRow);
 					}
 					IniDataSet.WriteXml(WorkingDirectory + "/settings.xml");
@@ -617,7 +620,7 @@ namespace evdeRel
 					iniRow.ValueI = 1;
 					iniRow.ValueF = j;
 
-					if (iniRow.RowState != System.Data.DataRowState.Added)
+					if (iniRow.RowState == System.Data.DataRowState.Detached)
 						IniDataSet.element1.Addelement1Row(iniRow);
 				}
 				IniDataSet.WriteXml(WorkingDirectory + "/settings.xml");

@@ -23,6 +23,8 @@ namespace evdeRel
 		public string GetParaMeterRange(int par)
 		{
 			SDOParSet.SDOParElRow SDOParEl = GetParam(par);
+			// An unknown index has no range.
+			if (SDOParEl == null) return "";
 			return SDOParEl.Bereich; 
 		}
 		public string GetParaMeterASCIIName(int par)
@@ -35,6 +37,8 @@ namespace evdeRel
 		public string GetParaMeterDescription(int par)
 		{
 			SDOParSet.SDOParElRow SDOParEl = GetParam(par);
+			// An unknown index has no description.
+			if (SDOParEl == null) return "";
 			return SDOParEl.Englische_Beschreibung; 
 		}
 

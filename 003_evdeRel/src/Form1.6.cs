@@ -148,9 +148,9 @@ namespace evdeRel
                                     act_line++;
                                     string temp_line = hex_file.ReadLine();
 
-                                    // If the file ends after the first line, ReadLine returns null
-                                    // and this StartsWith throws.
-                                    if (temp_line.StartsWith(GetIniParamS("HEX_BOOT_SST_2START")))
+                                    // A file that ends after the first line has no second line
+                                    // (null), so it is not an SST boot image.
+                                    if (temp_line != null && temp_line.StartsWith(GetIniParamS("HEX_BOOT_SST_2START")))
                                     {
                                         isBlockError = GetIniParamI("HEX_BOOT_SST_2START");
                                         msgBoxMessage = GetIniString("FIRMWARE_INFO", "MSGBOX", 2);
@@ -179,7 +179,7 @@ namespace evdeRel
                                     act_line++;
                                     string temp_line = hex_file.ReadLine();
 
-                                    if (temp_line.StartsWith(GetIniParamS("HEX_MAIN_SST_2START")))
+                                    if (temp_line != null && temp_line.StartsWith(GetIniParamS("HEX_MAIN_SST_2START")))
                                     {
                                         isBlockError = GetIniParamI("HEX_MAIN_SST_2START");
                                         msgBoxMessage = GetIniString("FIRMWARE_INFO", "MSGBOX", 3);
@@ -614,19 +614,15 @@ namespace evdeRel
 
                         // The end-of-file record triggers the drive's own checksum pass, and the
                         // drive confirms with "END". On a missed reply the record is sent once
-                        // more, because the else-if repeats the same test, so the final else is
-                        // never reached.
+                        // more; a second miss fails the upload.
                         if (hex_line.StartsWith(":00000001F"))
                         {
                             statusBarPanel1.Text = GetIniString("FLASH_CALC_CHECKSUM", "STATUS_BAR");
 
                             if (SendRecString(hex_line + "\r\n", "END", 234, 5000, isOldFirmware))
                                 statusBarPanel1.Text = GetIniString("FLASH_DONE", "STATUS_BAR");
-                            else if (hex_line.StartsWith(":00000001F"))
-                            {
-                                if (SendRecString(hex_line + "\r\n", "END", 234, 5000, isOldFirmware))
-                                    statusBarPanel1.Text = GetIniString("FLASH_DONE", "STATUS_BAR");
-                            }
+                            else if (SendRecString(hex_line + "\r\n", "END", 234, 5000, isOldFirmware))
+                                statusBarPanel1.Text = GetIniString("FLASH_DONE", "STATUS_BAR");
                             else
                             {
                                 k = 1;

@@ -321,8 +321,8 @@ namespace evdeRel
 		}
 
 		/// <summary>
-		/// Saves the parameters. A name with "xml" anywhere after its first character goes to XML;
-		/// any other name goes to the text format.
+		/// Saves the parameters. A name with the extension .xml (any case) goes to XML; any other
+		/// name goes to the text format.
 		/// </summary>
 		private void SaveFile(object sender, System.EventArgs e)
 		{
@@ -355,9 +355,7 @@ namespace evdeRel
 				else
 				{
 					filename = saveFileDialog1.FileName;
-                    // IndexOf returns 0 when the name starts with "xml", so such a name is saved
-                    // as text as well.
-                    if( filename.IndexOf( "xml" ) <= 0 )
+                    if( !Path.GetExtension( filename ).Equals( ".xml", StringComparison.OrdinalIgnoreCase ) )
                     {
                         SaveTextFile( filename );
                         eventLock = 0;
@@ -569,9 +567,9 @@ namespace evdeRel
 
                     if (posongigi.StartsWith("K-AXIS"))
                     {
-                        // "K-AXIS 2" sets the axis without a prompt. Text after the number makes
-                        // int.Parse throw.
-                        mode = int.Parse(posongigi.Substring(6));
+                        // "K-AXIS 2" sets the axis without a prompt; text after the number is
+                        // ignored.
+                        mode = int.Parse(posongigi.Substring(6).Split(sep, StringSplitOptions.RemoveEmptyEntries)[0]);
                         continue;
                     } 
                     if (posongigi.StartsWith("DELAY"))
@@ -714,9 +712,8 @@ namespace evdeRel
                                     catch (Exception)
                                     {
                                         // Reached on a missing value or a bad number. Abort ends
-                                        // the load. Otherwise the search carries on with the
-                                        // remaining rows; since index is already 1, no "unknown"
-                                        // message follows.
+                                        // the load. Otherwise the line is skipped; since index is
+                                        // already 1, no "unknown" message follows.
                                         String warnung_text = GetIniString("PARAMETER_ERROR_VALUE", "MSGBOX");                                        
                                         Main_request_focus = true;
                                         dr = SdoMessage(123, 123, true, warnung_text + i);
@@ -729,7 +726,7 @@ namespace evdeRel
                                             return;
                                         }
                                         else
-                                            continue;
+                                            break;
                                     }
                                     break;
                                 }
@@ -846,7 +843,7 @@ namespace evdeRel
 				{
 					{
 						filename = openFileDialog1.FileName;
-                        if (filename.IndexOf("xml") <= 0)
+                        if (!Path.GetExtension(filename).Equals(".xml", StringComparison.OrdinalIgnoreCase))
                         {
                             UploadTextFile(filename);
                             eventLock = 0;
@@ -856,11 +853,12 @@ namespace evdeRel
                         load.Clear();
                         try
                         {
-                            // An unreadable XML file ends the load without any message.
+                            // An unreadable XML file ends the load with the reader's message.
                             load.ReadXml(filename);
                         }
-                        catch (System.Exception)
+                        catch (System.Exception ex)
                         {
+                            MessageBox.Show(ex.Message, GetIniString("PARAMETER_ERROR", "MSGBOX"), MessageBoxButtons.OK, MessageBoxIcon.Error, System.Windows.Forms.MessageBoxDefaultButton.Button1, System.Windows.Forms.MessageBoxOptions.DefaultDesktopOnly);
                             eventLock = 0;
                             return;
                         }
@@ -876,7 +874,8 @@ namespace evdeRel
                             n++;
 							// Rows saved without "all axes" carry Index -1. The user is asked once
 							// per source axis, and the answer is cached in AxisImport for the
-							// remaining rows of that axis. Cancel caches 0.
+							// remaining rows of that axis. Cancel leaves 0: the row is skipped, and the
+							// next row of that axis asks again.
 							if (r.Index == -1)
 							{
 								if (AxisImport[r.Axis-1] == 0)
@@ -916,7 +915,8 @@ namespace evdeRel
 								}
 								// After remapping, the row is handled like an all-axes row in the
 								// step below.
-								r.Index = 0;
+								if (AxisImport[r.Axis-1] != 0)
+									r.Index = 0;
 								r.Axis = AxisImport[r.Axis-1];
 							}
 							if( r.Index == 0 )

@@ -413,8 +413,8 @@ public float[] ChartGenerateXAxis(ref double[] x, double time_base, int timeinde
 
 	/// <summary>
 	/// Looks up the grid values for a time-base index and trigger point in XAxisValues.xml under
-	/// the working directory. If the file cannot be read or has no rows, it returns ten zeros. If
-	/// no row matches, it returns null.
+	/// the working directory. If the file cannot be read, has no rows or no row matches, it
+	/// returns ten zeros.
 	/// </summary>
 	public float[] ChartGetnXAxis(int Timebase, int trig_point)
 		{
@@ -474,7 +474,7 @@ public float[] ChartGenerateXAxis(ref double[] x, double time_base, int timeinde
 				}
 
 			}
-			return null;
+			return temp;
 		}
 
         /// <summary>

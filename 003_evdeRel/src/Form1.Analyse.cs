@@ -171,7 +171,7 @@ void MyContextMenuBuilder( ZedGraphControl sender, ContextMenuStrip menu, System
 				menu.Items.Remove(item);
 					}
         else     
-          count=12; //most things inserted in first 10 items!
+          continue; // any other item keeps its text
       }
 	}
 	catch( Exception ex )
@@ -1019,8 +1019,8 @@ void MyContextMenuBuilder( ZedGraphControl sender, ContextMenuStrip menu, System
 			item.ValueI                           =   Location.X;
 			item.ValueF                           =   Location.Y;
 			// A row fresh from Newelement1Row is not yet in the table and is added here; rows
-			// already in Added state are skipped.
-			if(item.RowState != System.Data.DataRowState.Added)
+			// already in the table are skipped.
+			if(item.RowState == System.Data.DataRowState.Detached)
 				this.m_parent.IniDataSet.element1.Addelement1Row(item);
 
 			item                                  =   this.m_parent.GetIniParamRow(name + "_SIZE");
@@ -1031,7 +1031,7 @@ void MyContextMenuBuilder( ZedGraphControl sender, ContextMenuStrip menu, System
 			item.Groupe                           =   "INTERFACE";
 			item.ValueI                           =   Size.Width;
 			item.ValueF                           =   Size.Height;
-			if(item.RowState != System.Data.DataRowState.Added)
+			if(item.RowState == System.Data.DataRowState.Detached)
 				this.m_parent.IniDataSet.element1.Addelement1Row(item);
 
 			item                                  =   this.m_parent.GetIniParamRow(name + "CHANNEL1_SETTINGS");
@@ -1048,7 +1048,7 @@ void MyContextMenuBuilder( ZedGraphControl sender, ContextMenuStrip menu, System
 			int tmp2                              =   this.comboBox1.SelectedIndex;
 			item.ValueI                           =   tmp1;
 			item.ValueF                           =   tmp2;
-			if(item.RowState != System.Data.DataRowState.Added)
+			if(item.RowState == System.Data.DataRowState.Detached)
 				this.m_parent.IniDataSet.element1.Addelement1Row(item);
 
 			item                                  =   this.m_parent.GetIniParamRow(name + "CHANNEL2_SETTINGS");
@@ -1065,7 +1065,7 @@ void MyContextMenuBuilder( ZedGraphControl sender, ContextMenuStrip menu, System
 			tmp2                                  =   this.comboBox2.SelectedIndex;
 			item.ValueI                           =   tmp1;
 			item.ValueF                           =   tmp2;
-			if(item.RowState != System.Data.DataRowState.Added)
+			if(item.RowState == System.Data.DataRowState.Detached)
 				this.m_parent.IniDataSet.element1.Addelement1Row(item);
 
 			item                                  =   this.m_parent.GetIniParamRow(name + "CHANNEL3_SETTINGS");
@@ -1082,7 +1082,7 @@ void MyContextMenuBuilder( ZedGraphControl sender, ContextMenuStrip menu, System
 			tmp2                                  =   this.comboBox3.SelectedIndex;
 			item.ValueI                           =   tmp1;
 			item.ValueF                           =   tmp2;
-			if(item.RowState != System.Data.DataRowState.Added)
+			if(item.RowState == System.Data.DataRowState.Detached)
 				this.m_parent.IniDataSet.element1.Addelement1Row(item);
 
 
@@ -1586,10 +1586,12 @@ void MyContextMenuBuilder( ZedGraphControl sender, ContextMenuStrip menu, System
 				// group separator.
 				max = double.Parse(this.comboBox1.SelectedItem.ToString());
 				// The min list (chart_comboBox1) and max list (comboBox1) have the same item at
-				// every index, so a min index plus or minus one is a neighbouring value in the max
-				// list. Example: min "100" (index 6) with max "50" gives max = Items[7] = "200".
+				// every index. Positive values rise with the index and negative values fall, so
+				// the larger neighbour of min is the next item for min >= 0 and the one before
+				// otherwise. Example: min "100" (index 6) with max "50" or "-50" gives max =
+				// Items[7] = "200".
 				if(max <= min)
-					if(max > 0)
+					if(min >= 0)
 					{
 						max = double.Parse(this.comboBox1.Items[this.chart_comboBox1.SelectedIndex + 1].ToString());
 						// comboBox1 shares this handler, so this assignment re-enters the method;
@@ -1652,7 +1654,7 @@ void MyContextMenuBuilder( ZedGraphControl sender, ContextMenuStrip menu, System
 				min = double.Parse(this.chart_comboBox2.SelectedItem.ToString());
 				max = double.Parse(this.comboBox2.SelectedItem.ToString());
 				if(max <= min)
-					if(max > 0)
+					if(min >= 0)
 					{
 						max = double.Parse(this.comboBox2.Items[this.chart_comboBox2.SelectedIndex + 1].ToString());
 						this.comboBox2.SelectedIndex = this.chart_comboBox2.SelectedIndex + 1;
@@ -1711,7 +1713,7 @@ void MyContextMenuBuilder( ZedGraphControl sender, ContextMenuStrip menu, System
 				min = double.Parse(this.chart_comboBox3.SelectedItem.ToString());
 				max = double.Parse(this.comboBox3.SelectedItem.ToString());
 				if(max <= min)
-					if(max > 0)
+					if(min >= 0)
 					{
 						max = double.Parse(this.comboBox3.Items[this.chart_comboBox3.SelectedIndex + 1].ToString());
 						this.comboBox3.SelectedIndex = this.chart_comboBox3.SelectedIndex + 1;
@@ -1841,8 +1843,9 @@ void MyContextMenuBuilder( ZedGraphControl sender, ContextMenuStrip menu, System
 
 			evdeRel.XML_files.save_load.ParaEntryRow hPE;
 			ZedGraph.CurveItem curve;
-			// Channel i is read from CurveList[i-1]. These positions match channel numbers only
-			// when LoadChart added every lower-numbered channel.
+			// Curves are added in channel order and absent channels have none, so channel i is
+			// the curve after those of the lower channels that were saved.
+			int n = 0;
 			for(i = 1; i <= 3; i++)    // channel number
 			{
 				chart_defs1         =   m_parent.GetIniParamI("CHARTChannel" + i.ToString());
@@ -1860,15 +1863,16 @@ void MyContextMenuBuilder( ZedGraphControl sender, ContextMenuStrip menu, System
 							curve               =   lineChart2.GraphPane.CurveList[0];
 							break;
 						case 2:
-							curve               =   lineChart2.GraphPane.CurveList[1];
+							curve               =   lineChart2.GraphPane.CurveList[n];
 							break;
 						case 3:
-							curve               =   lineChart2.GraphPane.CurveList[2];
+							curve               =   lineChart2.GraphPane.CurveList[n];
 							break;
 						default:
-							curve               =   lineChart2.GraphPane.CurveList[2];
+							curve               =   lineChart2.GraphPane.CurveList[n];
 							break;
 					}
+					n++;
 
 
 					// Inclusive bound: chart_points + 1 rows are written per channel (indices
@@ -2160,6 +2164,10 @@ void MyContextMenuBuilder( ZedGraphControl sender, ContextMenuStrip menu, System
 
 
 				}
+				// All three Y axes and the X range are refitted to the loaded data first, so the
+				// manual scaling restored below stays.
+				this.ChartAutoscale();
+
                 // Scaling indexes are restored before the check boxes so that the check handlers
                 // apply the loaded selection.
                 if(File_row.Channel1scaling >= 0)
@@ -2189,9 +2197,6 @@ void MyContextMenuBuilder( ZedGraphControl sender, ContextMenuStrip menu, System
 				chart_checkBox1_CheckedChanged(sender,null);
 				chart_checkBox2_CheckedChanged(sender,null);
 				chart_checkBox3_CheckedChanged(sender,null);
-
-				// Runs last, so all three Y axes and the X range are refitted to the loaded data.
-				this.ChartAutoscale();
 
                 this.lineChart1.Refresh();
 			}

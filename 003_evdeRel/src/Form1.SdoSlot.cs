@@ -173,6 +173,8 @@ namespace evdeRel {
             Graphics graphics = listView1.CreateGraphics();
             Size size = listView1.Size;
             bitmap = new Bitmap(size.Width, size.Height, graphics);
+            bitmap.Dispose();
+            graphics.Dispose();
         }
         private void Form1_Load(object sender, EventArgs e) {
             this.Text = GetIniString("form", "MAIN");
@@ -242,9 +244,8 @@ namespace evdeRel {
                             else {
                                 text = "STATUS: " + value.ToString() + "(0x" + value.ToString("x") + ")";
                                 for (int bit = 0; bit < 32; bit++) {
-                                    // Each set bit adds one line. Bit 31 tests as negative, so it
-                                    // is never listed.
-                                    if ((value & (1 << bit)) > 0)
+                                    // Each set bit adds one line.
+                                    if ((value & (1 << bit)) != 0)
                                         text = text + "\n\rBit" + bit.ToString() + ": " + GetIniString("I-STATUS", bit);
                                 }
                             }

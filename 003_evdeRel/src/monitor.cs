@@ -88,7 +88,7 @@ namespace evdeRel
 			ifr.Groupe = "INTERFACE";
 			ifr.ValueI = this.Left;
 			ifr.ValueF = this.Top;
-			if( ifr.RowState != System.Data.DataRowState.Added)
+			if( ifr.RowState == System.Data.DataRowState.Detached)
 				m_parent.IniDataSet.element1.Addelement1Row(ifr);
 			ifr = 	  m_parent.GetIniParamRow(tmp + "_SIZE");
 			if(ifr==null)	ifr=	 m_parent.IniDataSet.element1.Newelement1Row();
@@ -97,7 +97,7 @@ namespace evdeRel
 			ifr.Groupe = "INTERFACE";
 			ifr.ValueI = this.Size.Width;
 			ifr.ValueF = this.Size.Height;
-			if( ifr.RowState != System.Data.DataRowState.Added)
+			if( ifr.RowState == System.Data.DataRowState.Detached)
 				m_parent.IniDataSet.element1.Addelement1Row(ifr);
 			ifr = 	  m_parent.GetIniParamRow("Monitor_Column1_size");
 			if(ifr==null)ifr=	 m_parent.IniDataSet.element1.Newelement1Row();
@@ -106,7 +106,7 @@ namespace evdeRel
 			ifr.Groupe = "INTERFACE";
 			ifr.ValueI = column1_size;
 			ifr.ValueF = 0;
-			if( ifr.RowState != System.Data.DataRowState.Added)
+			if( ifr.RowState == System.Data.DataRowState.Detached)
 				m_parent.IniDataSet.element1.Addelement1Row(ifr);
 			ifr = 	  m_parent.GetIniParamRow("Monitor_Column2_size");
 			if(ifr==null)ifr=	 m_parent.IniDataSet.element1.Newelement1Row();
@@ -115,7 +115,7 @@ namespace evdeRel
 			ifr.Groupe = "INTERFACE";
 			ifr.ValueI = column2_size;
 			ifr.ValueF = 0;
-			if( ifr.RowState != System.Data.DataRowState.Added)
+			if( ifr.RowState == System.Data.DataRowState.Detached)
 				m_parent.IniDataSet.element1.Addelement1Row(ifr);
 			ifr = 	  m_parent.GetIniParamRow("Monitor_Column3_size");
 			if(ifr==null)ifr=	 m_parent.IniDataSet.element1.Newelement1Row();
@@ -124,7 +124,7 @@ namespace evdeRel
 			ifr.Groupe = "INTERFACE";
 			ifr.ValueI = column3_size;
 			ifr.ValueF = 0;
-			if( ifr.RowState != System.Data.DataRowState.Added)
+			if( ifr.RowState == System.Data.DataRowState.Detached)
 				m_parent.IniDataSet.element1.Addelement1Row(ifr);
 			ifr = 	  m_parent.GetIniParamRow("Monitor_Column4_size");
 			if(ifr==null)ifr=	 m_parent.IniDataSet.element1.Newelement1Row();
@@ -133,7 +133,7 @@ namespace evdeRel
 			ifr.Groupe = "INTERFACE";
 			ifr.ValueI = column4_size;
 			ifr.ValueF = 0;
-			if( ifr.RowState != System.Data.DataRowState.Added)				 
+			if( ifr.RowState == System.Data.DataRowState.Detached)				 
 				m_parent.IniDataSet.element1.Addelement1Row(ifr);
 		
 		
@@ -568,12 +568,11 @@ namespace evdeRel
 			onlyvalue=false;
 			this.Text = m_parent.GetIniString("RunString","MONITOR");
 			m_Monitoring_type = m_parent.GetIniParamI("MONITOR_Type_setting");
-			// MONITOR_Update is in seconds, so 2 gives 2000 ms. The 1000 ms floor below only
-			// reaches the timer on the first tick.
-			this.Monitortimer.Interval = m_parent.GetIniParamI("MONITOR_Update")*1000;	
-			intervall = this.Monitortimer.Interval;
+			// MONITOR_Update is in seconds, so 2 gives 2000 ms, with a floor of 1000 ms.
+			intervall = m_parent.GetIniParamI("MONITOR_Update")*1000;	
 			if (intervall < 1000)
 				intervall=1000;
+			this.Monitortimer.Interval = intervall;
 			this.Monitortimer.Start();
 			// Gauges sit on a grid of quarter-width, third-height cells. For an 800x600 window
 			// each gauge is 200x200, x is 100, 300 or 500, and y is 100 for the first row and 300
