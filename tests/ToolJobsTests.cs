@@ -231,6 +231,12 @@ namespace tests
 				min1.SelectedIndex = min1.Items.IndexOf("200");
 				max1.SelectedIndex = max1.Items.IndexOf("-100");
 				Assert.Equal(new object[] { 200.0, 500.0, "500" }, new object[] { pane.YAxis.Scale.Min, pane.YAxis.Scale.Max, max1.SelectedItem });
+				// Where '.' groups digits, the largest value as min with a smaller max settles.
+				System.Globalization.CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+				Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+				try { min1.SelectedIndex = min1.Items.IndexOf("500.000.000"); }
+				finally { Thread.CurrentThread.CurrentCulture = culture; }
+				Assert.Equal(500000000, pane.YAxis.Scale.Min);
 
 				Press(chart, "Autoscale");
 				Assert.False(App.Get<CheckBox>(chart, "chart_checkBox1").Checked);
