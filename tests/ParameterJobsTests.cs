@@ -255,6 +255,11 @@ namespace tests
 					Assert.DoesNotContain(modal.Seen, s => s.StartsWith("MessageBox"));
 				}
 				Assert.Equal(5, app.Read(40, 1));
+				// A parameter that the parameter list does not know is written as it is.
+				File.WriteAllText(Path.Combine(app.Dir, "p99.xml"), "<save_load><ParaEntry><Axis>2</Axis><Index>0</Index>"
+					+ "<PraNumber>99</PraNumber><Value>7</Value><ForceUpload>true</ForceUpload></ParaEntry></save_load>");
+				LoadXml(app, "p99.xml", f => "OK").Dispose();
+				Assert.Equal(7, app.Read(99, 2));
 				File.WriteAllText(Path.Combine(app.Dir, "bad.xml"), "<save_load><ParaEntry>");
 				using (Modal modal = LoadXml(app, "bad.xml", f => "OK"))
 					Assert.Contains(modal.Seen, s => s.Contains("Parameter file"));

@@ -1098,8 +1098,9 @@ namespace evdeRel
             XML_files.SDOParSet.SDOParElRow row;
 
             row = GetParam(par);
-            // An unknown parameter number makes row null, and this line then throws. The same
-            // applies to the next two methods.
+            // An unknown parameter number has no unit, counts as numeric and is hidden.
+            if (row == null)
+                return "";
             return row.Einheit;
         }
         public int GetParaMeterFormat(int par)
@@ -1107,6 +1108,8 @@ namespace evdeRel
             XML_files.SDOParSet.SDOParElRow row;
 
             row = GetParam(par);
+            if (row == null)
+                return 1;
             if (row.Datenformat.StartsWith("4 Char"))
                 return 0;
             return 1;
@@ -1117,7 +1120,7 @@ namespace evdeRel
 
             row = GetParam(par);
             // A missing activity value counts as "0", which the callers' filters treat as hidden.
-            if(row.IsAktivNull())
+            if(row == null || row.IsAktivNull())
                 return "0";
             return row.Aktiv;
         }
