@@ -1857,22 +1857,7 @@ void MyContextMenuBuilder( ZedGraphControl sender, ContextMenuStrip menu, System
 				else
 					pra_num             =   m_parent.GetParamNumber(str1);
 				{
-					switch(i)
-					{
-						case 1:
-							curve               =   lineChart2.GraphPane.CurveList[0];
-							break;
-						case 2:
-							curve               =   lineChart2.GraphPane.CurveList[n];
-							break;
-						case 3:
-							curve               =   lineChart2.GraphPane.CurveList[n];
-							break;
-						default:
-							curve               =   lineChart2.GraphPane.CurveList[n];
-							break;
-					}
-					n++;
+					curve               =   lineChart2.GraphPane.CurveList[n++];
 
 
 					// Inclusive bound: chart_points + 1 rows are written per channel (indices
