@@ -49,8 +49,8 @@ namespace driveLibUart
         // Конструктор класса
         public dnSDO()
         {
-            // All three timeouts start at 100 and are only stored here; the methods shown never
-            // pass them on.
+            // All three timeouts start at 100. Read and Write pass on the receive and transmit
+            // timeouts; the connection timeout is only stored.
             m_Connectio_timeout = 100;
             m_Transmite_timeout = 100;
             m_Receive_timeout = 100;
@@ -63,7 +63,7 @@ namespace driveLibUart
             // marks the object connected.
             if (offline == 1)
             {
-                status = 1;
+                status = (int)DriveStatus.REPLY_CONNECTED;
                 return 0;
             }
             else
@@ -72,7 +72,7 @@ namespace driveLibUart
                 rtn = ConnectSDO(port);
                 // Only a successful connect marks the object connected.
                 if(rtn == 0)
-                    status = 1;
+                    status = (int)DriveStatus.REPLY_CONNECTED;
                 return rtn;
             }
         }
@@ -95,13 +95,11 @@ namespace driveLibUart
         public int DiscoveryIN()
         {
             // Calls the native library even in offline mode and passes its result straight back.
-            int rtn = DiscoveryInterface();
-            return rtn;
+            return DiscoveryInterface();
         }
         public int DiscoverySD()
         {
-            int rtn = DiscoverySDrive();
-            return rtn;
+            return DiscoverySDrive();
         }
         // Name of interface number index, as DiscoveryIN counts them; 0 = ok.
         unsafe public int GetInterfaceName(int index, ref String name)
