@@ -3,9 +3,9 @@ DOTNET   ?= dotnet
 CONFIG   ?= Debug
 NUGET_PACKAGES ?= $(HOME)/.nuget/packages
 XUNIT    := $(NUGET_PACKAGES)/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe
-APP_OUT  := 003_evdeRel/bin/$(CONFIG)/net48
+APP_OUT  := evdeRel/bin/$(CONFIG)/net48
 TEST_OUT := tests/bin/$(CONFIG)/net48
-PROJECTS := 003_evdeRel/evdeRel.csproj tests/tests.csproj
+PROJECTS := evdeRel/evdeRel.csproj tests/tests.csproj
 # A window needs a display: use Xvfb where there is none.
 XRUN     := $(if $(DISPLAY),,xvfb-run -a)
 # Mono's registry (the serial-port map) from a temp copy of stubs/registry.
