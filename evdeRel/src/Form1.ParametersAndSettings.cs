@@ -838,6 +838,25 @@ namespace evdeRel
             return null;
         }
 
+        /// <summary>
+        /// The settings row of that name; a missing one is made (in group, Value "empty", 0, 0)
+        /// and added, as SavePosition does. Used by the settings windows before they store a value.
+        /// </summary>
+        public XML_files.NewDataSet.element1Row MakeIniParamRow(string str, string group)
+        {
+            XML_files.NewDataSet.element1Row row = GetIniParamRow(str);
+            if (row != null)
+                return row;
+            row = IniDataSet.element1.Newelement1Row();
+            row.IniParameterName = str;
+            row.Value = "empty";
+            row.Groupe = group;
+            row.ValueI = 0;
+            row.ValueF = 0;
+            IniDataSet.element1.Addelement1Row(row);
+            return row;
+        }
+
         public string GetIniParamS(string str)
         {
             XML_files.NewDataSet.element1DataTable dataTable1 = this.IniDataSet.element1;

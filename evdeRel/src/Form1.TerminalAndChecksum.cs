@@ -203,6 +203,22 @@ namespace evdeRel
 				return true;
 			return false;
 		}
+		/// <summary>
+		/// Old-firmware form of SendRecString: sends the string and waits up to timeout for rec;
+		/// with alterchr above 0 that byte ends the wait as well. 0 = answer seen, -1 = time-out.
+		/// </summary>
+		private int SendRecStringIndir(string send, string rec, byte alterchr, int timeout)
+		{
+			bool found;
+			SendString(send);
+			if (alterchr > 0)
+				found = WaitFor(rec, timeout, alterchr);
+			else
+				found = WaitFor(rec, timeout);
+			if (found)
+				return 0;
+			return -1;
+		}
 		private bool WaitFor(string str, int finalTimeout)
 		{
 			int counter;

@@ -795,5 +795,15 @@ namespace evdeRel
 		}
 		
 		private int gp_elapsed = 0;
+
+		private void APPWaitCursor()
+		{
+			Cursor = Cursors.WaitCursor;
+		}
+
+		private void APPDefaultCursor()
+		{
+			Cursor = Cursors.Default;
+		}
 	}
 }
