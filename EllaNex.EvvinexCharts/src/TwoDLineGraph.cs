@@ -123,7 +123,6 @@ namespace EllaNex.EvvinexCharts{
 		public void AddSeries(string name, System.Drawing.Color color, float thickness, bool drawPoints, bool spline, TickMark tickMark, double[] data) {
 
 			LineSeries tmp;
-			double yaxiscorrect;
 		
 			System.Collections.ArrayList dataArr = new System.Collections.ArrayList( data.Length );
 			for(int j=0; j < data.Length; j++){
@@ -134,10 +133,8 @@ namespace EllaNex.EvvinexCharts{
 			tmp.DrawSpline = spline;
 			YSeries.Add( tmp );
 
-			yaxiscorrect = FindYMax( YSeries, YSeries.Count - 1);
-			tmp.ymax = yaxiscorrect;
-			yaxiscorrect = FindYMin( YSeries, YSeries.Count - 1);
-			tmp.ymin = yaxiscorrect;
+			tmp.ymax = FindYMax( YSeries, YSeries.Count - 1);
+			tmp.ymin = FindYMin( YSeries, YSeries.Count - 1);
 
 			// The first series sets the true range outright; each later series can only widen it.
 			if( YSeries.Count <= 1) {
