@@ -174,7 +174,7 @@ namespace EllaNex.EvvinexCharts{
 			try{
 				tmp = (LineSeries)YSeries[channel];
 			}
-			catch(System.Exception err){
+			catch(System.Exception){
 				return 0.0;
 			}
 			
@@ -196,7 +196,7 @@ namespace EllaNex.EvvinexCharts{
 			try{
 				tmp = (LineSeries)YSeries[index];
 			}
-			catch(System.Exception err){
+			catch(System.Exception){
 				return 0;
 			}
 			
@@ -216,14 +216,13 @@ namespace EllaNex.EvvinexCharts{
 			LineSeries var;
 			int i;
 
-			double yaxis_max, yaxis_min;
+			double yaxis_max;
 			yaxis_max = 1;
-			yaxis_min = 1;
 
 			try{
 				var = (LineSeries)YSeries[index];
 			}
-			catch(System.Exception err){
+			catch(System.Exception){
 				return;
 			}
 
