@@ -213,22 +213,22 @@ namespace EllaNex.EvvinexCharts{
 		/// does not resolve to a series returns without any change.
 		/// </summary>
 		public void SetScaling(int index, double scale, double offset, int scale_type) {
-			LineSeries var;
+			LineSeries series;
 			int i;
 
-			double yaxis_max;
-			yaxis_max = 1;
+			double ratio;
+			ratio = 1;
 
 			try{
-				var = (LineSeries)YSeries[index];
+				series = (LineSeries)YSeries[index];
 			}
 			catch(System.Exception){
 				return;
 			}
 
-			var.Scaling = scale;
-			var.Offset = offset;
-			var.Scaling_Type = scale_type;
+			series.Scaling = scale;
+			series.Offset = offset;
+			series.Scaling_Type = scale_type;
 
 			// Types 2 and 3 read MaxYDraw/MinYDraw, and type 3 also reads the true extrema. All of
 			// these must already be set by Autoscale and AddSeries before this call.
@@ -242,24 +242,24 @@ namespace EllaNex.EvvinexCharts{
 
 				case 3: //scale by true extrema
 					if( (MaxYDraw_true >= 0) && (MinYDraw_true >= 0) ) {
-						yaxis_max = MaxYDraw_true / MaxYDraw;
+						ratio = MaxYDraw_true / MaxYDraw;
 					}
 					if( (MaxYDraw_true < 0) && (MinYDraw_true < 0) ) {
-						yaxis_max = MinYDraw_true / MinYDraw;
+						ratio = MinYDraw_true / MinYDraw;
 					}
 					// This if/else sets the final ratio from whichever is larger: the all-series
 					// maximum, or the size of the all-series minimum. It divides that by the
 					// matching edge of the drawn Y range.
 					if(MaxYDraw_true > (MinYDraw_true * -1) ) {
-						yaxis_max = MaxYDraw_true / MaxYDraw;
+						ratio = MaxYDraw_true / MaxYDraw;
 					}
 					else {
-						yaxis_max = MinYDraw_true / MinYDraw;
+						ratio = MinYDraw_true / MinYDraw;
 					}
 
 					// The division by 5 gives a per-division value, which is the value the search
 					// below turns into a round Scaling.
-					yaxis_max /= 5; // 5 gridlines -> find scale setting that factor
+					ratio /= 5; // 5 gridlines -> find scale setting that factor
 					
 					// Walks i down through powers of ten and picks the first step of the 1-2-5
 					// sequence (2i, 5i or 10i) that is above the ratio. For example, a ratio of 37
@@ -267,16 +267,16 @@ namespace EllaNex.EvvinexCharts{
 					// Scaling to 50. If no step matches, Scaling keeps the value passed in. i
 					// starts at 10^8, so 10i is the largest power of ten an int holds.
 					for( i= 100000000; i >= 1; i /= 10) {
-						if( yaxis_max / (i * 5) >= 1) {
-							var.Scaling = i * 10;
+						if( ratio / (i * 5) >= 1) {
+							series.Scaling = i * 10;
 							break;
 						}
-						if( yaxis_max / (i * 2) >= 1) {
-							var.Scaling = i * 5;
+						if( ratio / (i * 2) >= 1) {
+							series.Scaling = i * 5;
 							break;
 						}
-						if( yaxis_max / (i) >= 1) {
-							var.Scaling = i * 2;
+						if( ratio / (i) >= 1) {
+							series.Scaling = i * 2;
 							break;
 						}
 					}
@@ -284,38 +284,38 @@ namespace EllaNex.EvvinexCharts{
 					break;
 
 				case 2: // scale by band extrema
-					if( (var.ymax >= 0) && (var.ymin >= 0) ) {
-						yaxis_max = var.ymax / MaxYDraw;
+					if( (series.ymax >= 0) && (series.ymin >= 0) ) {
+						ratio = series.ymax / MaxYDraw;
 					}
-					if( (var.ymax < 0) && (var.ymin < 0) ) {
-						yaxis_max = var.ymin / MinYDraw;
+					if( (series.ymax < 0) && (series.ymin < 0) ) {
+						ratio = series.ymin / MinYDraw;
 					}
 					// This if/else sets the final ratio from whichever is larger: the series' own
 					// maximum, or the size of its minimum. It divides that by the matching edge of
 					// the drawn Y range.
-					if(var.ymax > (var.ymin * -1) ) {
-						yaxis_max = var.ymax / MaxYDraw;
+					if(series.ymax > (series.ymin * -1) ) {
+						ratio = series.ymax / MaxYDraw;
 					}
 					else {
-						yaxis_max = var.ymin / MinYDraw;
+						ratio = series.ymin / MinYDraw;
 					}
 
-					yaxis_max /= 5; // 5 gridlines -> find scale setting that factor
+					ratio /= 5; // 5 gridlines -> find scale setting that factor
 			
 					// Same 1-2-5 search as in case 3, but it starts at 100000, so the largest
 					// Scaling it can choose is 1000000. A ratio below 1 matches no step and leaves
 					// the caller's scale in place.
 					for( i= 100000; i >= 1; i /= 10) {
-						if( yaxis_max / (i * 5) >= 1) {
-							var.Scaling = i * 10;
+						if( ratio / (i * 5) >= 1) {
+							series.Scaling = i * 10;
 							break;
 						}
-						if( yaxis_max / (i * 2) >= 1) {
-							var.Scaling = i * 5;
+						if( ratio / (i * 2) >= 1) {
+							series.Scaling = i * 5;
 							break;
 						}
-						if( yaxis_max / (i) >= 1) {
-							var.Scaling = i * 2;
+						if( ratio / (i) >= 1) {
+							series.Scaling = i * 2;
 							break;
 						}
 					}
