@@ -563,13 +563,13 @@ namespace EllaNex.EvvinexCharts{
 		/// <summary>
 		/// Scans every series; an empty list, or series with no data, gives 2^31.
 		/// </summary>
-		private double FindYMin(System.Collections.ArrayList x)	{
+		private double FindYMin(System.Collections.ArrayList series)	{
 			double yMin = System.Math.Pow(2, 31);
 			LineSeries tmpSeries;
 			System.Collections.ArrayList tmpData;
 
-			for(int k = 0; k < x.Count; k++) {
-				tmpSeries = (LineSeries)x[k];
+			for(int k = 0; k < series.Count; k++) {
+				tmpSeries = (LineSeries)series[k];
 				tmpData = tmpSeries.Data;
 
 				for(int i = 0; i < tmpSeries.Data.Count; i++) {
@@ -586,12 +586,12 @@ namespace EllaNex.EvvinexCharts{
 		/// <summary>
 		/// Same minimum scan as above, restricted to the series at index.
 		/// </summary>
-		private double FindYMin(System.Collections.ArrayList x, int index)	{
+		private double FindYMin(System.Collections.ArrayList series, int index)	{
 			double yMin = System.Math.Pow(2, 31);
 			LineSeries tmpSeries;
 			System.Collections.ArrayList tmpData;
 
-			tmpSeries = (LineSeries)x[index];
+			tmpSeries = (LineSeries)series[index];
 			tmpData = tmpSeries.Data;
 
 			for(int i = 0; i < tmpSeries.Data.Count; i++) {
@@ -607,13 +607,13 @@ namespace EllaNex.EvvinexCharts{
 		/// <summary>
 		/// Scans every series; with no data it returns -2^31.
 		/// </summary>
-		private double FindYMax(System.Collections.ArrayList x)	{
+		private double FindYMax(System.Collections.ArrayList series)	{
 			double yMax = -1 * System.Math.Pow(2, 31);
 			LineSeries tmpSeries;
 			System.Collections.ArrayList tmpData;
 
-			for(int k = 0; k < x.Count; k++) {
-				tmpSeries = (LineSeries)x[k];
+			for(int k = 0; k < series.Count; k++) {
+				tmpSeries = (LineSeries)series[k];
 				tmpData = tmpSeries.Data;
 
 				for(int i = 0; i < tmpSeries.Data.Count; i++) {
@@ -628,12 +628,12 @@ namespace EllaNex.EvvinexCharts{
 		/// <summary>
 		/// Same maximum scan as above, restricted to the series at index.
 		/// </summary>
-		private double FindYMax(System.Collections.ArrayList x, int index)	{
+		private double FindYMax(System.Collections.ArrayList series, int index)	{
 			double yMax = -1 * System.Math.Pow(2, 31);
 			LineSeries tmpSeries;
 			System.Collections.ArrayList tmpData;
 
-			tmpSeries = (LineSeries)x[index];
+			tmpSeries = (LineSeries)series[index];
 			tmpData = tmpSeries.Data;
 
 			for(int i = 0; i < tmpSeries.Data.Count; i++) {
