@@ -833,7 +833,7 @@ namespace EllaNex.EvvinexCharts{
 			System.Drawing.SolidBrush rectBrush;
 			System.Drawing.SolidBrush shadeBrush;
 			System.Drawing.SolidBrush MbrushShade;
-			System.Drawing.SolidBrush LeftFilling;
+			System.Drawing.SolidBrush HeaderFilling;
 
 			// The outline and text use the axis colour with the legend alpha. The fill uses the
 			// legend colour with the same alpha.
@@ -896,20 +896,20 @@ namespace EllaNex.EvvinexCharts{
 					// channel exceeds 20, so no channel can go below zero. Color.FromArgb throws
 					// for negative components.
 					if( (LegColor.R > 20) && (LegColor.G > 20) && (LegColor.B > 20) ) {
-						LeftFilling = new System.Drawing.SolidBrush( System.Drawing.Color.FromArgb(LegAlpha, LegColor.R - 20, LegColor.G - 20, LegColor.B - 20) );
+						HeaderFilling = new System.Drawing.SolidBrush( System.Drawing.Color.FromArgb(LegAlpha, LegColor.R - 20, LegColor.G - 20, LegColor.B - 20) );
 					}
 					else {
-						LeftFilling = MbrushShade;
+						HeaderFilling = MbrushShade;
 					}
 					
 					// A 23.8-pixel pie is a quarter of a circle with radius about 12. It rounds
 					// the 12 × 12 corner cell, and the 0.1 inset keeps the fill inside the outline
 					// arc.
-					g.FillPie(LeftFilling, TopRect.Left + 0.1f, TopRect.Top + 0.1f, 23.8f, 23.8f, 180, 90);
+					g.FillPie(HeaderFilling, TopRect.Left + 0.1f, TopRect.Top + 0.1f, 23.8f, 23.8f, 180, 90);
 					// Widening the fill by one pixel on each side and one pixel down closes the
 					// hairline seams between adjacent fills.
-					g.FillRectangle(LeftFilling, MRect.Left - 1f, MRect.Top, MRect.Width + 2, MRect.Height + 1);
-					g.FillPie(LeftFilling, RightRect.Left - 11.9f, RightRect.Top + 0.1f, 23.8f, 23.8f, 270, 90);
+					g.FillRectangle(HeaderFilling, MRect.Left - 1f, MRect.Top, MRect.Width + 2, MRect.Height + 1);
+					g.FillPie(HeaderFilling, RightRect.Left - 11.9f, RightRect.Top + 0.1f, 23.8f, 23.8f, 270, 90);
 					
 					g.DrawString("Legend", legBoldFont, shadeBrush, MRect, LegendHeaderFormat);
 
@@ -1045,15 +1045,15 @@ namespace EllaNex.EvvinexCharts{
 					RightRect = new System.Drawing.RectangleF(LegendPositionRect.Right - 12, LegendPositionRect.Top, 12, rectLengths);
 					
 					if( (LegColor.R > 20) && (LegColor.G > 20) && (LegColor.B > 20) ) {
-						LeftFilling = new System.Drawing.SolidBrush( System.Drawing.Color.FromArgb(LegAlpha, LegColor.R - 20, LegColor.G - 20, LegColor.B - 20) );
+						HeaderFilling = new System.Drawing.SolidBrush( System.Drawing.Color.FromArgb(LegAlpha, LegColor.R - 20, LegColor.G - 20, LegColor.B - 20) );
 					}
 					else {
-						LeftFilling = MbrushShade;
+						HeaderFilling = MbrushShade;
 					}
 
-					g.FillPie(LeftFilling, TopRect.Left + 0.1f, TopRect.Top + 0.1f, 23.8f, 23.8f, 180, 90);
-					g.FillRectangle(LeftFilling, MRect.Left - 1f, MRect.Top, MRect.Width + 2, MRect.Height + 1);
-					g.FillPie(LeftFilling, RightRect.Left - 11.9f, RightRect.Top + 0.1f, 23.8f, 23.8f, 270, 90);
+					g.FillPie(HeaderFilling, TopRect.Left + 0.1f, TopRect.Top + 0.1f, 23.8f, 23.8f, 180, 90);
+					g.FillRectangle(HeaderFilling, MRect.Left - 1f, MRect.Top, MRect.Width + 2, MRect.Height + 1);
+					g.FillPie(HeaderFilling, RightRect.Left - 11.9f, RightRect.Top + 0.1f, 23.8f, 23.8f, 270, 90);
 					
 					g.DrawString("Legend", legBoldFont, shadeBrush, MRect, LegendHeaderFormat);
 
@@ -1179,15 +1179,15 @@ namespace EllaNex.EvvinexCharts{
 					RightRect = new System.Drawing.RectangleF(LegendPositionRect.Right - 12, LegendPositionRect.Top, 12, rectLengths);
 					
 					if( (LegColor.R > 20) && (LegColor.G > 20) && (LegColor.B > 20) ) {
-						LeftFilling = new System.Drawing.SolidBrush( System.Drawing.Color.FromArgb(LegAlpha, LegColor.R - 20, LegColor.G - 20, LegColor.B - 20) );
+						HeaderFilling = new System.Drawing.SolidBrush( System.Drawing.Color.FromArgb(LegAlpha, LegColor.R - 20, LegColor.G - 20, LegColor.B - 20) );
 					}
 					else {
-						LeftFilling = MbrushShade;
+						HeaderFilling = MbrushShade;
 					}
 
-					g.FillPie(LeftFilling, TopRect.Left + 0.1f, TopRect.Top + 0.1f, 23.8f, 23.8f, 180, 90);
-					g.FillRectangle(LeftFilling, MRect.Left - 1f, MRect.Top, MRect.Width + 2, MRect.Height + 1);
-					g.FillPie(LeftFilling, RightRect.Left - 11.9f, RightRect.Top + 0.1f, 23.8f, 23.8f, 270, 90);
+					g.FillPie(HeaderFilling, TopRect.Left + 0.1f, TopRect.Top + 0.1f, 23.8f, 23.8f, 180, 90);
+					g.FillRectangle(HeaderFilling, MRect.Left - 1f, MRect.Top, MRect.Width + 2, MRect.Height + 1);
+					g.FillPie(HeaderFilling, RightRect.Left - 11.9f, RightRect.Top + 0.1f, 23.8f, 23.8f, 270, 90);
 					
 					g.DrawString("Legend", legBoldFont, shadeBrush, MRect, LegendHeaderFormat);
 
@@ -1317,15 +1317,15 @@ namespace EllaNex.EvvinexCharts{
 					RightRect = new System.Drawing.RectangleF(LegendPositionRect.Right - 12, LegendPositionRect.Top, 12, rectLengths);
 					
 					if( (LegColor.R > 20) && (LegColor.G > 20) && (LegColor.B > 20) ) {
-						LeftFilling = new System.Drawing.SolidBrush( System.Drawing.Color.FromArgb(LegAlpha, LegColor.R - 20, LegColor.G - 20, LegColor.B - 20) );
+						HeaderFilling = new System.Drawing.SolidBrush( System.Drawing.Color.FromArgb(LegAlpha, LegColor.R - 20, LegColor.G - 20, LegColor.B - 20) );
 					}
 					else {
-						LeftFilling = MbrushShade;
+						HeaderFilling = MbrushShade;
 					}
 
-					g.FillPie(LeftFilling, TopRect.Left + 0.1f, TopRect.Top + 0.1f, 23.8f, 23.8f, 180, 90);
-					g.FillRectangle(LeftFilling, MRect.Left - 1f, MRect.Top, MRect.Width + 2, MRect.Height + 1);
-					g.FillPie(LeftFilling, RightRect.Left - 11.9f, RightRect.Top + 0.1f, 23.8f, 23.8f, 270, 90);
+					g.FillPie(HeaderFilling, TopRect.Left + 0.1f, TopRect.Top + 0.1f, 23.8f, 23.8f, 180, 90);
+					g.FillRectangle(HeaderFilling, MRect.Left - 1f, MRect.Top, MRect.Width + 2, MRect.Height + 1);
+					g.FillPie(HeaderFilling, RightRect.Left - 11.9f, RightRect.Top + 0.1f, 23.8f, 23.8f, 270, 90);
 					
 					g.DrawString("Legend", legBoldFont, shadeBrush, MRect, LegendHeaderFormat);
 
@@ -1454,15 +1454,15 @@ namespace EllaNex.EvvinexCharts{
 					RightRect = new System.Drawing.RectangleF(LegendPositionRect.Right - 12, LegendPositionRect.Top, 12, rectLengths);
 					
 					if( (LegColor.R > 20) && (LegColor.G > 20) && (LegColor.B > 20) ) {
-						LeftFilling = new System.Drawing.SolidBrush( System.Drawing.Color.FromArgb(LegAlpha, LegColor.R - 20, LegColor.G - 20, LegColor.B - 20) );
+						HeaderFilling = new System.Drawing.SolidBrush( System.Drawing.Color.FromArgb(LegAlpha, LegColor.R - 20, LegColor.G - 20, LegColor.B - 20) );
 					}
 					else {
-						LeftFilling = MbrushShade;
+						HeaderFilling = MbrushShade;
 					}
 
-					g.FillPie(LeftFilling, TopRect.Left + 0.1f, TopRect.Top + 0.1f, 23.8f, 23.8f, 180, 90);
-					g.FillRectangle(LeftFilling, MRect.Left - 1f, MRect.Top, MRect.Width + 2, MRect.Height + 1);
-					g.FillPie(LeftFilling, RightRect.Left - 11.9f, RightRect.Top + 0.1f, 23.8f, 23.8f, 270, 90);
+					g.FillPie(HeaderFilling, TopRect.Left + 0.1f, TopRect.Top + 0.1f, 23.8f, 23.8f, 180, 90);
+					g.FillRectangle(HeaderFilling, MRect.Left - 1f, MRect.Top, MRect.Width + 2, MRect.Height + 1);
+					g.FillPie(HeaderFilling, RightRect.Left - 11.9f, RightRect.Top + 0.1f, 23.8f, 23.8f, 270, 90);
 					
 					g.DrawString("Legend", legBoldFont, shadeBrush, MRect, LegendHeaderFormat);
 
@@ -1593,15 +1593,15 @@ namespace EllaNex.EvvinexCharts{
 					RightRect = new System.Drawing.RectangleF(LegendPositionRect.Right - 12, LegendPositionRect.Top, 12, rectLengths);
 					
 					if( (LegColor.R > 20) && (LegColor.G > 20) && (LegColor.B > 20) ) {
-						LeftFilling = new System.Drawing.SolidBrush( System.Drawing.Color.FromArgb(LegAlpha, LegColor.R - 20, LegColor.G - 20, LegColor.B - 20) );
+						HeaderFilling = new System.Drawing.SolidBrush( System.Drawing.Color.FromArgb(LegAlpha, LegColor.R - 20, LegColor.G - 20, LegColor.B - 20) );
 					}
 					else {
-						LeftFilling = MbrushShade;
+						HeaderFilling = MbrushShade;
 					}
 
-					g.FillPie(LeftFilling, TopRect.Left + 0.1f, TopRect.Top + 0.1f, 23.8f, 23.8f, 180, 90);
-					g.FillRectangle(LeftFilling, MRect.Left - 1f, MRect.Top, MRect.Width + 2, MRect.Height + 1);
-					g.FillPie(LeftFilling, RightRect.Left - 11.9f, RightRect.Top + 0.1f, 23.8f, 23.8f, 270, 90);
+					g.FillPie(HeaderFilling, TopRect.Left + 0.1f, TopRect.Top + 0.1f, 23.8f, 23.8f, 180, 90);
+					g.FillRectangle(HeaderFilling, MRect.Left - 1f, MRect.Top, MRect.Width + 2, MRect.Height + 1);
+					g.FillPie(HeaderFilling, RightRect.Left - 11.9f, RightRect.Top + 0.1f, 23.8f, 23.8f, 270, 90);
 					
 					g.DrawString("Legend", legBoldFont, shadeBrush, MRect, LegendHeaderFormat);
 
@@ -1729,15 +1729,15 @@ namespace EllaNex.EvvinexCharts{
 					RightRect = new System.Drawing.RectangleF(LegendPositionRect.Right - 12, LegendPositionRect.Top, 12, rectLengths);
 					
 					if( (LegColor.R > 20) && (LegColor.G > 20) && (LegColor.B > 20) ) {
-						LeftFilling = new System.Drawing.SolidBrush( System.Drawing.Color.FromArgb(LegAlpha, LegColor.R - 20, LegColor.G - 20, LegColor.B - 20) );
+						HeaderFilling = new System.Drawing.SolidBrush( System.Drawing.Color.FromArgb(LegAlpha, LegColor.R - 20, LegColor.G - 20, LegColor.B - 20) );
 					}
 					else {
-						LeftFilling = MbrushShade;
+						HeaderFilling = MbrushShade;
 					}
 
-					g.FillPie(LeftFilling, TopRect.Left + 0.1f, TopRect.Top + 0.1f, 23.8f, 23.8f, 180, 90);
-					g.FillRectangle(LeftFilling, MRect.Left - 1f, MRect.Top, MRect.Width + 2, MRect.Height + 1);
-					g.FillPie(LeftFilling, RightRect.Left - 11.9f, RightRect.Top + 0.1f, 23.8f, 23.8f, 270, 90);
+					g.FillPie(HeaderFilling, TopRect.Left + 0.1f, TopRect.Top + 0.1f, 23.8f, 23.8f, 180, 90);
+					g.FillRectangle(HeaderFilling, MRect.Left - 1f, MRect.Top, MRect.Width + 2, MRect.Height + 1);
+					g.FillPie(HeaderFilling, RightRect.Left - 11.9f, RightRect.Top + 0.1f, 23.8f, 23.8f, 270, 90);
 					
 					g.DrawString("Legend", legBoldFont, shadeBrush, MRect, LegendHeaderFormat);
 
@@ -1864,15 +1864,15 @@ namespace EllaNex.EvvinexCharts{
 					RightRect = new System.Drawing.RectangleF(LegendPositionRect.Right - 12, LegendPositionRect.Top, 12, rectLengths);
 					
 					if( (LegColor.R > 20) && (LegColor.G > 20) && (LegColor.B > 20) ) {
-						LeftFilling = new System.Drawing.SolidBrush( System.Drawing.Color.FromArgb(LegAlpha, LegColor.R - 20, LegColor.G - 20, LegColor.B - 20) );
+						HeaderFilling = new System.Drawing.SolidBrush( System.Drawing.Color.FromArgb(LegAlpha, LegColor.R - 20, LegColor.G - 20, LegColor.B - 20) );
 					}
 					else {
-						LeftFilling = MbrushShade;
+						HeaderFilling = MbrushShade;
 					}
 
-					g.FillPie(LeftFilling, TopRect.Left + 0.1f, TopRect.Top + 0.1f, 23.8f, 23.8f, 180, 90);
-					g.FillRectangle(LeftFilling, MRect.Left - 1f, MRect.Top, MRect.Width + 2, MRect.Height + 1);
-					g.FillPie(LeftFilling, RightRect.Left - 11.9f, RightRect.Top + 0.1f, 23.8f, 23.8f, 270, 90);
+					g.FillPie(HeaderFilling, TopRect.Left + 0.1f, TopRect.Top + 0.1f, 23.8f, 23.8f, 180, 90);
+					g.FillRectangle(HeaderFilling, MRect.Left - 1f, MRect.Top, MRect.Width + 2, MRect.Height + 1);
+					g.FillPie(HeaderFilling, RightRect.Left - 11.9f, RightRect.Top + 0.1f, 23.8f, 23.8f, 270, 90);
 					
 					g.DrawString("Legend", legBoldFont, shadeBrush, MRect, LegendHeaderFormat);
 
