@@ -27,7 +27,7 @@ namespace EllaNex.EvvinexCharts{
 		}
 	}
 
-	// Callers pass 0 and (TickMark)1 for the same kind of channel; both draw the default dot.
+	// Callers pass Undefined and Outside for the same kind of channel; both draw the default dot.
 	public enum TickMark {
 		Undefined = 0,
 		Outside = 1,

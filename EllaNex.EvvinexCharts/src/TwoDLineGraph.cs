@@ -231,7 +231,8 @@ namespace EllaNex.EvvinexCharts{
 			series.Scaling_Type = scale_type;
 
 			// Types 2 and 3 read MaxYDraw/MinYDraw, and type 3 also reads the true extrema. All of
-			// these must already be set by Autoscale and AddSeries before this call.
+			// these must already be set (the drawn range by the caller or Autoscale, the true
+			// extrema by AddSeries) before this call.
 			switch ( scale_type ){
 					
 				case 0: // offset
@@ -849,7 +850,8 @@ namespace EllaNex.EvvinexCharts{
 			LegendHeaderFormat.LineAlignment = System.Drawing.StringAlignment.Center;
 			
 			float legendwidth;
-			// Every case below repeats one layout; only the anchor and the fit check differ.
+			// Every case below repeats one layout; only the anchor, the fit check and, in SE, the
+			// font size differ.
 			// GraphExtent.Y is the top edge of the plot and GraphOrigin.Y the bottom edge.
 			switch(LegPosition) {
 				case LegendPosition.North:
@@ -1573,7 +1575,7 @@ namespace EllaNex.EvvinexCharts{
 						LegendPositionRect.Height = 12 * (YS + 2);
 					}
 					// Bottom-anchored placements give up if the box would rise above the top of
-					// the plot. The grow step below runs after the top is fixed, so it extends the
+					// the plot. The grow step above runs after the top is fixed, so it extends the
 					// box downward.
 					if(LegendPositionRect.Top < GraphExtent.Y) {
 						return;
