@@ -314,8 +314,6 @@ namespace evdeRel
 			int axis;
 			int result;
 			string keystring;
-			string s="," + ". ";
-			char[] delimiterChars = s.ToCharArray();
 
 			// The 1000 ms floor is applied on every tick, so a shorter interval set elsewhere only
 			// lasts until the first tick.
@@ -653,7 +651,6 @@ namespace evdeRel
 			listView1.ForeColor=Color.LightSlateGray;
 			if(status==0)
 				return;
-			int length=this.Text.Length;
 			this.Text=m_parent.GetIniString("StopString","MONITOR");
 			Monitortimer.Stop();
 			status=0;

@@ -318,7 +318,6 @@ namespace evdeRel
 			int para;
 			int axis;
 			string str;
-			char[] liquid={',','.',' '};
 			// The interval is floored to 1000 ms on every tick. This also restores the normal rate
 			// after a 500 ms retry.
 			if (intervall < 1000)
@@ -622,7 +621,6 @@ namespace evdeRel
 			// The list turns grey even when monitoring is already stopped.
 			this.listView1.ForeColor= System.Drawing.Color.LightSlateGray;
 			if(status == 0)return;
-			int x = this.Text.Length;
 		
 			this.Text = m_parent.GetIniString("StopString","MONITOR");
 			this.Monitortimer.Stop();
