@@ -361,11 +361,11 @@ namespace evdeRel
 			// Only the first six of the twelve slots in parfeld and axisfeld are written.
 			parfeld[0]=parameter;
 			axisfeld[0]=axis;
-			meters[0].NeedleVal=(int)value;
+			meters[0].NeedleVal=value;
 		    meters[0].Text=m_parent.GetIniParamS("MONITOR_Channel1")+" "+axis.ToString();
 			keystring=m_parent.GetIniParamS("MONITOR_Channel1");
-			meters[0].ValueMax=(int)m_parent.GetIniParamI("MONITOR_MAX_Channel1");
-			meters[0].ValueMin=(int)m_parent.GetIniParamI("MONITOR_MIN_Channel1");
+			meters[0].ValueMax=m_parent.GetIniParamI("MONITOR_MAX_Channel1");
+			meters[0].ValueMin=m_parent.GetIniParamI("MONITOR_MIN_Channel1");
 			tmpItem=new System.Windows.Forms.ListViewItem(keystring);
 			switch(axis)
 			{
@@ -392,10 +392,10 @@ namespace evdeRel
 			result=m_parent.MonitorGet((char)parameter,ref value,(char)axis,'\0');
 			parfeld[1]=parameter;
 			axisfeld[1]=axis;
-			meters[1].NeedleVal=(int)value;
+			meters[1].NeedleVal=value;
 		    meters[1].Text=keystring+" "+axis.ToString();
-			meters[1].ValueMax=(int)m_parent.GetIniParamI("MONITOR_MAX_Channel2");
-			meters[1].ValueMin=(int)m_parent.GetIniParamI("MONITOR_MIN_Channel2");
+			meters[1].ValueMax=m_parent.GetIniParamI("MONITOR_MAX_Channel2");
+			meters[1].ValueMin=m_parent.GetIniParamI("MONITOR_MIN_Channel2");
 			tmpItem=new System.Windows.Forms.ListViewItem(keystring);
 			switch(axis)
 			{
@@ -421,10 +421,10 @@ namespace evdeRel
 			result=m_parent.MonitorGet((char)parameter,ref value,(char)axis,'\0');
 			parfeld[2]=parameter;
 			axisfeld[2]=axis;
-			meters[2].NeedleVal=(int)value;
+			meters[2].NeedleVal=value;
 		    meters[2].Text=keystring+" "+axis.ToString();
-			meters[2].ValueMax=(int)m_parent.GetIniParamI("MONITOR_MAX_Channel3");
-			meters[2].ValueMin=(int)m_parent.GetIniParamI("MONITOR_MIN_Channel3");
+			meters[2].ValueMax=m_parent.GetIniParamI("MONITOR_MAX_Channel3");
+			meters[2].ValueMin=m_parent.GetIniParamI("MONITOR_MIN_Channel3");
 			tmpItem=new System.Windows.Forms.ListViewItem(keystring);
 			switch(axis)
 			{
@@ -450,10 +450,10 @@ namespace evdeRel
 			result=m_parent.MonitorGet((char)parameter,ref value,(char)axis,'\0');
 			parfeld[3]=parameter;
 			axisfeld[3]=axis;
-			meters[3].NeedleVal=(int)value;
+			meters[3].NeedleVal=value;
 		    meters[3].Text=keystring+" "+axis.ToString();
-			meters[3].ValueMax=(int)m_parent.GetIniParamI("MONITOR_MAX_Channel4");
-			meters[3].ValueMin=(int)m_parent.GetIniParamI("MONITOR_MIN_Channel4");
+			meters[3].ValueMax=m_parent.GetIniParamI("MONITOR_MAX_Channel4");
+			meters[3].ValueMin=m_parent.GetIniParamI("MONITOR_MIN_Channel4");
 			tmpItem=new System.Windows.Forms.ListViewItem(keystring);
 			switch(axis)
 			{
@@ -478,10 +478,10 @@ namespace evdeRel
 			result=m_parent.MonitorGet((char)parameter,ref value,(char)axis,'\0');
 			parfeld[4]=parameter;
 			axisfeld[4]=axis;
-			meters[4].NeedleVal=(int)value;
+			meters[4].NeedleVal=value;
 		    meters[4].Text=keystring+" "+axis.ToString();
-			meters[4].ValueMax=(int)m_parent.GetIniParamI("MONITOR_MAX_Channel5");
-			meters[4].ValueMin=(int)m_parent.GetIniParamI("MONITOR_MIN_Channel5");
+			meters[4].ValueMax=m_parent.GetIniParamI("MONITOR_MAX_Channel5");
+			meters[4].ValueMin=m_parent.GetIniParamI("MONITOR_MIN_Channel5");
 			tmpItem=new System.Windows.Forms.ListViewItem(keystring);
 			switch(axis)
 			{
@@ -507,10 +507,10 @@ namespace evdeRel
 			result=m_parent.MonitorGet((char)parameter,ref value,(char)axis,'\0');
 			parfeld[5]=parameter;
 			axisfeld[5]=axis;
-			meters[5].NeedleVal=(int)value;
+			meters[5].NeedleVal=value;
 		    meters[5].Text=keystring+" "+axis.ToString();
-			meters[5].ValueMax=(int)m_parent.GetIniParamI("MONITOR_MAX_Channel6");
-			meters[5].ValueMin=(int)m_parent.GetIniParamI("MONITOR_MIN_Channel6");
+			meters[5].ValueMax=m_parent.GetIniParamI("MONITOR_MAX_Channel6");
+			meters[5].ValueMin=m_parent.GetIniParamI("MONITOR_MIN_Channel6");
 			tmpItem=new System.Windows.Forms.ListViewItem(keystring);
 			switch(axis)
 			{

@@ -74,7 +74,7 @@ namespace evdeRel
 				ChartSettings.SetValue(MonitoringSettings_min[i], m_parent.GetIniParamI("MONITOR_MIN_" + key));
 				ChartSettings.SetValue(MonitoringSettings_max[i], m_parent.GetIniParamI("MONITOR_MAX_" + key));
 			}
-			MonitoringSettings_type.SelectedIndex = (int) Math.Max(0, Math.Min(2, m_parent.GetIniParamI("MONITOR_Type_setting")));
+			MonitoringSettings_type.SelectedIndex = Math.Max(0, Math.Min(2, m_parent.GetIniParamI("MONITOR_Type_setting")));
 			ChartSettings.SetValue(MonitoringSettings_update, m_parent.GetIniParamI("MONITOR_Update"));
 		}
 
