@@ -3,6 +3,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using basMeterControl;
+using driveLibUart;
 namespace evdeRel
 {
 	/// <summary>
@@ -334,7 +335,7 @@ namespace evdeRel
 			// A return of -1234567 skips the whole refresh, so the list keeps the previous values.
 			// The next tick resets Interval to intervall, so this is one retry after 500 ms before
 			// the normal rate comes back.
-			if(result==-1234567)
+			if(result==(int) SDOReturnValue.SDO_IGNORED)
 			{
 				// The parent raises stopthemonitor to ask for a stop; it is cleared here so the
 				// request is handled once.

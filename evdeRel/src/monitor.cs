@@ -2,6 +2,7 @@ using System.Drawing;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
+using driveLibUart;
 
 namespace evdeRel
 {
@@ -346,7 +347,7 @@ namespace evdeRel
 				// parent's stopthemonitor flag is 1, monitoring also stops and the flag is
 				// cleared.
 				int t = m_parent.MonitorGet((char)para,ref x, (char)axis, '\0');
-				if(t==-1234567)
+				if(t==(int) SDOReturnValue.SDO_IGNORED)
 				{
 					if(m_parent.stopthemonitor == 1)
 					{
