@@ -148,18 +148,18 @@ namespace evdeRel
 		private void LoadPosition()
 		{
 			string s=Name;
-			float x;
+			float y;
 			// Position and size are applied only when the stored x or width is above 0, so a
 			// window at x 0 reopens at its default place.
 			if(m_parent.GetIniParamI(s+"_POSITION")>0)
 			{
-			  x=m_parent.GetIniParamF(s+"_POSITION");
-			  Location= new System.Drawing.Point(m_parent.GetIniParamI(s+"_POSITION"),(int)x);
+			  y=m_parent.GetIniParamF(s+"_POSITION");
+			  Location= new System.Drawing.Point(m_parent.GetIniParamI(s+"_POSITION"),(int)y);
 			}
 			if(m_parent.GetIniParamI(s+"_SIZE")>0)
 			{
-			  x=m_parent.GetIniParamF(s+"_SIZE");
-			  Size=new System.Drawing.Size(m_parent.GetIniParamI(s+"_SIZE"),(int)x);
+			  y=m_parent.GetIniParamF(s+"_SIZE");
+			  Size=new System.Drawing.Size(m_parent.GetIniParamI(s+"_SIZE"),(int)y);
 			}
 			// Column widths are read without a check and used when the next tick rebuilds the
 			// columns.

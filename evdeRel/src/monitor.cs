@@ -315,7 +315,7 @@ namespace evdeRel
 		/// </summary>
 		private void Monitortimer_Tick(object sender, System.EventArgs e)
 		{
-			int x;
+			int value;
 			int para;
 			int axis;
 			string str;
@@ -337,7 +337,7 @@ namespace evdeRel
 			{
 	
 			
-				x=0;
+				value=0;
 			
 				axis=m_parent.GetIniParamI("MONITOR_Channel1");
 				str=m_parent.GetIniParamS("MONITOR_Channel1");
@@ -346,8 +346,8 @@ namespace evdeRel
 				// gauges keep their last contents, and the next tick comes after 500 ms. If the
 				// parent's stopthemonitor flag is 1, monitoring also stops and the flag is
 				// cleared.
-				int t = m_parent.MonitorGet((char)para,ref x, (char)axis, '\0');
-				if(t==(int) SDOReturnValue.SDO_IGNORED)
+				int result = m_parent.MonitorGet((char)para,ref value, (char)axis, '\0');
+				if(result==(int) SDOReturnValue.SDO_IGNORED)
 				{
 					if(m_parent.stopthemonitor == 1)
 					{
@@ -371,7 +371,7 @@ namespace evdeRel
 				listView1.Columns.Add(str,column4_size,HorizontalAlignment.Right);
 				parfeld[0]=para;
 				axisfeld[0]=axis;
-				this.meters[0].NeedleVal = x;
+				this.meters[0].NeedleVal = value;
 				// The gauge caption is the configured parameter name followed by the axis number.
 				this.meters[0].Text = m_parent.GetIniParamS("MONITOR_Channel1") +" "+ axis;
 				this.meters[0].ValueMax = m_parent.GetIniParamI("MONITOR_MAX_Channel1");
@@ -386,20 +386,20 @@ namespace evdeRel
 					case 2:	tmpItem.SubItems.Add(m_parent.m_axis2_string);break;
 					case 3:	tmpItem.SubItems.Add(m_parent.m_axis3_string);break;
 				}
-				if(status == 1 && (t == 0))				tmpItem.SubItems.Add(x.ToString());
+				if(status == 1 && (result == 0))				tmpItem.SubItems.Add(value.ToString());
 				else						tmpItem.SubItems.Add("-");
 				tmpItem.SubItems.Add(m_parent.GetParaMeterUnit(para));
 				listView1.Items.Add(tmpItem);
 				
 
-				x=0;
+				value=0;
 				str=m_parent.GetIniParamS("MONITOR_Channel2");
 				axis=m_parent.GetIniParamI("MONITOR_Channel2");
 				para = m_parent.GetParamNumber(str);
-				t = m_parent.MonitorGet((char)para,ref x,(char)axis, '\0');
+				result = m_parent.MonitorGet((char)para,ref value,(char)axis, '\0');
 				parfeld[1]=para;
 				axisfeld[1]=axis;
-				this.meters[1].NeedleVal = x;
+				this.meters[1].NeedleVal = value;
 				this.meters[1].Text = str +" "+ axis;
 				this.meters[1].ValueMax = m_parent.GetIniParamI("MONITOR_MAX_Channel2");
 				this.meters[1].ValueMin = m_parent.GetIniParamI("MONITOR_MIN_Channel2");
@@ -411,20 +411,20 @@ namespace evdeRel
 					case 3:	tmpItem.SubItems.Add(m_parent.m_axis3_string);break;
 				}
 
-				if(status == 1 && (t== 0))				tmpItem.SubItems.Add(x.ToString());
+				if(status == 1 && (result== 0))				tmpItem.SubItems.Add(value.ToString());
 				else						tmpItem.SubItems.Add("-");
 				tmpItem.SubItems.Add(m_parent.GetParaMeterUnit(para));
 				listView1.Items.Add(tmpItem);
 
 
-				x=0;
+				value=0;
 				str=m_parent.GetIniParamS("MONITOR_Channel3");
 				axis=m_parent.GetIniParamI("MONITOR_Channel3");
 				para = m_parent.GetParamNumber(str);
-				t = m_parent.MonitorGet((char)para,ref x,(char)axis, '\0');
+				result = m_parent.MonitorGet((char)para,ref value,(char)axis, '\0');
 				parfeld[2]=para;
 				axisfeld[2]=axis;
-				this.meters[2].NeedleVal = x;
+				this.meters[2].NeedleVal = value;
 				this.meters[2].Text = str +" "+ axis;
 				this.meters[2].ValueMax = m_parent.GetIniParamI("MONITOR_MAX_Channel3");
 				this.meters[2].ValueMin = m_parent.GetIniParamI("MONITOR_MIN_Channel3");
@@ -436,20 +436,20 @@ namespace evdeRel
 					case 3:	tmpItem.SubItems.Add(m_parent.m_axis3_string);break;
 				}
 
-				if(status == 1 && (t== 0))				tmpItem.SubItems.Add(x.ToString());
+				if(status == 1 && (result== 0))				tmpItem.SubItems.Add(value.ToString());
 				else						tmpItem.SubItems.Add("-");
 				tmpItem.SubItems.Add(m_parent.GetParaMeterUnit(para));
 				listView1.Items.Add(tmpItem);
 
 
-				x=0;
+				value=0;
 				str=m_parent.GetIniParamS("MONITOR_Channel4");
 				axis=m_parent.GetIniParamI("MONITOR_Channel4");
 				para = m_parent.GetParamNumber(str);
-				t = m_parent.MonitorGet((char)para,ref x,(char)axis, '\0');
+				result = m_parent.MonitorGet((char)para,ref value,(char)axis, '\0');
 				parfeld[3]=para;
 				axisfeld[3]=axis;
-				this.meters[3].NeedleVal = x;
+				this.meters[3].NeedleVal = value;
 				this.meters[3].Text = str +" "+ axis;
 				this.meters[3].ValueMax = m_parent.GetIniParamI("MONITOR_MAX_Channel4");
 				this.meters[3].ValueMin = m_parent.GetIniParamI("MONITOR_MIN_Channel4");
@@ -460,20 +460,20 @@ namespace evdeRel
 					case 2:	tmpItem.SubItems.Add(m_parent.m_axis2_string);break;
 					case 3:	tmpItem.SubItems.Add(m_parent.m_axis3_string);break;
 				}
-				if(status == 1 && (t== 0))				tmpItem.SubItems.Add(x.ToString());
+				if(status == 1 && (result== 0))				tmpItem.SubItems.Add(value.ToString());
 				else						tmpItem.SubItems.Add("-");
 				tmpItem.SubItems.Add(m_parent.GetParaMeterUnit(para));
 				listView1.Items.Add(tmpItem);
 
 				
-				x=0;
+				value=0;
 				str=m_parent.GetIniParamS("MONITOR_Channel5");
 				axis=m_parent.GetIniParamI("MONITOR_Channel5");
 				para = m_parent.GetParamNumber(str);
-				t =m_parent.MonitorGet((char)para,ref x,(char)axis, '\0');
+				result =m_parent.MonitorGet((char)para,ref value,(char)axis, '\0');
 				parfeld[4]=para;
 				axisfeld[4]=axis;
-				this.meters[4].NeedleVal = x;
+				this.meters[4].NeedleVal = value;
 				this.meters[4].Text = str +" "+ axis;
 				this.meters[4].ValueMax = m_parent.GetIniParamI("MONITOR_MAX_Channel5");
 				this.meters[4].ValueMin = m_parent.GetIniParamI("MONITOR_MIN_Channel5");
@@ -484,21 +484,21 @@ namespace evdeRel
 					case 2:	tmpItem.SubItems.Add(m_parent.m_axis2_string);break;
 					case 3:	tmpItem.SubItems.Add(m_parent.m_axis3_string);break;
 				}
-				if(status == 1 && (t==0))				tmpItem.SubItems.Add(x.ToString());
+				if(status == 1 && (result==0))				tmpItem.SubItems.Add(value.ToString());
 				else						tmpItem.SubItems.Add("-");
 				tmpItem.SubItems.Add(m_parent.GetParaMeterUnit(para));
 				listView1.Items.Add(tmpItem);
 		
 				
-				x=0;
+				value=0;
 			
 				axis=m_parent.GetIniParamI("MONITOR_Channel6");
 				str=m_parent.GetIniParamS("MONITOR_Channel6");
 				para = m_parent.GetParamNumber(str);
-				t =m_parent.MonitorGet((char)para,ref x, (char)axis, '\0');
+				result =m_parent.MonitorGet((char)para,ref value, (char)axis, '\0');
 				parfeld[5]=para;
 				axisfeld[5]=axis;
-				this.meters[5].NeedleVal = x;
+				this.meters[5].NeedleVal = value;
 				this.meters[5].Text = str +" "+ axis;
 				this.meters[5].ValueMax = m_parent.GetIniParamI("MONITOR_MAX_Channel6");
 				this.meters[5].ValueMin = m_parent.GetIniParamI("MONITOR_MIN_Channel6");
@@ -509,7 +509,7 @@ namespace evdeRel
 					case 2:	tmpItem.SubItems.Add(m_parent.m_axis2_string);break;
 					case 3:	tmpItem.SubItems.Add(m_parent.m_axis3_string);break;
 				}
-				if(status == 1 && (t == 0 ) )				tmpItem.SubItems.Add(x.ToString());
+				if(status == 1 && (result == 0 ) )				tmpItem.SubItems.Add(value.ToString());
 				else						tmpItem.SubItems.Add("-");
 				tmpItem.SubItems.Add(m_parent.GetParaMeterUnit(para));
 				listView1.Items.Add(tmpItem);
