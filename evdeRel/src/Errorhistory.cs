@@ -351,14 +351,10 @@ namespace evdeRel
 			// every tick with the widths last read from the headers.
 			listView1.Clear();
 			listView1.View=View.Details;
-			keystring=m_parent.GetIniString("COLUMN1","MONITOR");
-			listView1.Columns.Add(keystring,column1_size,HorizontalAlignment.Left);
-			keystring=m_parent.GetIniString("COLUMN2","MONITOR");
-			listView1.Columns.Add(keystring,column2_size,HorizontalAlignment.Right);
-			keystring=m_parent.GetIniString("COLUMN3","MONITOR");
-			listView1.Columns.Add(keystring,column3_size,HorizontalAlignment.Right);
-			keystring=m_parent.GetIniString("COLUMN4","MONITOR");
-			listView1.Columns.Add(keystring,column4_size,HorizontalAlignment.Right);
+			listView1.Columns.Add(m_parent.GetIniString("COLUMN1","MONITOR"),column1_size,HorizontalAlignment.Left);
+			listView1.Columns.Add(m_parent.GetIniString("COLUMN2","MONITOR"),column2_size,HorizontalAlignment.Right);
+			listView1.Columns.Add(m_parent.GetIniString("COLUMN3","MONITOR"),column3_size,HorizontalAlignment.Right);
+			listView1.Columns.Add(m_parent.GetIniString("COLUMN4","MONITOR"),column4_size,HorizontalAlignment.Right);
 			// Only the first six of the twelve slots in parfeld and axisfeld are written.
 			parfeld[0]=parameter;
 			axisfeld[0]=axis;

@@ -361,14 +361,10 @@ namespace evdeRel
 				// again each tick with the stored widths.
 				listView1.Clear();
 				listView1.View=System.Windows.Forms.View.Details;
-				str=m_parent.GetIniString("COLUMN1","MONITOR");
-				listView1.Columns.Add(str,column1_size,HorizontalAlignment.Left);
-				str=m_parent.GetIniString("COLUMN2","MONITOR");
-				listView1.Columns.Add(str,column2_size,HorizontalAlignment.Right);
-				str=m_parent.GetIniString("COLUMN3","MONITOR");
-				listView1.Columns.Add(str,column3_size,HorizontalAlignment.Right);
-				str=m_parent.GetIniString("COLUMN4","MONITOR");
-				listView1.Columns.Add(str,column4_size,HorizontalAlignment.Right);
+				listView1.Columns.Add(m_parent.GetIniString("COLUMN1","MONITOR"),column1_size,HorizontalAlignment.Left);
+				listView1.Columns.Add(m_parent.GetIniString("COLUMN2","MONITOR"),column2_size,HorizontalAlignment.Right);
+				listView1.Columns.Add(m_parent.GetIniString("COLUMN3","MONITOR"),column3_size,HorizontalAlignment.Right);
+				listView1.Columns.Add(m_parent.GetIniString("COLUMN4","MONITOR"),column4_size,HorizontalAlignment.Right);
 				parfeld[0]=para;
 				axisfeld[0]=axis;
 				this.meters[0].NeedleVal = value;
@@ -376,8 +372,7 @@ namespace evdeRel
 				this.meters[0].Text = m_parent.GetIniParamS("MONITOR_Channel1") +" "+ axis;
 				this.meters[0].ValueMax = m_parent.GetIniParamI("MONITOR_MAX_Channel1");
 				this.meters[0].ValueMin = m_parent.GetIniParamI("MONITOR_MIN_Channel1");
-				str=m_parent.GetIniParamS("MONITOR_Channel1");
-				tmpItem = new System.Windows.Forms.ListViewItem(str);
+				tmpItem = new System.Windows.Forms.ListViewItem(m_parent.GetIniParamS("MONITOR_Channel1"));
 				// For an axis outside 1 to 3 no axis sub-item is added, so the value and unit land
 				// one column further left.
 				switch(axis)
