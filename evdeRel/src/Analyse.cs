@@ -2115,7 +2115,7 @@ void MyContextMenuBuilder( ZedGraphControl sender, ContextMenuStrip menu, System
 				myPane.Fill                =   new ZedGraph.Fill( this.BackColor);
 				if(channel_name !=  null)
 				{
-					this.lineChart1.AddSeries(channel_name,Color.Blue,1.5f, false,true,0, y1_axes);
+					this.lineChart1.AddSeries(channel_name,Color.Blue,1.5f, false,true,EllaNex.EvvinexCharts.TickMark.Undefined, y1_axes);
 					// Curves are added in channel order, so a missing channel shifts the later
 					// ones to lower CurveList positions.
 					ZedGraph.LineItem myCurve = myPane.AddCurve(channel_name,
@@ -2126,7 +2126,7 @@ void MyContextMenuBuilder( ZedGraphControl sender, ContextMenuStrip menu, System
 				}
 				if(channel2_name !=  null)
 				{
-					this.lineChart1.AddSeries(channel2_name,Color.Red,1.55f,true,true,(EllaNex.EvvinexCharts.TickMark)1,y2_axes);
+					this.lineChart1.AddSeries(channel2_name,Color.Red,1.55f,true,true,EllaNex.EvvinexCharts.TickMark.Outside,y2_axes);
 					ZedGraph.LineItem myCurve2 = myPane.AddCurve(channel2_name,
 						list2, Color.Green,ZedGraph.SymbolType.Circle);
 					myCurve2.Symbol.Size = this.m_parent.chart_point_size;
@@ -2138,7 +2138,7 @@ void MyContextMenuBuilder( ZedGraphControl sender, ContextMenuStrip menu, System
 
 				if(channel3_name !=  null)
 				{
-					this.lineChart1.AddSeries(channel3_name,Color.Green,1.55f,true,true,0,y3_axes);
+					this.lineChart1.AddSeries(channel3_name,Color.Green,1.55f,true,true,EllaNex.EvvinexCharts.TickMark.Undefined,y3_axes);
 					ZedGraph.LineItem myCurve3 = myPane.AddCurve(channel3_name,
 						list3, Color.Blue,ZedGraph.SymbolType.Circle);
 					myCurve3.Symbol.Size = this.m_parent.chart_point_size;
