@@ -127,14 +127,11 @@ namespace evdeRel
 void MyContextMenuBuilder( ZedGraphControl sender, ContextMenuStrip menu, System.Drawing.Point mousePt, ZedGraphControl.ContextMenuObjectState objState )
 {
 	int count;
-	int mark = 0;
 		
 	// Any exception ends the loop silently, and the menu keeps the translations made so far.
 	try
 	{
-	    mark = menu.Items.Count;
-
-      for ( count = mark-1; count >= 0; count-- )
+      for ( count = menu.Items.Count-1; count >= 0; count-- )
       {
         System.Windows.Forms.ToolStripItem item = menu.Items[ count ];
         // change the language of the context menu
@@ -1044,10 +1041,8 @@ void MyContextMenuBuilder( ZedGraphControl sender, ContextMenuStrip menu, System
 
 			item.IniParameterName                 =   name + "CHANNEL1_SETTINGS";
 			item.Groupe                           =   "INTERFACE";
-			int tmp1                              =   this.chart_comboBox1.SelectedIndex;
-			int tmp2                              =   this.comboBox1.SelectedIndex;
-			item.ValueI                           =   tmp1;
-			item.ValueF                           =   tmp2;
+			item.ValueI                           =   this.chart_comboBox1.SelectedIndex;
+			item.ValueF                           =   this.comboBox1.SelectedIndex;
 			if(item.RowState == System.Data.DataRowState.Detached)
 				this.m_parent.IniDataSet.element1.Addelement1Row(item);
 
@@ -1061,10 +1056,8 @@ void MyContextMenuBuilder( ZedGraphControl sender, ContextMenuStrip menu, System
 
 			item.IniParameterName                 =   name + "CHANNEL2_SETTINGS";
 			item.Groupe                           =   "INTERFACE";
-			tmp1                                  =   this.chart_comboBox2.SelectedIndex;
-			tmp2                                  =   this.comboBox2.SelectedIndex;
-			item.ValueI                           =   tmp1;
-			item.ValueF                           =   tmp2;
+			item.ValueI                           =   this.chart_comboBox2.SelectedIndex;
+			item.ValueF                           =   this.comboBox2.SelectedIndex;
 			if(item.RowState == System.Data.DataRowState.Detached)
 				this.m_parent.IniDataSet.element1.Addelement1Row(item);
 
@@ -1078,10 +1071,8 @@ void MyContextMenuBuilder( ZedGraphControl sender, ContextMenuStrip menu, System
 
 			item.IniParameterName                 =   name + "CHANNEL3_SETTINGS";
 			item.Groupe                           =   "INTERFACE";
-			tmp1                                  =   this.chart_comboBox3.SelectedIndex;
-			tmp2                                  =   this.comboBox3.SelectedIndex;
-			item.ValueI                           =   tmp1;
-			item.ValueF                           =   tmp2;
+			item.ValueI                           =   this.chart_comboBox3.SelectedIndex;
+			item.ValueF                           =   this.comboBox3.SelectedIndex;
 			if(item.RowState == System.Data.DataRowState.Detached)
 				this.m_parent.IniDataSet.element1.Addelement1Row(item);
 
@@ -1094,21 +1085,18 @@ void MyContextMenuBuilder( ZedGraphControl sender, ContextMenuStrip menu, System
 		{
 			string name;
 			name    = Name;
-			float y;
             		
 			// Position is restored only when the stored X is positive, and size only when the
 			// stored width is positive.
 			if(this.m_parent.GetIniParamI(name + "_POSITION") > 0)
 			{
 
-				y       = m_parent.GetIniParamF(name + "_POSITION");
-				Location    = new System.Drawing.Point(this.m_parent.GetIniParamI(name + "_POSITION"),(int)y);
+				Location    = new System.Drawing.Point(this.m_parent.GetIniParamI(name + "_POSITION"),(int)m_parent.GetIniParamF(name + "_POSITION"));
 			}
 			if(this.m_parent.GetIniParamI(name + "_SIZE") > 0)
 			{
 
-				y       = m_parent.GetIniParamF(name + "_SIZE");
-				Size    = new System.Drawing.Size(this.m_parent.GetIniParamI(name + "_SIZE"),(int)y);
+				Size    = new System.Drawing.Size(this.m_parent.GetIniParamI(name + "_SIZE"),(int)m_parent.GetIniParamF(name + "_SIZE"));
 			}
 
 			string tmp;
@@ -1201,7 +1189,6 @@ void MyContextMenuBuilder( ZedGraphControl sender, ContextMenuStrip menu, System
 		/// </summary>
 		public void lineChart2Refresh()
 		{
-			ZedGraph.GraphPane myPane = this.lineChart2.GraphPane;
 			this.lineChart2.AxisChange();
 			this.lineChart2.Update();
 			this.lineChart2.Refresh();
@@ -1402,8 +1389,6 @@ void MyContextMenuBuilder( ZedGraphControl sender, ContextMenuStrip menu, System
 		}
 		private void toolBar1_ButtonClick(object sender, System.Windows.Forms.ToolBarButtonClickEventArgs e)
 		{
-			ZedGraph.GraphPane myPane = this.lineChart2.GraphPane;
-
             // While Chart_wait_trigger is enabled a capture is pending, and every button except
             // stop is ignored.
             if(e.Button == this.start)
@@ -1884,18 +1869,13 @@ void MyContextMenuBuilder( ZedGraphControl sender, ContextMenuStrip menu, System
 
 		private void Chart_menuItem5_Click(object sender, System.EventArgs e)
 		{
-			string path;
-			path  =  "tmp.xml";
-
 			 chart_saveFileDialog1.Filter = "xml files (*.xml)|*.xml|txt files (*.txt)|*.txt|All files (*.*)|*.*";
 			 chart_saveFileDialog1.FilterIndex = 1 ;
 			chart_saveFileDialog1.AddExtension = true;
 			if(chart_saveFileDialog1.ShowDialog() == DialogResult.Cancel) 
 				return;
 
-			path    =  chart_saveFileDialog1.FileName;
-    
-			SaveChart(sender,path);
+			SaveChart(sender,chart_saveFileDialog1.FileName);
 		}
 
 
@@ -2188,18 +2168,13 @@ void MyContextMenuBuilder( ZedGraphControl sender, ContextMenuStrip menu, System
 		}
 		private void Chart_menuItem4_Click(object sender, System.EventArgs e)
 		{
-			string path;
-			path  =  "tmp.xml";
-
 			 chart_openFileDialog1.Filter = "xml files (*.xml)|*.xml|txt files (*.txt)|*.txt|All files (*.*)|*.*";
 			 chart_openFileDialog1.FilterIndex = 1 ;
 			chart_openFileDialog1.AddExtension = true;
 			if(chart_openFileDialog1.ShowDialog() == DialogResult.Cancel) 
 				return;
 
-			path    =  chart_openFileDialog1.FileName;
-
-			LoadChart(sender,path);
+			LoadChart(sender,chart_openFileDialog1.FileName);
 
 
 		}
@@ -2237,18 +2212,13 @@ void MyContextMenuBuilder( ZedGraphControl sender, ContextMenuStrip menu, System
 		}
 		private void menuItem1_Click(object sender, System.EventArgs e)
 		{
-			string path;
-			path  =  "tmp.xml";
-
 			 chart_saveFileDialog1.Filter = "xml files (*.xml)|*.xml|txt files (*.txt)|*.txt|All files (*.*)|*.*";
 			 chart_saveFileDialog1.FilterIndex = 1 ;
 			chart_saveFileDialog1.AddExtension = true;
 			if(chart_saveFileDialog1.ShowDialog() == DialogResult.Cancel) 
 				return;
 
-			path    =  chart_saveFileDialog1.FileName;
-
-			ExportChart(sender,path);
+			ExportChart(sender,chart_saveFileDialog1.FileName);
 		}
 		#endregion charts
 		private void Analyse_Closing(object sender, System.ComponentModel.CancelEventArgs e)
@@ -2270,20 +2240,14 @@ void MyContextMenuBuilder( ZedGraphControl sender, ContextMenuStrip menu, System
 
         private void button1_Click(object sender, System.EventArgs e)
         {
-			ZedGraph.GraphPane myPane = this.lineChart2.GraphPane;
 			// Undoes every zoom and pan step recorded on the pane.
-			this.lineChart2.ZoomOutAll(myPane);
+			this.lineChart2.ZoomOutAll(this.lineChart2.GraphPane);
 
          
         }
 
         private void chart_comboBox1_DropDown(object sender, System.EventArgs e)
         {
-        
-        int tmp;
-
-			tmp             =   this.chart_comboBox1.SelectedIndex;
-			int selstart    =   this.chart_comboBox1.SelectionStart;
 		}
 	}
 }
