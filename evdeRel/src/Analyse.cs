@@ -1746,13 +1746,8 @@ void MyContextMenuBuilder( ZedGraphControl sender, ContextMenuStrip menu, System
 
 		#endregion ZedGraph
 		#region charts
-		private void SaveChart(object sender, string str)
+		private void SaveChart(object sender, string path)
 		{
-			string path;
-			path  =  "tmp.xml";
-
-			path  =  str;
-
 			int chart_points;		// index of the last data point
 			chart_points    =  this.lineChart1.GetnDataPoints() - 1;
 
@@ -1882,8 +1877,6 @@ void MyContextMenuBuilder( ZedGraphControl sender, ContextMenuStrip menu, System
 		private void LoadChart(object sender, string str)
 		{
 			string path;
-			path  =  "tmp.xml";
-    
 			path  =  str;
 			{
 				string channel_name = null;
@@ -2179,13 +2172,8 @@ void MyContextMenuBuilder( ZedGraphControl sender, ContextMenuStrip menu, System
 
 		}
 
-		private void ExportChart(object sender, string str)
+		private void ExportChart(object sender, string path)
 		{
-			string path;
-			path  =  "tmp.xml";
-
-			path  =  str;
-
 			int chart_points;		// index of the last data point
 			chart_points    =  this.lineChart1.GetnDataPoints() - 1;
 
