@@ -965,10 +965,10 @@ void MyContextMenuBuilder( ZedGraphControl sender, ContextMenuStrip menu, System
 			this.Resize += new System.EventHandler(this.Analyse_Resize);
 			this.Closing += new System.ComponentModel.CancelEventHandler(this.Analyse_Closing);
 			this.Load += new System.EventHandler(this.Analyse_Load);
-			this.LocationChanged += new System.EventHandler(this.MainFormChanged);
-			this.Closed += new System.EventHandler(this.Close);
-			this.Activated += new System.EventHandler(this.Analyse_Enter);
-			this.Paint += new System.Windows.Forms.PaintEventHandler(this.Form1_Paint);
+			this.LocationChanged += new System.EventHandler(this.Analyse_LocationChanged);
+			this.Closed += new System.EventHandler(this.Analyse_Closed);
+			this.Activated += new System.EventHandler(this.Analyse_Activated);
+			this.Paint += new System.Windows.Forms.PaintEventHandler(this.Analyse_Paint);
 			this.panel1.ResumeLayout(false);
 			this.ResumeLayout(false);
 
@@ -1140,7 +1140,7 @@ void MyContextMenuBuilder( ZedGraphControl sender, ContextMenuStrip menu, System
 
 
 		}
-		private void Close(object sender, System.EventArgs e)
+		private void Analyse_Closed(object sender, System.EventArgs e)
 		{
 			// Clears the parent's reference to this window once it has closed.
 			this.m_parent.MultiView   =   null;
@@ -1163,11 +1163,11 @@ void MyContextMenuBuilder( ZedGraphControl sender, ContextMenuStrip menu, System
 			this.lineChart1.Size        =   new System.Drawing.Size(this.ClientSize.Width/2, this.ClientSize.Height);
 			this.Invalidate(true);
 		}
-		private void MainFormChanged(object sender, System.EventArgs e)
+		private void Analyse_LocationChanged(object sender, System.EventArgs e)
 		{
 			this.lineChart1.Refresh();
 		}
-		private void Form1_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
+		private void Analyse_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
 		{
 			this.lineChart1.Refresh();
 		}
@@ -1178,7 +1178,7 @@ void MyContextMenuBuilder( ZedGraphControl sender, ContextMenuStrip menu, System
 		{
             this.m_parent.Focus();
 		}
-		private void Analyse_Enter(object sender, System.EventArgs e)
+		private void Analyse_Activated(object sender, System.EventArgs e)
 		{
 			this.lineChart1.Refresh();
 		}
