@@ -1752,8 +1752,8 @@ void MyContextMenuBuilder( ZedGraphControl sender, ContextMenuStrip menu, System
 			chart_points    =  this.lineChart1.GetnDataPoints() - 1;
 
 			int i,j;
-			int chart_defs1,pra_num;
-			string str1;
+			int axis,pra_num;
+			string para_name;
 			float tmpf;
 
 
@@ -1828,14 +1828,14 @@ void MyContextMenuBuilder( ZedGraphControl sender, ContextMenuStrip menu, System
 			int n = 0;
 			for(i = 1; i <= 3; i++)    // channel number
 			{
-				chart_defs1         =   m_parent.GetIniParamI("CHARTChannel" + i.ToString());
-				str1                =   m_parent.GetIniParamSS("CHARTChannel" + i.ToString());
+				axis                =   m_parent.GetIniParamI("CHARTChannel" + i.ToString());
+				para_name           =   m_parent.GetIniParamSS("CHARTChannel" + i.ToString());
 
 				// Channels configured as "_OFF" write no rows and are absent on the next load.
-				if(str1.StartsWith("_OFF"))
+				if(para_name.StartsWith("_OFF"))
 					continue;	// skip
 				else
-					pra_num             =   m_parent.GetParamNumber(str1);
+					pra_num             =   m_parent.GetParamNumber(para_name);
 				{
 					curve               =   lineChart2.GraphPane.CurveList[n++];
 
@@ -1845,7 +1845,7 @@ void MyContextMenuBuilder( ZedGraphControl sender, ContextMenuStrip menu, System
 					for(j = 0;j <= chart_points; j++)
 					{
 						hPE                 =   chartxml.ParaEntry.NewParaEntryRow();
-						hPE.Axis            =   chart_defs1;
+						hPE.Axis            =   axis;
 						hPE.Channel         =   i;
 						hPE.Index           =   j;
 						hPE.PraNumber       =   pra_num;
@@ -2179,23 +2179,23 @@ void MyContextMenuBuilder( ZedGraphControl sender, ContextMenuStrip menu, System
 
 			int i;
 
-			evdeRel.XML_files.export  chartxml_options  = new evdeRel.XML_files.export();
+			evdeRel.XML_files.export  chartxml  = new evdeRel.XML_files.export();
 
 
 			// Same inclusive bound as SaveChart: chart_points + 1 rows, read from lineChart1
 			// series 0..2.
 			for(i = 0; i <= chart_points; i++)
 			{
-				evdeRel.XML_files.export.excel_elRow hFE  = chartxml_options.excel_el.Newexcel_elRow();
-				hFE.x     =   this.lineChart1.GetXData(i);
-				hFE.channel1 = this.lineChart1.GetYData(0,i);
-				hFE.channel2 = this.lineChart1.GetYData(1,i);
-				hFE.channel3 = this.lineChart1.GetYData(2,i);
-				chartxml_options.excel_el.Addexcel_elRow(hFE);
+				evdeRel.XML_files.export.excel_elRow excel_row  = chartxml.excel_el.Newexcel_elRow();
+				excel_row.x     =   this.lineChart1.GetXData(i);
+				excel_row.channel1 = this.lineChart1.GetYData(0,i);
+				excel_row.channel2 = this.lineChart1.GetYData(1,i);
+				excel_row.channel3 = this.lineChart1.GetYData(2,i);
+				chartxml.excel_el.Addexcel_elRow(excel_row);
 			}
 
 
-			chartxml_options.WriteXml(path);
+			chartxml.WriteXml(path);
 
 		}
 		private void menuItem1_Click(object sender, System.EventArgs e)
