@@ -1241,9 +1241,9 @@ void MyContextMenuBuilder( ZedGraphControl sender, ContextMenuStrip menu, System
 		}
 		/// <summary>
 		/// Lets ZedGraph fit the axis to the data, then replaces the result with round limits from
-		/// range. When data crosses zero the limits are symmetric with five major steps. Otherwise
-		/// Min is 0 with ten steps. Example: auto limits -37..12 become -50..50 with step 10. Auto
-		/// limits 3..37 become 0..50 with step 5.
+		/// range. When the fitted Min is below zero the limits are symmetric about zero with five
+		/// major steps on each side. Otherwise Min is 0 with ten steps. Example: auto limits -37..12
+		/// become -50..50 with step 10. Auto limits 3..37 become 0..50 with step 5.
 		/// </summary>
 		public void ChartAutoscaleAxis(ZedGraph.Scale sc)
 		{
@@ -1919,7 +1919,7 @@ void MyContextMenuBuilder( ZedGraphControl sender, ContextMenuStrip menu, System
 				// Example: time_base 3 gives 2^3 * 62.5 / 1000 = 0.5. From 10 upward the exponent
 				// is shifted by one, so time_base 10 gives 2^11 * 62.5 / 1000 = 128, and
 				// time_scale is stored as 11.
-				double resolution;              // measurement values per chart point
+				double resolution;              // milliseconds per measurement value
 				if(time_base >= 10)
 				{
 					resolution                     =   (1 << (time_base+ 1)) * 62.5/1000;
