@@ -55,7 +55,7 @@ namespace evdeRel
             int downsample = GetIniParamI("CHART_Preview_downsample");
             // ChartGetnPoints maps a time-base index to a buffer length, for example index 7 gives
             // 500 points.
-            int nPoints = ChartGetnPoints((int)GetIniParamI("CHART_Time_base"));
+            int nPoints = ChartGetnPoints(GetIniParamI("CHART_Time_base"));
             byte[] ch = new byte[3];
             int channel;
             channel = GetIniParamI("CHARTChannel1");
@@ -89,12 +89,12 @@ namespace evdeRel
             // 1000 = 0.5, while index 10 uses 1 << 11 and gives 128.
             if (Timebase >= 10)
             {
-                tscale = ((1 << (int)(Timebase + 1)) * 62.5) / 1000.0;
+                tscale = ((1 << (Timebase + 1)) * 62.5) / 1000.0;
                 MultiView.lineChart1.time_scale = (Timebase + 1);
             }
             else
             {
-                tscale = ((1 << (int)Timebase) * 62.5) / 1000.0;
+                tscale = ((1 << Timebase) * 62.5) / 1000.0;
                 MultiView.lineChart1.time_scale = Timebase;
             }
 
@@ -518,16 +518,16 @@ public float[] ChartGenerateXAxis(ref double[] x, double time_base, int timeinde
             Timebase = GetIniParamI("CHART_Time_base");
             if (Timebase >= 10)
             {
-                tscale = ((1 << (int)(Timebase + 1)) * 62.5) / 1000.0;
+                tscale = ((1 << (Timebase + 1)) * 62.5) / 1000.0;
                 MultiView.lineChart1.time_scale = (Timebase + 1);
             }
             else
             {
-                tscale = ((1 << (int)Timebase) * 62.5) / 1000.0;
+                tscale = ((1 << Timebase) * 62.5) / 1000.0;
                 MultiView.lineChart1.time_scale = Timebase;
             }
             trig_point = GetIniParamI("CHART_Triger_point");
-            nPoints = ChartGetnPoints((int)GetIniParamI("CHART_Time_base"));	// Retrun number of points per time base(this number is a DSAPIC limitation) USER!
+            nPoints = ChartGetnPoints(GetIniParamI("CHART_Time_base"));	// Retrun number of points per time base(this number is a DSAPIC limitation) USER!
             MultiView.lineChart1.time_offset = trig_point;
 
             progressBar1.Maximum = nPoints;
