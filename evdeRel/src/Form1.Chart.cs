@@ -47,24 +47,18 @@ namespace evdeRel
 
             eventLock = 1;
             
-            string msg= GetIniString("WAIT_TRIGGER", "CHART",3);
-            statusBarPanel1.Text = msg;
+            statusBarPanel1.Text = GetIniString("WAIT_TRIGGER", "CHART",3);
             menuItem21_Click(sender, null);
 
-            iFast = GetIniParamI("CHART_AUTO_PREVIEW");
             int downsample = GetIniParamI("CHART_Preview_downsample");
             // ChartGetnPoints maps a time-base index to a buffer length, for example index 7 gives
             // 500 points.
             int nPoints = ChartGetnPoints(GetIniParamI("CHART_Time_base"));
             byte[] ch = new byte[3];
-            int channel;
-            channel = GetIniParamI("CHARTChannel1");
             // Only the low 8 bits of each channel setting reach the drive.
-            ch[0] = (byte)(channel);
-            channel = GetIniParamI("CHARTChannel2");
-            ch[1] = (byte)(channel);
-            channel = GetIniParamI("CHARTChannel3"); 
-            ch[2] = (byte)(channel);
+            ch[0] = (byte)GetIniParamI("CHARTChannel1");
+            ch[1] = (byte)GetIniParamI("CHARTChannel2");
+            ch[2] = (byte)GetIniParamI("CHARTChannel3");
             
             // Integer division, so downsample must be at least 1. For example, 500 points with
             // downsample 3 gives 166.
@@ -231,9 +225,7 @@ namespace evdeRel
             // read but not plotted.
             if (!p.StartsWith("_OFF"))
             {
-                ch_unit = p;
-                int reg_num = GetParamNumber(p);
-                ch_unit = GetParaMeterUnit(reg_num);
+                ch_unit = GetParaMeterUnit(GetParamNumber(p));
                 string axis_string;
                 // The channel's numeric setting picks the axis-name prefix. Any value outside 1 to
                 // 3 gives no prefix.
@@ -502,19 +494,14 @@ public float[] ChartGenerateXAxis(ref double[] x, double time_base, int timeinde
 
             menuItem21_Click(sender, null);
 
-            string msg = GetIniString("WAIT_TRIGGER", "CHART", 3);
-            statusBarPanel1.Text = msg;
+            statusBarPanel1.Text = GetIniString("WAIT_TRIGGER", "CHART", 3);
 
             sd.Write(249, 0x0000, 1, 0); //STOP CHART!!
 
             byte[] ch = new byte[3];
-            int channel;
-            channel = GetIniParamI("CHARTChannel1");
-            ch[0] = (byte)(channel);
-            channel = GetIniParamI("CHARTChannel2");
-            ch[1] = (byte)(channel);
-            channel = GetIniParamI("CHARTChannel3");
-            ch[2] = (byte)(channel);
+            ch[0] = (byte)GetIniParamI("CHARTChannel1");
+            ch[1] = (byte)GetIniParamI("CHARTChannel2");
+            ch[2] = (byte)GetIniParamI("CHARTChannel3");
             Timebase = GetIniParamI("CHART_Time_base");
             if (Timebase >= 10)
             {
