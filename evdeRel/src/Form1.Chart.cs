@@ -146,41 +146,41 @@ namespace evdeRel
 
             // Setup the 2nd axis on the 2nd display
             LineItem myCurve;
-            GraphPane PMBus = MultiView.lineChart2.GraphPane;
+            GraphPane pane = MultiView.lineChart2.GraphPane;
 
             // Curves and axes are cleared and rebuilt on every run, so repeated previews do not
             // stack up axes.
-            PMBus.CurveList.Clear();
-            PMBus.YAxisList.Clear();
-            PMBus.Y2AxisList.Clear();
+            pane.CurveList.Clear();
+            pane.YAxisList.Clear();
+            pane.Y2AxisList.Clear();
 
             // Setup the X Axis
-            PMBus.XAxis.MajorGrid.IsVisible = true;
-            PMBus.XAxis.Title.Text = GetIniString("Time_Axis_label",  "CHART");
-            PMBus.XAxis.Scale.Min = axis[0];
-            PMBus.XAxis.Scale.Max = axis[axis.Length - 1];
+            pane.XAxis.MajorGrid.IsVisible = true;
+            pane.XAxis.Title.Text = GetIniString("Time_Axis_label",  "CHART");
+            pane.XAxis.Scale.Min = axis[0];
+            pane.XAxis.Scale.Max = axis[axis.Length - 1];
             // This needs at least two grid values. A missing or empty scale file yields ten zeros,
             // which makes the step 0.
-            PMBus.XAxis.Scale.MajorStep = axis[1] - axis[0];
+            pane.XAxis.Scale.MajorStep = axis[1] - axis[0];
 
             // Setup the left hand Y axis
             YAxis yAxis1 = new YAxis("Axis 1");
-            // After the clear, this axis is YAxisList[0], which is what PMBus.YAxis returns below.
-            PMBus.YAxisList.Add(yAxis1);
+            // After the clear, this axis is YAxisList[0], which is what pane.YAxis returns below.
+            pane.YAxisList.Add(yAxis1);
 
-            PMBus.YAxis.MajorTic.IsOpposite = false;
-            PMBus.YAxis.MinorTic.IsOpposite = false;
-            PMBus.YAxis.MajorGrid.IsZeroLine = false;
-            PMBus.YAxis.MajorGrid.IsVisible = true;
-            PMBus.YAxis.Scale.Align = AlignP.Inside;
-            PMBus.YAxis.Title.Text = "Axis 1";
-            PMBus.YAxis.Title.IsVisible = true;
+            pane.YAxis.MajorTic.IsOpposite = false;
+            pane.YAxis.MinorTic.IsOpposite = false;
+            pane.YAxis.MajorGrid.IsZeroLine = false;
+            pane.YAxis.MajorGrid.IsVisible = true;
+            pane.YAxis.Scale.Align = AlignP.Inside;
+            pane.YAxis.Title.Text = "Axis 1";
+            pane.YAxis.Title.IsVisible = true;
 
             // Setup the 2nd Y2 axis
             Y2Axis tempAxis = new Y2Axis("Axis 2");
             // Curves choose Y2 axes by position in Y2AxisList: index 0 is this axis and index 1 is
             // tempAxis3.
-            PMBus.Y2AxisList.Add(tempAxis);
+            pane.Y2AxisList.Add(tempAxis);
 
             tempAxis.MajorTic.IsInside = false;
             tempAxis.MinorTic.IsInside = false;
@@ -194,7 +194,7 @@ namespace evdeRel
 
             // Setup the 3rd Y2 axis
             Y2Axis tempAxis3 = new Y2Axis("Axis 3");
-            PMBus.Y2AxisList.Add(tempAxis3);
+            pane.Y2AxisList.Add(tempAxis3);
 
             tempAxis3.MajorTic.IsInside = false;
             tempAxis3.MinorTic.IsInside = false;
@@ -207,9 +207,9 @@ namespace evdeRel
             tempAxis3.IsVisible = true;
 
             //Set Background
-            PMBus.Chart.Fill = new Fill(MultiView.BackColor);
+            pane.Chart.Fill = new Fill(MultiView.BackColor);
             MultiView.lineChart2.MasterPane.Fill = new Fill(MultiView.BackColor);
-            PMBus.Fill = new Fill(MultiView.BackColor);
+            pane.Fill = new Fill(MultiView.BackColor);
 
             MultiView.lineChart1.RemoveSeries();
             MultiView.lineChart1.SetXValues(xtemp);
@@ -238,10 +238,10 @@ namespace evdeRel
                 }
 
                 MultiView.lineChart1.AddSeries(axis_string + " " + p + "[" + ch_unit + "]", System.Drawing.Color.Blue, 1.55f, true, true, TickMark.Undefined, ytemp2);
-                myCurve = PMBus.AddCurve(axis_string + " " + p, listSet1, Color.Red, SymbolType.Circle);
+                myCurve = pane.AddCurve(axis_string + " " + p, listSet1, Color.Red, SymbolType.Circle);
                 myCurve.Symbol.Size = chart_point_size;
                 myCurve.Symbol.Fill = new Fill(Color.Red);
-                PMBus.YAxis.Title.Text = axis_string + " " + p + "[" + ch_unit + "]";
+                pane.YAxis.Title.Text = axis_string + " " + p + "[" + ch_unit + "]";
             }
             p = GetIniParamSS("CHARTChannel2");
             ch_num = GetIniParamI("CHARTChannel2");
@@ -257,7 +257,7 @@ namespace evdeRel
                     default: axis_string = ""; break;
                 }
                 MultiView.lineChart1.AddSeries(axis_string + " " + p + "[" + ch_unit + "]", System.Drawing.Color.Red, 1.55f, true, true, TickMark.Outside, ytemp1);
-                myCurve = PMBus.AddCurve(axis_string + " " + p, listSet2, Color.Green, SymbolType.Circle);
+                myCurve = pane.AddCurve(axis_string + " " + p, listSet2, Color.Green, SymbolType.Circle);
                 myCurve.Symbol.Size = chart_point_size;
                 myCurve.Symbol.Fill = new Fill(Color.Green);
                 tempAxis.Title.Text = axis_string + " " + p + "[" + ch_unit + "]";
@@ -280,7 +280,7 @@ namespace evdeRel
                     default: axis_string = ""; break;
                 }
                 MultiView.lineChart1.AddSeries(axis_string + " " + p + "[" + ch_unit + "]", System.Drawing.Color.Green, 1.55f, true, true, TickMark.Undefined, ytemp3);
-                myCurve = PMBus.AddCurve(axis_string + " " + p, listSet3, Color.Blue, SymbolType.Circle);
+                myCurve = pane.AddCurve(axis_string + " " + p, listSet3, Color.Blue, SymbolType.Circle);
                 myCurve.Symbol.Size = chart_point_size;
                 myCurve.Symbol.Fill = new Fill(Color.Blue);
                 tempAxis3.Title.Text = axis_string + " " + p + "[" + ch_unit + "]";
@@ -569,36 +569,36 @@ public float[] ChartGenerateXAxis(ref double[] x, double time_base, int timeinde
 
             // Setup the 2nd axis on the 2nd display
             LineItem myCurve;
-            GraphPane PMBus = MultiView.lineChart2.GraphPane;
+            GraphPane pane = MultiView.lineChart2.GraphPane;
 
-            PMBus.CurveList.Clear();
+            pane.CurveList.Clear();
             // Clearing all axis lists before adding new ones keeps exactly one Y axis and two Y2
             // axes per refresh.
-            PMBus.YAxisList.Clear();
-            PMBus.Y2AxisList.Clear();
+            pane.YAxisList.Clear();
+            pane.Y2AxisList.Clear();
 
             // Setup the X Axis
-            PMBus.XAxis.MajorGrid.IsVisible = true;
-            PMBus.XAxis.Title.Text = GetIniString("Time_Axis_label",  "CHART");
-            PMBus.XAxis.Scale.Min = axis[0];
-            PMBus.XAxis.Scale.Max = axis[axis.Length - 1];
-            PMBus.XAxis.Scale.MajorStep = axis[1] - axis[0];
+            pane.XAxis.MajorGrid.IsVisible = true;
+            pane.XAxis.Title.Text = GetIniString("Time_Axis_label",  "CHART");
+            pane.XAxis.Scale.Min = axis[0];
+            pane.XAxis.Scale.Max = axis[axis.Length - 1];
+            pane.XAxis.Scale.MajorStep = axis[1] - axis[0];
 
             // Setup the left hand Y axis
             YAxis yAxis1 = new YAxis("Axis 1");
-            PMBus.YAxisList.Add(yAxis1);
+            pane.YAxisList.Add(yAxis1);
 
-            PMBus.YAxis.MajorTic.IsOpposite = false;
-            PMBus.YAxis.MinorTic.IsOpposite = false;
-            PMBus.YAxis.MajorGrid.IsZeroLine = false;
-            PMBus.YAxis.Scale.Align = AlignP.Inside;
-            PMBus.YAxis.MajorGrid.IsVisible = true;
-            PMBus.YAxis.Title.Text = "Axis 1";
-            PMBus.YAxis.Title.IsVisible = true;
+            pane.YAxis.MajorTic.IsOpposite = false;
+            pane.YAxis.MinorTic.IsOpposite = false;
+            pane.YAxis.MajorGrid.IsZeroLine = false;
+            pane.YAxis.Scale.Align = AlignP.Inside;
+            pane.YAxis.MajorGrid.IsVisible = true;
+            pane.YAxis.Title.Text = "Axis 1";
+            pane.YAxis.Title.IsVisible = true;
 
             // Setup the 2nd Y2 axis
             Y2Axis tempAxis = new Y2Axis("Axis 2");
-            PMBus.Y2AxisList.Add(tempAxis);
+            pane.Y2AxisList.Add(tempAxis);
 
             tempAxis.MajorTic.IsInside = false;
             tempAxis.MinorTic.IsInside = false;
@@ -612,7 +612,7 @@ public float[] ChartGenerateXAxis(ref double[] x, double time_base, int timeinde
 
             // Setup the 3rd Y2 axis
             Y2Axis tempAxis3 = new Y2Axis("Axis 3");
-            PMBus.Y2AxisList.Add(tempAxis3);
+            pane.Y2AxisList.Add(tempAxis3);
 
             tempAxis3.MajorTic.IsInside = false;
             tempAxis3.MinorTic.IsInside = false;
@@ -625,9 +625,9 @@ public float[] ChartGenerateXAxis(ref double[] x, double time_base, int timeinde
             tempAxis3.IsVisible = true;
 
             //Set Background
-            PMBus.Chart.Fill = new Fill(MultiView.BackColor);
+            pane.Chart.Fill = new Fill(MultiView.BackColor);
             MultiView.lineChart2.MasterPane.Fill = new Fill(MultiView.BackColor);
-            PMBus.Fill = new Fill(MultiView.BackColor);
+            pane.Fill = new Fill(MultiView.BackColor);
 
             MultiView.lineChart1.RemoveSeries();
             MultiView.lineChart1.SetXValues(xtemp);
@@ -652,10 +652,10 @@ public float[] ChartGenerateXAxis(ref double[] x, double time_base, int timeinde
                     case 3: axis_string = m_axis3_string; break;
                     default: axis_string = ""; break; 
                 }
-                myCurve = PMBus.AddCurve(axis_string + " " + p, listSet1, Color.Red, SymbolType.Circle);
+                myCurve = pane.AddCurve(axis_string + " " + p, listSet1, Color.Red, SymbolType.Circle);
                 myCurve.Symbol.Size = chart_point_size;
                 myCurve.Symbol.Fill = new Fill(Color.Red);
-                PMBus.YAxis.Title.Text = axis_string + " " + p + "[" + ch_unit + "]";
+                pane.YAxis.Title.Text = axis_string + " " + p + "[" + ch_unit + "]";
             }
             p = GetIniParamSS("CHARTChannel2");
             ch_num = GetIniParamI("CHARTChannel2");
@@ -671,7 +671,7 @@ public float[] ChartGenerateXAxis(ref double[] x, double time_base, int timeinde
                     default: axis_string = ""; break; 
                 }
                 MultiView.lineChart1.AddSeries(axis_string + " " + p + "[" + ch_unit + "]", System.Drawing.Color.Red, 1.55f, true, true, TickMark.Outside, ytemp1);
-                myCurve = PMBus.AddCurve(axis_string + " " +  p, listSet2, Color.Green, SymbolType.Circle);
+                myCurve = pane.AddCurve(axis_string + " " +  p, listSet2, Color.Green, SymbolType.Circle);
                 myCurve.Symbol.Size = chart_point_size;
                 myCurve.Symbol.Fill = new Fill(Color.Green);
                 tempAxis.Title.Text = axis_string + " " + p + "[" + ch_unit +"]";
@@ -692,7 +692,7 @@ public float[] ChartGenerateXAxis(ref double[] x, double time_base, int timeinde
                     default: axis_string = ""; break; 
                 }
                 MultiView.lineChart1.AddSeries(axis_string + " " + p + "[" + ch_unit + "]", System.Drawing.Color.Green, 1.55f, true, true, TickMark.Undefined, ytemp3);
-                myCurve = PMBus.AddCurve(axis_string + " " + p, listSet3, Color.Blue, SymbolType.Circle);
+                myCurve = pane.AddCurve(axis_string + " " + p, listSet3, Color.Blue, SymbolType.Circle);
                 myCurve.Symbol.Size = chart_point_size;
                 myCurve.Symbol.Fill = new Fill(Color.Blue);
                 tempAxis3.Title.Text = axis_string + " " + p + "[" + ch_unit + "]";
