@@ -6,6 +6,7 @@ using System.IO.Ports;
 
 using evdeRel;
 using rpaulo;
+using driveLibUart;
 
 namespace evdeRel
 {
@@ -36,7 +37,7 @@ namespace evdeRel
 
             // Neither flashing nor checksum compare makes sense without a live drive, so the
             // handler stops before opening the file.
-            if (sd.status != 1 || IsOffline == 1)
+            if (sd.status != (int)DriveStatus.REPLY_CONNECTED || IsOffline == 1)
             {
                 msgBoxMessage = GetIniString("PLEASE_CONNECT_DRIVE", "MSGBOX");
                 string caption = GetIniString("FIRMWARE_MSGBOX", "MSGBOX", 0);
@@ -811,7 +812,7 @@ namespace evdeRel
 						if (request_critical_section > 1)
 							eventLock = 0;
 
-						if (Edit_mode == 0 && request_parameter_refresh == 1)
+						if (Edit_mode == (int) EditMode.NORMAL && request_parameter_refresh == 1)
 							treeView1_AfterSelect(sender, null);
 					}
 				}
@@ -837,7 +838,7 @@ namespace evdeRel
 						if (request_critical_section > 1)
 							eventLock = 0;
 
-						if (Edit_mode == 0 && request_parameter_refresh == 1)
+						if (Edit_mode == (int) EditMode.NORMAL && request_parameter_refresh == 1)
 							treeView1_AfterSelect(sender, null);
 					}
 				}
@@ -921,7 +922,7 @@ namespace evdeRel
 							eventLock = 0;
 
 						drive_enable2.ImageIndex = 16;
-						if (Edit_mode == 0 && request_parameter_refresh == 1)
+						if (Edit_mode == (int) EditMode.NORMAL && request_parameter_refresh == 1)
 							treeView1_AfterSelect(sender, null);
 					}
 				}
@@ -947,7 +948,7 @@ namespace evdeRel
 						if (request_critical_section > 1)
 							eventLock = 0;
 
-						if (Edit_mode == 0 && request_parameter_refresh == 1)
+						if (Edit_mode == (int) EditMode.NORMAL && request_parameter_refresh == 1)
 							treeView1_AfterSelect(sender, null);
 					}
 				}
@@ -1025,7 +1026,7 @@ namespace evdeRel
 						if (request_critical_section > 1)
 							eventLock = 0;
 
-						if (Edit_mode == 0 && request_parameter_refresh == 1)
+						if (Edit_mode == (int) EditMode.NORMAL && request_parameter_refresh == 1)
 							treeView1_AfterSelect(sender, null);
 					}
 				}
@@ -1051,7 +1052,7 @@ namespace evdeRel
 						if (request_critical_section > 1)
 							eventLock = 0;
 
-						if (Edit_mode == 0 && request_parameter_refresh == 1)
+						if (Edit_mode == (int) EditMode.NORMAL && request_parameter_refresh == 1)
 							treeView1_AfterSelect(sender, null);
 					}
 				}
@@ -1121,7 +1122,7 @@ namespace evdeRel
 					if (request_critical_section > 1)
 						eventLock = 0;
 
-					if (Edit_mode == 0 && request_parameter_refresh == 1)
+					if (Edit_mode == (int) EditMode.NORMAL && request_parameter_refresh == 1)
 						treeView1_AfterSelect(sender, null);
 				}
 			}
@@ -1143,7 +1144,7 @@ namespace evdeRel
 					if (request_critical_section > 1)
 						eventLock = 0;
 
-					if (Edit_mode == 0 && request_parameter_refresh == 1)
+					if (Edit_mode == (int) EditMode.NORMAL && request_parameter_refresh == 1)
 						treeView1_AfterSelect(sender, null);
 				}
 			}
@@ -1194,7 +1195,7 @@ namespace evdeRel
 					if (request_critical_section > 1)
 						eventLock = 0;
 
-					if (Edit_mode == 0 && request_parameter_refresh == 1)
+					if (Edit_mode == (int) EditMode.NORMAL && request_parameter_refresh == 1)
 						treeView1_AfterSelect(sender, null);
 				}
 			}
@@ -1216,7 +1217,7 @@ namespace evdeRel
 					if (request_critical_section > 1)
 						eventLock = 0;
 
-					if (Edit_mode == 0 && request_parameter_refresh == 1)
+					if (Edit_mode == (int) EditMode.NORMAL && request_parameter_refresh == 1)
 						treeView1_AfterSelect(sender, null);
 				}
 			}
