@@ -727,7 +727,6 @@ namespace evdeRel
 
 		private void splitter1_SplitterMoved(object sender, System.Windows.Forms.SplitterEventArgs e)
 		{
-			int a2;
 			int ret;
 
 			// The status bar width follows the tree view width minus the holder's left padding,
@@ -749,9 +748,6 @@ namespace evdeRel
 				toolBarManager.GetHolder(progressBar1).DockPadding.Left;
 			toolBarManager.GetHolder(statusBar1).Width = ret +
 				toolBarManager.GetHolder(statusBar1).DockPadding.Left;
-
-
-			a2 = (Width - treeView1.Width) / 3;
 		}
 
 		/// <summary>
@@ -792,8 +788,6 @@ namespace evdeRel
 						ret /= 1000;
 						ret *= -1;
 						ret &= 15;
-						string a;
-						a = GetIniString("SDO_ERROR", ret);
 
 						// The button is reset to its previous state so it shows what the drive
 						// actually has.
