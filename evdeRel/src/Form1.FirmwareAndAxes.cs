@@ -20,13 +20,13 @@ namespace evdeRel
         private void FirmwareToolbar_ButtonClick(Object sender, System.Windows.Forms.ToolBarButtonClickEventArgs e)
         {
             DialogResult res;
-            string hex_line, max_line, msgBoxMessage;
+            string hex_line, start_prefix, msgBoxMessage;
 
             StreamReader hex_file;
 
             // 255 matches no case in the switches below; the first-line check replaces it with the
             // image kind (0 boot, 1 main, 2 sst boot, 3 sst main, 10 serial number).
-            int isBlockError = 255;
+            int blockKind = 255;
             
             
             // A second click while a flash or compare is running is dropped here.
@@ -88,9 +88,9 @@ namespace evdeRel
                 {
                     // A first record with this prefix marks a serial-number file, which is block
                     // kind 10 and is erased with "ERASE BLOCKFE" later.
-                    max_line = ":02000004000E";
-                    isBlockError = 10;
-                    if (hex_line.StartsWith(max_line))
+                    start_prefix = ":02000004000E";
+                    blockKind = 10;
+                    if (hex_line.StartsWith(start_prefix))
                     {
                         res = MessageBox.Show("Seriennummer schreiben..", caption2,
                             MessageBoxButtons.OKCancel, MessageBoxIcon.Information,
@@ -104,11 +104,11 @@ namespace evdeRel
                     }
                     else
                     {
-                        max_line = GetIniParamS("HEX_BOOT_START");
+                        start_prefix = GetIniParamS("HEX_BOOT_START");
                         // The same ini key supplies both the prefix string and the block kind
                         // number, so the two must stay consistent in the ini file.
-                        isBlockError = GetIniParamI("HEX_BOOT_START");
-                        if (hex_line.StartsWith(max_line))
+                        blockKind = GetIniParamI("HEX_BOOT_START");
+                        if (hex_line.StartsWith(start_prefix))
                         {
                             msgBoxMessage = GetIniString("FIRMWARE_INFO", "MSGBOX", 0);
                             res = MessageBox.Show(msgBoxMessage, caption2,
@@ -123,9 +123,9 @@ namespace evdeRel
                         }
                         else
                         {
-                            max_line = GetIniParamS("HEX_MAIN_START");
-                            isBlockError = GetIniParamI("HEX_MAIN_START");
-                            if (hex_line.StartsWith(max_line))
+                            start_prefix = GetIniParamS("HEX_MAIN_START");
+                            blockKind = GetIniParamI("HEX_MAIN_START");
+                            if (hex_line.StartsWith(start_prefix))
                             {
                                 msgBoxMessage = GetIniString("FIRMWARE_INFO", "MSGBOX", 1);
                                 res = MessageBox.Show(msgBoxMessage, caption2,
@@ -142,9 +142,9 @@ namespace evdeRel
                             {
                                 // SST images are told apart by the first two lines, so the next
                                 // line is read here and counted in act_line as well.
-                                max_line = GetIniParamS("HEX_BOOT_SST_START");
-                                isBlockError = GetIniParamI("HEX_BOOT_SST_START");
-                                if (hex_line.StartsWith(max_line))
+                                start_prefix = GetIniParamS("HEX_BOOT_SST_START");
+                                blockKind = GetIniParamI("HEX_BOOT_SST_START");
+                                if (hex_line.StartsWith(start_prefix))
                                 {
                                     act_line++;
                                     string temp_line = hex_file.ReadLine();
@@ -153,7 +153,7 @@ namespace evdeRel
                                     // (null), so it is not an SST boot image.
                                     if (temp_line != null && temp_line.StartsWith(GetIniParamS("HEX_BOOT_SST_2START")))
                                     {
-                                        isBlockError = GetIniParamI("HEX_BOOT_SST_2START");
+                                        blockKind = GetIniParamI("HEX_BOOT_SST_2START");
                                         msgBoxMessage = GetIniString("FIRMWARE_INFO", "MSGBOX", 2);
                                         res = MessageBox.Show(msgBoxMessage, caption2,
                                             MessageBoxButtons.OKCancel, MessageBoxIcon.Information,
@@ -173,16 +173,16 @@ namespace evdeRel
                                 // Reached both when the first line is not an SST boot start and
                                 // when it is but the second line does not match; a consumed second
                                 // line is not checked again.
-                                max_line = GetIniParamS("HEX_MAIN_SST_START");
-                                isBlockError = GetIniParamI("HEX_MAIN_SST_START");
-                                if (hex_line.StartsWith(max_line))
+                                start_prefix = GetIniParamS("HEX_MAIN_SST_START");
+                                blockKind = GetIniParamI("HEX_MAIN_SST_START");
+                                if (hex_line.StartsWith(start_prefix))
                                 {
                                     act_line++;
                                     string temp_line = hex_file.ReadLine();
 
                                     if (temp_line != null && temp_line.StartsWith(GetIniParamS("HEX_MAIN_SST_2START")))
                                     {
-                                        isBlockError = GetIniParamI("HEX_MAIN_SST_2START");
+                                        blockKind = GetIniParamI("HEX_MAIN_SST_2START");
                                         msgBoxMessage = GetIniString("FIRMWARE_INFO", "MSGBOX", 3);
                                         res = MessageBox.Show(msgBoxMessage, caption2,
                                             MessageBoxButtons.OKCancel, MessageBoxIcon.Information,
@@ -222,7 +222,7 @@ namespace evdeRel
 
             // The checksum is calculated over the whole file for the detected block kind; a file
             // that fails here never reaches the drive in either mode.
-            if (!FirmwareCheksum(hexstring, act_line, ref checksum_computar, isBlockError))
+            if (!FirmwareCheksum(hexstring, act_line, ref checksum_computar, blockKind))
             {
                 string error_message;
                 error_message = GetIniString("FIRMWARE_ERROR", "MSGBOX", 2);
@@ -238,7 +238,7 @@ namespace evdeRel
             {
                 // Selects the flash address whose checksum the drive is asked to report; each
                 // block kind has its own address.
-                switch (isBlockError)
+                switch (blockKind)
                 {
                     case 0: // boot
                         checksum_adr = GetIniParamI("HEX_BOOT_CHEKSUM_ADR");
@@ -307,7 +307,7 @@ namespace evdeRel
                     request_parameter_refresh = 0;
 
                     // request reboot state
-                    switch (isBlockError)
+                    switch (blockKind)
                     {
                         // Object 224 holds the boot state: 2 means the normal loader and 3 the SST
                         // loader. If the drive is already in the needed state, no reboot is
@@ -417,12 +417,12 @@ namespace evdeRel
                         m_activity_indicator = 1;
 
                         // Kinds 0, 1 and 10 use loader state 2; SST kinds 2 and 3 use state 3.
-                        if (isBlockError < 2 || isBlockError == 10)
+                        if (blockKind < 2 || blockKind == 10)
                         {
                             if (boot_stat == 2)
                                 break;
                         }
-                        else if (isBlockError >= 2 && boot_stat == 3)
+                        else if (blockKind >= 2 && boot_stat == 3)
                             break;
 
                         System.Threading.Thread.Sleep(1000);
@@ -466,15 +466,15 @@ namespace evdeRel
                     connect2boot = 0;
 
                     //Check version
-                    int hetero = 1;
+                    int ackEachLine = 1;
                     bool isOldFirmware = true;
                     // A reply to VER that holds "ion" marks a loader that streams lines without a
-                    // per-line handshake (hetero 0). Replies with only "B" or "V" still clear
+                    // per-line handshake (ackEachLine 0). Replies with only "B" or "V" still clear
                     // isOldFirmware but keep line-by-line acknowledgement.
                     if (SendRecString("VER\r\n", "ion", 105, 500, false))
                     {
                         isOldFirmware = false;
-                        hetero = 0;
+                        ackEachLine = 0;
                     }
                     else
                     {
@@ -485,12 +485,12 @@ namespace evdeRel
                     }
 
 
-                    if (isBlockError != 10)
-                        statusBarPanel1.Text = GetIniString("ERASE", "STATUS_BAR", isBlockError);
+                    if (blockKind != 10)
+                        statusBarPanel1.Text = GetIniString("ERASE", "STATUS_BAR", blockKind);
                     else
                         statusBarPanel1.Text = "Lösche Seriennummer";
 
-                    switch (isBlockError)
+                    switch (blockKind)
                     {
                         case 0:
                         case 2:
@@ -632,7 +632,7 @@ namespace evdeRel
                         }
                         else if (curline > 1)
                         {
-                            if (hetero == 0)
+                            if (ackEachLine == 0)
                             {
                                 // In streaming mode only every 500th line (curline 1, 501, 1001,
                                 // …) waits for an "EDN" acknowledgement, which keeps the sender
