@@ -471,8 +471,9 @@ public float[] ChartGenerateXAxis(ref double[] x, double time_base, int timeinde
 
         /// <summary>
         /// Reads the full capture with no downsampling and no per-sample position write. Otherwise
-        /// it rebuilds both views the same way as ChartPreview, except that channel 1 is added only
-        /// to the second view.
+        /// it rebuilds both views like ChartPreview, except that channel 1 is added only to the
+        /// second view, the first view gets no fixed Y range and no Refresh call, and the chart
+        /// window's scale check box handlers are not run.
         /// </summary>
         public void ChartRefresh(System.Object sender, System.EventArgs e)
         {
