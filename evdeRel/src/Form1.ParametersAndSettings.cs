@@ -272,7 +272,7 @@ namespace evdeRel
                 helpProvider1.SetHelpKeyword(listView1, "");
                 helpProvider1.SetHelpKeyword(treeView1, "");
                 helpProvider1.SetHelpKeyword(textBox1, "");
-                Edit_mode = 0;
+                Edit_mode = (int) EditMode.NORMAL;
 
                 
                 ListViewColumnsSave();
@@ -303,7 +303,7 @@ namespace evdeRel
                     helpProvider1.SetHelpKeyword(listView1, "");
                     helpProvider1.SetHelpKeyword(treeView1, "");
                     helpProvider1.SetHelpKeyword(textBox1, "");
-                    Edit_mode = 0;                    
+                    Edit_mode = (int) EditMode.NORMAL;                    
                     ListViewColumnsSave();
                     listView1.Visible = true;
                 }
@@ -313,7 +313,7 @@ namespace evdeRel
                     helpProvider1.SetHelpKeyword(listView1, "");
                     helpProvider1.SetHelpKeyword(treeView1, "");
                     helpProvider1.SetHelpKeyword(textBox1, "");
-                    Edit_mode = 1;
+                    Edit_mode = (int) EditMode.MACHINE;
                     ListViewColumnsSave();
                     listView1.Visible = true;
 
@@ -326,7 +326,7 @@ namespace evdeRel
                         helpProvider1.SetHelpKeyword(listView1, "");
                         helpProvider1.SetHelpKeyword(treeView1, "");
                         helpProvider1.SetHelpKeyword(textBox1, "");
-                        Edit_mode = 2;
+                        Edit_mode = (int) EditMode.ENGINEER;
                         ListViewColumnsSave();
                         listView1.Visible = false;
                     }
@@ -367,7 +367,7 @@ namespace evdeRel
                         pp = 0x3800;
                         val = 0;
                          memoryViewXMLorg = new XML_files.memoryView();
-                        Edit_mode = 3;
+                        Edit_mode = (int) EditMode.EVVINEX_ONLY;
                         ListViewColumnsSave();
                         listView1.Visible = true;
                         listView1.View = View.Details;
@@ -425,7 +425,7 @@ namespace evdeRel
                                 helpProvider1.SetHelpKeyword(listView1, "");
                                 helpProvider1.SetHelpKeyword(treeView1, "");
                                 helpProvider1.SetHelpKeyword(textBox1, "");
-                                Edit_mode = 4;
+                                Edit_mode = (int) EditMode.MONITOR;
                                 ListViewColumnsSave();
                             }
 
@@ -451,7 +451,7 @@ namespace evdeRel
                                     helpProvider1.SetHelpKeyword(listView1, "");
                                     helpProvider1.SetHelpKeyword(treeView1, "");
                                     helpProvider1.SetHelpKeyword(textBox1, "");
-                                    Edit_mode = 5;
+                                    Edit_mode = (int) EditMode.IO;
                                     listView1.Visible = true;
                                     ListViewColumnsSave();
                                 }
@@ -474,7 +474,7 @@ namespace evdeRel
                             }
                             else
                             {
-                                Edit_mode = 0;
+                                Edit_mode = (int) EditMode.NORMAL;
                                 listView1.Visible = true;
                                 ListViewColumnsSave();
                             }
@@ -482,7 +482,7 @@ namespace evdeRel
             else if (tmp.Parent.Text == treeNodeSettings)
             {
                 richTextBox1.Clear();
-                Edit_mode = 0;
+                Edit_mode = (int) EditMode.NORMAL;
                 RefreshParameters(tmp.Text);
                 m_old_selection = tmp.Text;
             }
@@ -495,7 +495,7 @@ namespace evdeRel
 
                 listView1.Visible = true;
                 listView1.View = View.Details;
-                Edit_mode = 0;
+                Edit_mode = (int) EditMode.NORMAL;
                 listView1.Columns.Add("Description", 150, HorizontalAlignment.Left);
                 listView1.Columns.Add("Value", 400, HorizontalAlignment.Left);
 
@@ -637,7 +637,7 @@ namespace evdeRel
             }
             else
             {
-                Edit_mode = 0;
+                Edit_mode = (int) EditMode.NORMAL;
                 listView1.Visible = true;
                 ListViewColumnsSave();
             }
@@ -656,7 +656,7 @@ namespace evdeRel
             eventLock=1;
             switch (Edit_mode)
             {
-                case 0:
+                case (int) EditMode.NORMAL:
                     System.Windows.Forms.ListViewItem tmp1 = new System.Windows.Forms.ListViewItem();
                     // This looks up the text "Para# Nummer", while the read handler uses "Para
                     // Nummer". When no item matches, tmp1 has no subitems and the handler returns.
@@ -735,15 +735,15 @@ namespace evdeRel
                         }
                     }
                     break;
-                case 1:
+                case (int) EditMode.MACHINE:
                     break;
-                case 2:
+                case (int) EditMode.ENGINEER:
                     break;
-                case 3:
+                case (int) EditMode.EVVINEX_ONLY:
                     break;
-                case 4:
+                case (int) EditMode.MONITOR:
                     break;
-                case 5:
+                case (int) EditMode.IO:
                     break;
                 default:
                     break;
@@ -763,7 +763,7 @@ namespace evdeRel
             eventLock=1;
             switch (Edit_mode)
             {
-                case 0:
+                case (int) EditMode.NORMAL:
                     System.Windows.Forms.ListViewItem tmp1 = new System.Windows.Forms.ListViewItem();
                     foreach (System.Windows.Forms.ListViewItem lvi1 in listView1.Items)
                         if (lvi1.Text == "Para Nummer")
@@ -804,15 +804,15 @@ namespace evdeRel
                         }
                     }
                     break;
-                case 1:
+                case (int) EditMode.MACHINE:
                     break;
-                case 2:
+                case (int) EditMode.ENGINEER:
                     break;
-                case 3:
+                case (int) EditMode.EVVINEX_ONLY:
                     break;
-                case 4:
+                case (int) EditMode.MONITOR:
                     break;
-                case 5:
+                case (int) EditMode.IO:
                     break;
                 default:
                     break;

@@ -54,7 +54,7 @@ namespace evdeRel
                     // run its own locked work.
                     if (request_critical_section > 1)
                         eventLock = 0;
-                    if (Edit_mode == 0 && request_parameter_refresh == 1)
+                    if (Edit_mode == (int) EditMode.NORMAL && request_parameter_refresh == 1)
                         treeView1_AfterSelect(sender, null);
                 }                
             }
@@ -74,7 +74,7 @@ namespace evdeRel
                 {
                     if (request_critical_section > 1)
                         eventLock = 0;
-                    if (Edit_mode == 0 && request_parameter_refresh == 1)
+                    if (Edit_mode == (int) EditMode.NORMAL && request_parameter_refresh == 1)
                         treeView1_AfterSelect(sender, null);
                 }
                 
