@@ -727,7 +727,7 @@ namespace evdeRel
                                 SdoMessage(err_code, val2);
                             }
                             // -200 is reported as SDO message 2.
-                            if (err_code == -200)
+                            if (err_code == (int) SDOReturnValue.SDO_NOT_OK)
                             {
                                 Main_request_focus = true;
                                 SdoMessage(2, val2);

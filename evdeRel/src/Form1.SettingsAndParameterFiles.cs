@@ -8,6 +8,7 @@ using ZedGraph;
 using System.Drawing.Drawing2D;
 using System.Security.Permissions;
 using Microsoft.Win32;
+using driveLibUart;
 
 
 namespace evdeRel
@@ -338,7 +339,7 @@ namespace evdeRel
 
 			String warnung_text;
 
-			if( sd.status != 1 )
+			if( sd.status != (int)DriveStatus.REPLY_CONNECTED )
 			{
 				warnung_text = GetIniString("PLEASE_CONNECT_DRIVE", "MSGBOX");
 				MessageBox.Show(warnung_text," ",MessageBoxButtons.OK,MessageBoxIcon.Stop,System.Windows.Forms.MessageBoxDefaultButton.Button1,System.Windows.Forms.MessageBoxOptions.DefaultDesktopOnly);
@@ -825,7 +826,7 @@ namespace evdeRel
 			String warnung_text;
 
 			
-			if( sd.status != 1 )
+			if( sd.status != (int)DriveStatus.REPLY_CONNECTED )
 			{
 				warnung_text = GetIniString("PLEASE_CONNECT_DRIVE", "MSGBOX");
 				MessageBox.Show(warnung_text," ",MessageBoxButtons.OK,MessageBoxIcon.Stop,System.Windows.Forms.MessageBoxDefaultButton.Button1,System.Windows.Forms.MessageBoxOptions.DefaultDesktopOnly);
@@ -991,7 +992,7 @@ namespace evdeRel
 
 			// The connection check comes before the lock test, so this path clears a lock that
 			// another handler may hold.
-			if( sd.status != 1 )
+			if( sd.status != (int)DriveStatus.REPLY_CONNECTED )
 			{
 				String warnung_text = GetIniString("PLEASE_CONNECT_DRIVE", "MSGBOX");
                 MessageBox.Show(warnung_text, " ", MessageBoxButtons.OK, MessageBoxIcon.Stop, System.Windows.Forms.MessageBoxDefaultButton.Button1, System.Windows.Forms.MessageBoxOptions.DefaultDesktopOnly);
@@ -1024,7 +1025,7 @@ namespace evdeRel
 		private void BootModeSelect(object sender, System.EventArgs e)
 		{
             ToolBarButtonClickEventArgs buttonClick = new ToolBarButtonClickEventArgs(connect);
-			if( sd.status != 1 )
+			if( sd.status != (int)DriveStatus.REPLY_CONNECTED )
 			{
 				String warnung_text = GetIniString("PLEASE_CONNECT_DRIVE", "MSGBOX");
                 MessageBox.Show(warnung_text, " ", MessageBoxButtons.OK, MessageBoxIcon.Stop, System.Windows.Forms.MessageBoxDefaultButton.Button1, System.Windows.Forms.MessageBoxOptions.DefaultDesktopOnly);
@@ -1053,7 +1054,7 @@ namespace evdeRel
 		private void MainModeSelect(object sender, System.EventArgs e)
 		{
             ToolBarButtonClickEventArgs buttonClick = new ToolBarButtonClickEventArgs(connect);
-			if( sd.status != 1 )
+			if( sd.status != (int)DriveStatus.REPLY_CONNECTED )
 			{
 				String warnung_text = GetIniString("PLEASE_CONNECT_DRIVE", "MSGBOX");
                 MessageBox.Show(warnung_text, " ", MessageBoxButtons.OK, MessageBoxIcon.Stop, System.Windows.Forms.MessageBoxDefaultButton.Button1, System.Windows.Forms.MessageBoxOptions.DefaultDesktopOnly);
