@@ -398,7 +398,7 @@ namespace evdeRel
                         foreach (XML_files.memoryView.memoryElementRow row in memoryViewXMLorg.memoryElement)
                         {
                             System.Windows.Forms.ListViewItem lvi1 = new System.Windows.Forms.ListViewItem(row.Description);
-                            pp = (int)row.Location;
+                            pp = row.Location;
                             sd.Write(0xf2, pp, 1, 0);
                             int ackl;
                             // The read status in ackl is not checked, so a failed read shows the

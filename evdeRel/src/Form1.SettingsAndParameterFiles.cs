@@ -38,7 +38,7 @@ namespace evdeRel
             if (s[0] == '-')
             {
                 int n = int.Parse(s.Substring(1, 1));
-                errann = sd.Write(32, (int)(-n), 3, 0);
+                errann = sd.Write(32, -n, 3, 0);
                 // Write results of -8 or lower are errors. The SDO code is the thousands part,
                 // negated and masked to 4 bits: -3005 / 1000 = -3, so the code is 3.
                 if (errann <= -8)
@@ -143,7 +143,7 @@ namespace evdeRel
             finally
             {
                 if (Frm2 != null)
-                    ((System.IDisposable)Frm2).Dispose();
+                    Frm2.Dispose();
 
             }
 		}
@@ -634,7 +634,7 @@ namespace evdeRel
                         finally
                         {
                             if (paraLoadDlg != null)
-                                ((System.IDisposable)paraLoadDlg).Dispose();
+                                paraLoadDlg.Dispose();
                         }
                         continue;
                     }                                        
@@ -792,7 +792,7 @@ namespace evdeRel
                             finally
                             {
                                 if (paraLoadDlg != null)
-                                    ((System.IDisposable)paraLoadDlg).Dispose();
+                                    paraLoadDlg.Dispose();
                             }
                             continue;
                         }
@@ -909,7 +909,7 @@ namespace evdeRel
                                     finally
                                     {
                                         if (paraLoadDlg != null)
-                                            ((System.IDisposable)paraLoadDlg).Dispose();
+                                            paraLoadDlg.Dispose();
                                     }
                                     
 									AxisImport[r.Axis-1] = i;
