@@ -400,10 +400,9 @@ namespace evdeRel
                             System.Windows.Forms.ListViewItem lvi1 = new System.Windows.Forms.ListViewItem(row.Description);
                             pp = row.Location;
                             sd.Write(0xf2, pp, 1, 0);
-                            int ackl;
-                            // The read status in ackl is not checked, so a failed read shows the
-                            // previous entry's value.
-                            ackl=sd.Read(0xf3, ref val, 1, 0);
+                            // The read status is not checked, so a failed read shows the previous
+                            // entry's value.
+                            sd.Read(0xf3, ref val, 1, 0);
                             m_activity_indicator = 1;
                             lvi1.SubItems.Add("0x" + row.Location.ToString("x"));
                             lvi1.SubItems.Add("0x" + val.ToString("x"));
@@ -829,7 +828,6 @@ namespace evdeRel
         
         public XML_files.NewDataSet.element1Row GetIniParamRow(string str)
         {
-            XML_files.NewDataSet.element1DataTable dataTable1 = this.IniDataSet.element1;
             foreach (XML_files.NewDataSet.element1Row ro in this.IniDataSet.element1)
                 if (ro.IniParameterName == str)
                 {
@@ -859,7 +857,6 @@ namespace evdeRel
 
         public string GetIniParamS(string str)
         {
-            XML_files.NewDataSet.element1DataTable dataTable1 = this.IniDataSet.element1;
             foreach (XML_files.NewDataSet.element1Row ro in this.IniDataSet.element1)
                 if (ro.IniParameterName == str)
                 {
@@ -875,7 +872,6 @@ namespace evdeRel
         {
             string delimStr = " ,.:\r";
             char[] delimiter = delimStr.ToCharArray();            
-            XML_files.NewDataSet.element1DataTable dataTable1 = this.IniDataSet.element1;
             string[] strgl;
             foreach (XML_files.NewDataSet.element1Row ro in this.IniDataSet.element1)
                 if (ro.IniParameterName == str)
@@ -902,14 +898,9 @@ namespace evdeRel
         }
         public string GetIniString(string str, string group)
         {
-            // iii is counted and wrapped at 269 but never read, so it has no effect on the result.
-            int iii = 0;            
             XML_files.NewDataSet.element1DataTable dataTable1 = this.MessageDataSet.element1;
             foreach (XML_files.NewDataSet.element1Row ro in dataTable1)
             {
-                iii++;
-                if (iii > 269)
-                    iii = 0;
                 if (ro.IniParameterName != null && ro.Groupe==group && ro.IniParameterName == str)
                 {
                     return ro.Value;
@@ -946,7 +937,6 @@ namespace evdeRel
         
         public string GetIniParamS(string str, int valI)
         {
-            XML_files.NewDataSet.element1DataTable dataTable1 = this.IniDataSet.element1;
             foreach (XML_files.NewDataSet.element1Row ro in this.IniDataSet.element1)
                 if ((ro.IniParameterName == str)&&(ro.ValueI==valI))
                 {
@@ -960,7 +950,6 @@ namespace evdeRel
         /// </summary>
         public string GetIniParamS(string str, float valF)
         {
-            XML_files.NewDataSet.element1DataTable dataTable1 = this.IniDataSet.element1;
             foreach (XML_files.NewDataSet.element1Row ro in this.IniDataSet.element1)
                 if ((ro.IniParameterName == str) && (ro.ValueF == valF))
                 {
@@ -974,7 +963,6 @@ namespace evdeRel
         /// </summary>
         public int GetIniParamI(string str)
         {
-            XML_files.NewDataSet.element1DataTable dataTable1 = this.IniDataSet.element1;
             foreach (XML_files.NewDataSet.element1Row ro in this.IniDataSet.element1)
                 if (ro.IniParameterName == str)
                 {
@@ -984,7 +972,6 @@ namespace evdeRel
         }
         public int GetIniParamI(string str, float valF)
         {
-            XML_files.NewDataSet.element1DataTable dataTable1 = this.IniDataSet.element1;
             foreach (XML_files.NewDataSet.element1Row ro in this.IniDataSet.element1)
                 if ((ro.IniParameterName == str) && (ro.ValueF == valF))
                 {
@@ -994,7 +981,6 @@ namespace evdeRel
         }
         public float GetIniParamF(string str)
         {
-            XML_files.NewDataSet.element1DataTable dataTable1 = this.IniDataSet.element1;
             foreach (XML_files.NewDataSet.element1Row ro in this.IniDataSet.element1)
                 if (ro.IniParameterName == str)
                 {

@@ -101,7 +101,6 @@ namespace evdeRel
         private void GeneralSettings(object sender, System.EventArgs e)
         {                           
             TreeNode rootNode = this.treeView1.Nodes[0];
-            int err_un;
             Form2 Frm2 = new Form2(this);
             try
             {
@@ -115,7 +114,7 @@ namespace evdeRel
                     this.toolBar2.Enabled = false;
                     this.toolBar5.Enabled = false;
                     this.toolBar6.Enabled = false;
-                    err_un = sd.Disconnect();
+                    sd.Disconnect();
                     // Status polling is re-enabled here, so the next connect starts with polling
                     // on.
                     drive_status_pooling_disable = 0;
@@ -204,7 +203,6 @@ namespace evdeRel
 		/// </summary>
 		private void SaveTextFile( String  filename )
 		{
-            int err_un;
             int index;			
 			int n;
             // AxisMask stays 1 only when "all axes" (checkbox4) is ticked. Blocks then start with
@@ -275,7 +273,7 @@ namespace evdeRel
                     // Parameter_Number is one prefix character followed by the number, e.g. "P25"
                     // gives 25. The number must fit in a byte for sd.Read.
                     index = int.Parse(r.Parameter_Number.Substring(1));
-                    err_un = sd.Read((byte)index, ref n, (byte)j, 0);
+                    sd.Read((byte)index, ref n, (byte)j, 0);
                     m_activity_indicator = 1;
                     // The activity code decides how a parameter is stored. A missing or
                     // non-numeric code counts as 0, so the parameter is left out.
@@ -435,7 +433,7 @@ namespace evdeRel
                             else
                             {
                                 index = int.Parse(r.Parameter_Number.Substring(1));
-                                int err_un = sd.Read((byte)index, ref n, (byte)j, 0);
+                                sd.Read((byte)index, ref n, (byte)j, 0);
                                 m_activity_indicator = 1;
                                 String tmp2 = GetParaMeterActivity(index);
                                 int i;
@@ -815,7 +813,6 @@ namespace evdeRel
 		{
 			DialogResult dr;
             paraLoadDlg paraLoadDlg;
-            int n;
             int i;
             int err_un;
             int[] AxisImport = new int[3] { 0, 0, 0 };
@@ -868,11 +865,9 @@ namespace evdeRel
 						progressBar1.Value = 0;
 						progressBar1.Visible = true;
 						progressBar1.Maximum = load.ParaEntry.Count;
-						n = 0;
 						i = 0;
 						foreach( evdeRel.XML_files.save_load.ParaEntryRow r in load.ParaEntry)
 						{
-                            n++;
 							// Rows saved without "all axes" carry Index -1. The user is asked once
 							// per source axis, and the answer is cached in AxisImport for the
 							// remaining rows of that axis. Cancel leaves 0: the row is skipped, and the

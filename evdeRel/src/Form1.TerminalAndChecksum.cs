@@ -423,7 +423,7 @@ namespace evdeRel
 		private bool FirmwareCheksum(string filename, int nlines, ref int outchksum, int fw_type)
 		{
 			string str;
-			int i, addrs, extraline, added, h1, h2, h3;
+			int i, extraline, added, h1, h2, h3;
 			int checksum=0, chksum_addr=0;
 			int value=0;
 			int size;
@@ -474,7 +474,7 @@ namespace evdeRel
 				str = sr.ReadLine();
 				if (i==0)
 				{
-					addrs = GetLineAddrs(str);
+					GetLineAddrs(str);
 					continue;
 				}
 				if (!str.StartsWith(":"))
