@@ -356,7 +356,6 @@ namespace evdeRel
                         helpProvider1.SetHelpKeyword(treeView1, "");
                         helpProvider1.SetHelpKeyword(textBox1, "");
                         string filename;
-                        int pp;
                         int val;
                         XML_files.memoryView memoryViewXMLorg = null;
                         // The memory map is read from memoryview.xml in the working directory. If
@@ -364,7 +363,6 @@ namespace evdeRel
                         // eventLock is released before returning.
                         filename = WorkingDirectory + @"/memoryview.xml";
 
-                        pp = 0x3800;
                         val = 0;
                          memoryViewXMLorg = new XML_files.memoryView();
                         Edit_mode = (int) EditMode.EVVINEX_ONLY;
@@ -398,8 +396,7 @@ namespace evdeRel
                         foreach (XML_files.memoryView.memoryElementRow row in memoryViewXMLorg.memoryElement)
                         {
                             System.Windows.Forms.ListViewItem lvi1 = new System.Windows.Forms.ListViewItem(row.Description);
-                            pp = row.Location;
-                            sd.Write(0xf2, pp, 1, 0);
+                            sd.Write(0xf2, row.Location, 1, 0);
                             // The read status is not checked, so a failed read shows the previous
                             // entry's value.
                             sd.Read(0xf3, ref val, 1, 0);
@@ -785,10 +782,7 @@ namespace evdeRel
                         System.Windows.Forms.ListViewItem lvi1 = listView1.SelectedItems[0];
                         if (lvi1.Text.StartsWith("Axis"))
                         {
-                            string tmp;
-                            tmp = lvi1.Text.Substring(4, 2);
-
-                            int target = Int32.Parse(tmp);
+                            int target = Int32.Parse(lvi1.Text.Substring(4, 2));
                             
                             
                             int int_value = 0;
@@ -872,12 +866,10 @@ namespace evdeRel
         {
             string delimStr = " ,.:\r";
             char[] delimiter = delimStr.ToCharArray();            
-            string[] strgl;
             foreach (XML_files.NewDataSet.element1Row ro in this.IniDataSet.element1)
                 if (ro.IniParameterName == str)
                 {
-                    strgl = ro.Value.Split(delimiter); 
-                    return strgl[0];
+                    return ro.Value.Split(delimiter)[0];
                 }
             return null;
         }
@@ -1005,11 +997,9 @@ namespace evdeRel
         public XML_files.SDOParSet.SDOParElRow GetParam(int par)
         {
             XML_files.SDOParSet.SDOParElDataTable dataTable1 = ParDataSet.SDOParEl;
-            string dt1;
             foreach (XML_files.SDOParSet.SDOParElRow ro in dataTable1)
                 {                    
-                    dt1 = ro.Parameter_Number;
-                    if (par == Int32.Parse(dt1.Substring(1)))
+                    if (par == Int32.Parse(ro.Parameter_Number.Substring(1)))
                     {
                         return ro;
                     }
@@ -1025,11 +1015,9 @@ namespace evdeRel
             // Only the text before the first space, comma, period, colon or CR is matched, so
             // "SPEED:x" finds the row named "SPEED".
             string[] strgl = name.Split(delimiter);
-            string dt1;
             foreach (XML_files.SDOParSet.SDOParElRow ro in dataTable1)
             {
-                dt1 = ro._ASCII_Name;
-                if (strgl[0] == dt1)
+                if (strgl[0] == ro._ASCII_Name)
                 {
                     return ro;
                 }
@@ -1049,8 +1037,7 @@ namespace evdeRel
             row = GetParam(name);
             if (row != null)
             {
-                string dt1 = row.Parameter_Number;
-                return Int32.Parse(dt1.Substring(1));
+                return Int32.Parse(row.Parameter_Number.Substring(1));
             }
             // 0 is returned for an unknown name as well as for a real parameter numbered 0.
             return 0;
@@ -1094,8 +1081,7 @@ namespace evdeRel
             if (index >= ParDataSet.SDOParEl.Count)
                 return null;
 
-            XML_files.SDOParSet.SDOParElRow ro = ParDataSet.SDOParEl[index];
-            return ro;
+            return ParDataSet.SDOParEl[index];
         }
 
         public string GetParaMeterUnit(int par)

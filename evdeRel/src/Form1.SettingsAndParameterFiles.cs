@@ -214,8 +214,7 @@ namespace evdeRel
 
             try
             {
-                DialogResult tmp = paraSaveDlg.ShowDialog();
-                if (tmp == DialogResult.OK)
+                if (paraSaveDlg.ShowDialog() == DialogResult.OK)
                     if (paraSaveDlg.paraSaveDlg_checkBox4.Checked == false)
                     {
                         AxisMask = 0;
@@ -367,8 +366,7 @@ namespace evdeRel
 
                     try
                     {
-                        DialogResult tmp = paraSaveDlg.ShowDialog();
-                        if (tmp == DialogResult.OK)
+                        if (paraSaveDlg.ShowDialog() == DialogResult.OK)
                             if (paraSaveDlg.paraSaveDlg_checkBox4.Checked == false)
                             {
                                 // Same axis choice as in SaveTextFile. Row.Index -1 later marks
@@ -617,8 +615,7 @@ namespace evdeRel
                                     paraLoadDlg.paraLoadDlg_radioButton1.Checked = true;
                             }
 
-                            DialogResult tmp5 = paraLoadDlg.ShowDialog();
-                            if (tmp5 == DialogResult.OK)
+                            if (paraLoadDlg.ShowDialog() == DialogResult.OK)
                                 if (paraLoadDlg.paraLoadDlg_radioButton1.Checked == true)
                                     mode = 1;
                                 else
@@ -772,8 +769,7 @@ namespace evdeRel
                                 else
                                     paraLoadDlg.paraLoadDlg_radioButton3.Checked = true;
 
-                                DialogResult tmp5 = paraLoadDlg.ShowDialog();
-                                if (tmp5 == DialogResult.OK)
+                                if (paraLoadDlg.ShowDialog() == DialogResult.OK)
                                     if (paraLoadDlg.paraLoadDlg_radioButton1.Checked == true)
                                         mode = 1;
                                     else

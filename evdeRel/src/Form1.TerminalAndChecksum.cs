@@ -371,7 +371,7 @@ namespace evdeRel
 		private int GetLineValue(string str, int index, ref int val, ref int address)
 		{
 			string str0, str1, str2, str3, checksum_str, addrs;
-			int addrsi, size=0;
+			int size=0;
 			
 			if (str.StartsWith(":02000004"))
 			{
@@ -415,9 +415,8 @@ namespace evdeRel
 				size++;
 			}
 			val = Int32.Parse(checksum_str, System.Globalization.NumberStyles.HexNumber);
-			addrsi = GetLineAddrs(str);
 			// The address of word n is the record address plus (n-1)*4 bytes.
-			address = addrsi + (index-1)*4;
+			address = GetLineAddrs(str) + (index-1)*4;
 			return size;
 		}
 		private bool FirmwareCheksum(string filename, int nlines, ref int outchksum, int fw_type)
@@ -426,7 +425,6 @@ namespace evdeRel
 			int i, extraline, added, h1, h2, h3;
 			int checksum=0, chksum_addr=0;
 			int value=0;
-			int size;
 
 			switch (fw_type)
 			{
@@ -508,8 +506,7 @@ namespace evdeRel
 			// words, is added so the sum also covers the range end. Example: h1 starts at 0xE0000
 			// and 0x1FFFC data bytes follow, so h1 ends at 0xFFFFC; (0xFFFFC - 0xFFFFF)/4 = 0 with
 			// integer division toward zero.
-			size = (h1 - h2)/4;
-			added += size;
+			added += (h1 - h2)/4;
 			sr.Close();
 			if (added == checksum)
 			{
