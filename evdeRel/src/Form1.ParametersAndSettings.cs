@@ -103,13 +103,13 @@ namespace evdeRel
                         val2 = Int32.Parse(ro.Parameter_Number.Substring(1));
 
                         int actv;
-                        string tttt;
+                        string activity;
                         // An activity text that is missing or not numeric counts as 0, and that
                         // row is then skipped by both filters.
-                        tttt = GetParaMeterActivity(val2);
+                        activity = GetParaMeterActivity(val2);
                         try
                         {
-                            actv = Int32.Parse(tttt);
+                            actv = Int32.Parse(activity);
                         }catch(Exception)
                         {
                             actv = 0;
@@ -517,12 +517,12 @@ namespace evdeRel
                         int val2,val1;
                         val2 = Int32.Parse(dt2.Substring(1));
                         val1 = 0;
-                        int actv, axx;
-                        string tttt;
-                        tttt = GetParaMeterActivity(val2);
+                        int actv, res;
+                        string activity;
+                        activity = GetParaMeterActivity(val2);
                         try
                         {
-                            actv = Int32.Parse(tttt);
+                            actv = Int32.Parse(activity);
                         }
                         catch (Exception)
                         {
@@ -552,12 +552,12 @@ namespace evdeRel
                                 default:
                                     continue;
                             }        
-                        axx=sd.Read((byte)val2, ref val1, 1, 0);
+                        res=sd.Read((byte)val2, ref val1, 1, 0);
                         m_activity_indicator = 1;
                         // A nonzero read status is shown as "Error:" plus the code instead of a
                         // value. Unlike RefreshParameters, all three axes are read here whether
                         // they exist or not.
-                        if (axx == 0)
+                        if (res == 0)
                             if (ro.Datenformat.Equals("4 Char"))
                             {
                                 char ch;
@@ -576,14 +576,14 @@ namespace evdeRel
                             else
                                 lvi1.SubItems.Add(val1.ToString(), System.Drawing.Color.Blue, lvi1.BackColor, new System.Drawing.Font("Arial", 8, System.Drawing.FontStyle.Italic));
                         else 
-                            lvi1.SubItems.Add("Error:" + axx.ToString());
+                            lvi1.SubItems.Add("Error:" + res.ToString());
 
                         listView1.Items.Add(lvi1);
                         lvi1 = new System.Windows.Forms.ListViewItem("Axis 2 value");                        
                         lvi1.UseItemStyleForSubItems = false;
-                        axx = sd.Read((byte)val2, ref val1, 2, 0);
+                        res = sd.Read((byte)val2, ref val1, 2, 0);
                         m_activity_indicator = 1;
-                        if (axx == 0)
+                        if (res == 0)
                             if (ro.Datenformat.Equals("4 Char"))
                             {
                                 char ch;
@@ -601,13 +601,13 @@ namespace evdeRel
                             else
                                 lvi1.SubItems.Add(val1.ToString(), System.Drawing.Color.Blue, lvi1.BackColor, new System.Drawing.Font("Arial", 8, System.Drawing.FontStyle.Italic));
                         else
-                            lvi1.SubItems.Add("Error:" + axx.ToString());
+                            lvi1.SubItems.Add("Error:" + res.ToString());
                         listView1.Items.Add(lvi1);
                         lvi1 = new System.Windows.Forms.ListViewItem("Axis 3 value");
                         lvi1.UseItemStyleForSubItems = false;
-                        axx = sd.Read((byte)val2, ref val1, 3, 0);
+                        res = sd.Read((byte)val2, ref val1, 3, 0);
                         m_activity_indicator = 1;
-                        if (axx == 0)
+                        if (res == 0)
                             if (ro.Datenformat.Equals("4 Char"))
                             {
                                 char ch;
@@ -625,7 +625,7 @@ namespace evdeRel
                             else
                                 lvi1.SubItems.Add(val1.ToString(), System.Drawing.Color.Blue, lvi1.BackColor, new System.Drawing.Font("Arial", 8, System.Drawing.FontStyle.Italic));
                         else
-                            lvi1.SubItems.Add("Error:" + axx.ToString());
+                            lvi1.SubItems.Add("Error:" + res.ToString());
                         listView1.Items.Add(lvi1);
                     }
 
@@ -786,12 +786,12 @@ namespace evdeRel
                             
                             
                             int int_value = 0;
-                            int aaa;
+                            int res;
                             // The value is always shown as a decimal number, even for "4 Char"
                             // parameters.
-                            aaa=sd.Read((byte)val2,ref int_value, (byte)target, 0);
+                            res=sd.Read((byte)val2,ref int_value, (byte)target, 0);
                             m_activity_indicator = 1;
-                            if(aaa==0)                            
+                            if(res==0)                            
                             lvi1.SubItems[1].Text = int_value.ToString();                            
                             
                         }

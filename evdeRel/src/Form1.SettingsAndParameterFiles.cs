@@ -508,7 +508,7 @@ namespace evdeRel
             int i = 0;
             int j = 0;
             int mode = 0;
-            string posongigi;
+            string line;
             string part;
             // Value separators are space, comma, dot, colon and CR. So "NAME 1.5" sends 1, and a
             // decimal point cannot be used.
@@ -526,9 +526,9 @@ namespace evdeRel
             progressBar1.Visible = true;
             progressBar1.Maximum = j;
              sending_active= true;
-            while ((posongigi = sr.ReadLine()) != null)
+            while ((line = sr.ReadLine()) != null)
             {
-                part = posongigi;
+                part = line;
                 i++;
                 // The do/while runs twice only for the first line when it has no axis header. Pass
                 // one processes a made-up ";K-AXIS 1", and pass two (go) processes the real line.
@@ -536,15 +536,15 @@ namespace evdeRel
                 {
                     if (sending_active)
                     {
-                        posongigi = posongigi.ToUpper();
-                        if (posongigi.StartsWith("K-AXIS") || posongigi.StartsWith(";K-AXIS"))
+                        line = line.ToUpper();
+                        if (line.StartsWith("K-AXIS") || line.StartsWith(";K-AXIS"))
                         {
-                            posongigi = part;
+                            line = part;
                             sending_active = false;
                         }
                         else
                         {
-                            posongigi = ";K-AXIS 1";
+                            line = ";K-AXIS 1";
                             sending_active = false;
                             go = true;
                         }
@@ -552,27 +552,27 @@ namespace evdeRel
                     else
                         if (go)
                     {
-                        posongigi = part;
+                        line = part;
                         go = false;
                     }
-                    posongigi = posongigi.ToUpper();
+                    line = line.ToUpper();
 
                     // Empty and very short lines are skipped. On the first pass this still reaches
                     // the while(go) test, so the replay is not lost.
-                    if (posongigi.Length < 3)
+                    if (line.Length < 3)
                         continue;
 
-                    if (posongigi.StartsWith("K-AXIS"))
+                    if (line.StartsWith("K-AXIS"))
                     {
                         // "K-AXIS 2" sets the axis without a prompt; text after the number is
                         // ignored.
-                        mode = int.Parse(posongigi.Substring(6).Split(sep, StringSplitOptions.RemoveEmptyEntries)[0]);
+                        mode = int.Parse(line.Substring(6).Split(sep, StringSplitOptions.RemoveEmptyEntries)[0]);
                         continue;
                     } 
-                    if (posongigi.StartsWith("DELAY"))
+                    if (line.StartsWith("DELAY"))
                     {
                         int tout = 0;
-                        try { tout = int.Parse(posongigi.Substring(5)); }
+                        try { tout = int.Parse(line.Substring(5)); }
                         catch (Exception) { continue; }
                         gp_elapsed = 0;
                         gp_timer.Interval = tout;
@@ -580,29 +580,29 @@ namespace evdeRel
                         while (gp_elapsed == 0) Application.DoEvents();
                         continue;
                     }
-                    if (posongigi.StartsWith("MSGBOX"))
+                    if (line.StartsWith("MSGBOX"))
                     {
                         // Text after "MSGBOX " is shown in upper case, because the line was
                         // upper-cased above.
-                        MessageBox.Show(posongigi.Substring(7), "Status ", MessageBoxButtons.OK, MessageBoxIcon.Information, System.Windows.Forms.MessageBoxDefaultButton.Button1, System.Windows.Forms.MessageBoxOptions.DefaultDesktopOnly);
+                        MessageBox.Show(line.Substring(7), "Status ", MessageBoxButtons.OK, MessageBoxIcon.Information, System.Windows.Forms.MessageBoxDefaultButton.Button1, System.Windows.Forms.MessageBoxOptions.DefaultDesktopOnly);
                         continue;
                     } 
 
-                    if (posongigi.StartsWith(";K-AXIS"))
+                    if (line.StartsWith(";K-AXIS"))
                     {
                         // Reads the two characters after ";K-AXIS"; int.Parse accepts the leading
                         // space, so " 2" gives 2. Only 2 and 3 preselect their buttons; anything
                         // else preselects axis 1.
-                        if (posongigi.Length > 7)
-                            mode = int.Parse(posongigi.Substring(7, 2));
+                        if (line.Length > 7)
+                            mode = int.Parse(line.Substring(7, 2));
                         else
                             mode = 1;
                         paraLoadDlg paraLoadDlg;
                         paraLoadDlg = new paraLoadDlg(this);
                         try
                         {
-                            if (posongigi.Length > 10)
-                                paraLoadDlg.paraLoadDlg_message2.Text = posongigi.Substring(10);
+                            if (line.Length > 10)
+                                paraLoadDlg.paraLoadDlg_message2.Text = line.Substring(10);
                             else
                                 paraLoadDlg.paraLoadDlg_message2.Text = "";
                             if (mode == 2)
@@ -635,7 +635,7 @@ namespace evdeRel
                     }                                        
                     if (mode > 0)
                     {
-                        if (!posongigi.StartsWith(";"))
+                        if (!line.StartsWith(";"))
                             {
                                 index = 0;
                             // The line is split again for every row. The first row whose name
@@ -643,26 +643,26 @@ namespace evdeRel
                             // the value, and break then stops the search.
                             foreach (evdeRel.XML_files.SDOParSet.SDOParElRow r in ParDataSet.SDOParEl)
                             {
-                                String[] posongigi2 = posongigi.Split(sep);
-                                if (posongigi2[0] == r._ASCII_Name || IsPxxString(posongigi2[0]) >= 0)
+                                String[] words = line.Split(sep);
+                                if (words[0] == r._ASCII_Name || IsPxxString(words[0]) >= 0)
                                 {
                                     index = 1;
                                     try
                                     {
-                                        if (IsPxxString(posongigi2[0]) >= 0)
-                                            number = IsPxxString(posongigi2[0]);
+                                        if (IsPxxString(words[0]) >= 0)
+                                            number = IsPxxString(words[0]);
                                         else
                                             number = int.Parse(r.Parameter_Number.Substring(1));
                                         // "#101" is binary (5) and "0X1F" is hex (31); the hex
                                         // prefix is upper case because the line was upper-cased.
                                         // Anything else is decimal.
-                                        if (posongigi2[1].StartsWith("#"))
-                                            n = Convert.ToInt32(posongigi2[1].Substring(1), 2);
+                                        if (words[1].StartsWith("#"))
+                                            n = Convert.ToInt32(words[1].Substring(1), 2);
                                         else
-                                            if (posongigi2[1].StartsWith("0X"))
-                                                n = int.Parse(posongigi2[1].Substring(2), NumberStyles.HexNumber);
+                                            if (words[1].StartsWith("0X"))
+                                                n = int.Parse(words[1].Substring(2), NumberStyles.HexNumber);
                                             else
-                                                n = int.Parse(posongigi2[1]);
+                                                n = int.Parse(words[1]);
 
                                         do
                                         {
