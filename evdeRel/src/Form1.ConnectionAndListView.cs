@@ -596,7 +596,7 @@ namespace evdeRel
 				for (int i = 0; i < lvSender.Columns.Count; i++) {
 					// read coulmn size from initialisation file
 					if (GetIniParamI("PARA_COLUMN_SIZE" + i.ToString()) > 0) {
-						int j = (int) (GetIniParamF("PARA_COLUMN_SIZE" + i.ToString()));
+						int j = (int) GetIniParamF("PARA_COLUMN_SIZE" + i.ToString());
 						lvSender.Columns[i].Width = j;
 					}
 				}
@@ -634,7 +634,7 @@ namespace evdeRel
 			for (int i = 0; i < lvSender.Columns.Count; i++) {
 				// read coulmn size from initialisation file
 				if (GetIniParamI("PARA_COLUMN_SIZE_ERROR_HISTORY" + i.ToString()) > 0) {
-					int j = (int) (GetIniParamF("PARA_COLUMN_SIZE_ERROR_HISTORY" + i.ToString()));
+					int j = (int) GetIniParamF("PARA_COLUMN_SIZE_ERROR_HISTORY" + i.ToString());
 					lvSender.Columns[i].Width = j;
 				}
 			}

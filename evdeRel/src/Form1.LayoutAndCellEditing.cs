@@ -65,7 +65,7 @@ namespace evdeRel
 			MyRow.Groupe = "INTERFACE";
 			// For STATE and the sliders, ValueI is fixed at 1 so the > 0 test in LoadPosition
 			// passes; the real value is in ValueF. Example: Maximized is stored as ValueF 2.
-			MyRow.ValueI = (int) 1;
+			MyRow.ValueI = 1;
 			MyRow.ValueF = (int) WindowState;
 			if (MyRow.RowState == DataRowState.Detached)
 				IniDataSet.element1.Addelement1Row(MyRow);
@@ -76,7 +76,7 @@ namespace evdeRel
 			MyRow.Value = "empty";
 			MyRow.IniParameterName = AppName+"_SLIDER";
 			MyRow.Groupe = "INTERFACE";
-			MyRow.ValueI = (int) 1;
+			MyRow.ValueI = 1;
 			MyRow.ValueF = treeView1.Width;
 			if (MyRow.RowState == DataRowState.Detached)
 				IniDataSet.element1.Addelement1Row(MyRow);
@@ -87,7 +87,7 @@ namespace evdeRel
 			MyRow.Value = "empty";
 			MyRow.IniParameterName = AppName+"_SLIDER_HORIZONTAL";
 			MyRow.Groupe = "INTERFACE";
-			MyRow.ValueI = (int) 1;
+			MyRow.ValueI = 1;
 			MyRow.ValueF = listView1.Height;
 			if (MyRow.RowState == DataRowState.Detached)
 				IniDataSet.element1.Addelement1Row(MyRow);
@@ -153,7 +153,7 @@ namespace evdeRel
 				case 1:
 					Panel control_1 = panelAxis1;
 					string name_1 = "Axis1 Control";
-					MyToolBarDockHolder = toolBarManager.AddControl (control_1, DockStyle.Top, (Control) toolBar1, DockStyle.Bottom);
+					MyToolBarDockHolder = toolBarManager.AddControl (control_1, DockStyle.Top, toolBar1, DockStyle.Bottom);
 					MyToolBarDockHolder.ToolbarTitle = name_1;
 
 					break;
@@ -394,29 +394,29 @@ namespace evdeRel
 		{
 			dorvaRia.XML_files.xAxisScale.xAxisScale_elRow MyMotorData = (dorvaRia.XML_files.xAxisScale.xAxisScale_elRow)xAxisDataSet.xAxisScale_el.NewRow();
 
-			MyMotorData.tsIndex = (int) 0;
-			MyMotorData.triger = (int) 0;
-			MyMotorData.MajorGridNum = (int) 9;
-			MyMotorData._0 = (float) 0;
-			MyMotorData._1 = (float) 1;
-			MyMotorData._2 = (float) 1;
-			MyMotorData._3 = (float) 1;
-			MyMotorData._4 = (float) 1;
-			MyMotorData._5 = (float) 1;
-			MyMotorData._6 = (float) 1;
-			MyMotorData._7 = (float) 1;
-			MyMotorData._8 = (float) 1;
-			MyMotorData._9 = (float) 1;
-			MyMotorData._10 = (float) 1;
-			MyMotorData._11 = (float) 1;
-			MyMotorData._12 = (float) 1;
-			MyMotorData._13 = (float) 1;
-			MyMotorData._14 = (float) 1;
-			MyMotorData._15 = (float) 1;
-			MyMotorData._16 = (float) 1;
-			MyMotorData._17 = (float) 1;
-			MyMotorData._18 = (float) 1;
-			MyMotorData._19 = (float) 1;
+			MyMotorData.tsIndex = 0;
+			MyMotorData.triger = 0;
+			MyMotorData.MajorGridNum = 9;
+			MyMotorData._0 = 0;
+			MyMotorData._1 = 1;
+			MyMotorData._2 = 1;
+			MyMotorData._3 = 1;
+			MyMotorData._4 = 1;
+			MyMotorData._5 = 1;
+			MyMotorData._6 = 1;
+			MyMotorData._7 = 1;
+			MyMotorData._8 = 1;
+			MyMotorData._9 = 1;
+			MyMotorData._10 = 1;
+			MyMotorData._11 = 1;
+			MyMotorData._12 = 1;
+			MyMotorData._13 = 1;
+			MyMotorData._14 = 1;
+			MyMotorData._15 = 1;
+			MyMotorData._16 = 1;
+			MyMotorData._17 = 1;
+			MyMotorData._18 = 1;
+			MyMotorData._19 = 1;
 
 			xAxisDataSet.xAxisScale_el.AddxAxisScale_elRow(MyMotorData);
 
@@ -545,7 +545,7 @@ namespace evdeRel
 					return;
 				}
 				// List columns 2..4 map to subitems 1..3, one per axis.
-				subitem = (int) (lv.SubItemIndex - 1);
+				subitem = lv.SubItemIndex - 1;
 
 
 
@@ -625,7 +625,7 @@ namespace evdeRel
 					// becomes -3, then 3, then 3; -200 yields 0.
 					ResultCode /= 1000;
 					ResultCode *= -1;
-					ResultCode &= (int) 0xF;
+					ResultCode &= 0xF;
 
 					Main_request_focus = true;
 					SdoMessage(ResultCode, parameter);

@@ -127,7 +127,7 @@ namespace evdeRel {
             Edit_toolbar_buttonClick(sender, args);
         }
         private void menuItem27_Click(object sender, EventArgs e) {
-            if ((object)MultiView != null) MultiView.Focus();
+            if (MultiView != null) MultiView.Focus();
         }
         private void deleyed_focus_Tick(object sender, EventArgs e) {
             deleyed_focus.Stop();
@@ -137,15 +137,15 @@ namespace evdeRel {
             }
             if (Multiview_request_focus) {
                 Multiview_request_focus = false;
-                if ((object)MultiView != null) MultiView.Focus();
+                if (MultiView != null) MultiView.Focus();
             }
             if (MonitorView_request_focus) {
                 MonitorView_request_focus = false;
-                if ((object)MonitorView != null) MonitorView.Focus();
+                if (MonitorView != null) MonitorView.Focus();
             }
             if (TerminalView_request_focus) {
                 TerminalView_request_focus = false;
-                if ((object)TerminalView != null) {
+                if (TerminalView != null) {
                     TerminalView.Focus();
                     TerminalView.CommandLine();
                 }
@@ -199,7 +199,7 @@ namespace evdeRel {
         private void listView1_MouseMove(object sender, MouseEventArgs e) {
             ListViewItem item;
             int column = listView1.GetSubItemAt(e.X, e.Y, out item);
-            if ((object)item != null) {
+            if (item != null) {
                 string text = item.SubItems[column].Text;
                 int value;
                 try {
@@ -304,7 +304,7 @@ namespace evdeRel {
             m_activity_indicator = 0;
         }
         private void menuItem38_Click(object sender, EventArgs e) {
-            if ((object)m_AboutBox != null) {
+            if (m_AboutBox != null) {
                 m_AboutBoxClone = (Form)ControlFactory.CloneCtrl(m_AboutBox);
                 m_AboutBoxClone.Show();
             }

@@ -361,7 +361,7 @@ namespace evdeRel
 			InitializeComponent();
             // Every relative file below (settings, parameter file, language file, help) is
             // resolved against the current directory at startup, not the executable's folder.
-            WorkingDirectory = (Directory.GetCurrentDirectory()).ToString();   
+            WorkingDirectory = Directory.GetCurrentDirectory();   
 			// The toolbar manager needs the controls created by InitializeComponent, so it must
 			// come after that call.
 			toolBarManager = new ToolBarManager( this, this );
@@ -406,8 +406,8 @@ namespace evdeRel
 			catch(Exception e)
 			{
 				// settings file not found. Load defaults
-				XML_files.NewDataSet.element1DataTable element1NewTable = ((XML_files.NewDataSet.element1DataTable)(IniDataSet.Tables[0]));
-				XML_files.NewDataSet.element1Row element1NewRow = ((XML_files.NewDataSet.element1Row)(element1NewTable.NewRow()));
+				XML_files.NewDataSet.element1DataTable element1NewTable = (XML_files.NewDataSet.element1DataTable)IniDataSet.Tables[0];
+				XML_files.NewDataSet.element1Row element1NewRow = (XML_files.NewDataSet.element1Row)element1NewTable.NewRow();
 				element1NewRow["IniParameterName"] = "Communication Interface";
 				element1NewRow["Value"] = "COM1";
 				element1NewRow["Groupe"] = "COMM";
@@ -438,7 +438,7 @@ namespace evdeRel
 			sd.m_Receive_timeout = temp_val;
 
 			// parse the daga table
-			foreach(evdeRel.XML_files.NewDataSet.element1Row iniRow in (XML_files.NewDataSet.element1DataTable)IniDataSet.element1)
+			foreach(evdeRel.XML_files.NewDataSet.element1Row iniRow in IniDataSet.element1)
 			{
 				// COMMUNICATION INTERFACE TYPE
 				if (iniRow.IniParameterName == "Communication Interface")
@@ -522,7 +522,7 @@ namespace evdeRel
             label8.Text = GetIniString("statusBarStatus", "STATUS_BAR", 0);
 			
 			// load descriptions for GMODE values
-			foreach(evdeRel.XML_files.NewDataSet.element1Row mRow in (XML_files.NewDataSet.element1DataTable)MessageDataSet.element1)
+			foreach(evdeRel.XML_files.NewDataSet.element1Row mRow in MessageDataSet.element1)
 			{
 				// parsing a strintable
 				if (mRow.IniParameterName == "G-MODE atribute")
@@ -577,7 +577,7 @@ namespace evdeRel
 			// Required for Windows Form Designer support
 			//
 			InitializeComponent();
-            WorkingDirectory = (Directory.GetCurrentDirectory()).ToString();
+            WorkingDirectory = Directory.GetCurrentDirectory();
 			
 			toolBarManager = new ToolBarManager( this, this );
 			toolBar1.Text = "ConnectionBar";
@@ -616,8 +616,8 @@ namespace evdeRel
 			catch(Exception e)
 			{
 				// settings file not found. Load defaults
-				XML_files.NewDataSet.element1DataTable element1NewTable = ((XML_files.NewDataSet.element1DataTable)(IniDataSet.Tables[0]));
-				XML_files.NewDataSet.element1Row element1NewRow = ((XML_files.NewDataSet.element1Row)(element1NewTable.NewRow()));
+				XML_files.NewDataSet.element1DataTable element1NewTable = (XML_files.NewDataSet.element1DataTable)IniDataSet.Tables[0];
+				XML_files.NewDataSet.element1Row element1NewRow = (XML_files.NewDataSet.element1Row)element1NewTable.NewRow();
 				element1NewRow["IniParameterName"] = "Communication Interface";
 				element1NewRow["Value"] = "COM1";
 				element1NewRow["Groupe"] = "COMM";
@@ -646,7 +646,7 @@ namespace evdeRel
 			sd.m_Receive_timeout = temp_val;
 
 			// parse the daga table
-			foreach(evdeRel.XML_files.NewDataSet.element1Row iniRow in (XML_files.NewDataSet.element1DataTable)IniDataSet.element1)
+			foreach(evdeRel.XML_files.NewDataSet.element1Row iniRow in IniDataSet.element1)
 			{
 				// COMMUNICATION INTERFACE TYPE
 				if (iniRow.IniParameterName == "Communication Interface")
@@ -709,7 +709,7 @@ namespace evdeRel
 			label8.Text = GetIniString("statusBarStatus", "STATUS_BAR", 0);
 			
 			// load descriptions for GMODE values
-			foreach(evdeRel.XML_files.NewDataSet.element1Row mRow in (XML_files.NewDataSet.element1DataTable)MessageDataSet.element1)
+			foreach(evdeRel.XML_files.NewDataSet.element1Row mRow in MessageDataSet.element1)
 			{
 				// parsing a strintable
 				if (mRow.IniParameterName == "G-MODE atribute")
