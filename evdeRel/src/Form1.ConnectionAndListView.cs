@@ -40,7 +40,7 @@ namespace evdeRel
 				progressBar1.Visible = true;
 
 				// Already connected, so a second connect click does nothing.
-				if (sd.status == 1)
+				if (sd.status == (int)DriveStatus.REPLY_CONNECTED)
 				{
 					eventLock = 0;
 					return;
@@ -660,7 +660,7 @@ namespace evdeRel
 			helpProvider1.SetHelpKeyword(treeView1, "");
 			helpProvider1.SetHelpKeyword(textBox1, "");
 			// Edit mode is switched before the save so the list is treated as the error history.
-			Edit_mode = 10;
+			Edit_mode = (int) EditMode.REPORTS;
 			ListViewColumnsSave();
 
 			// The list is hidden while its columns are rebuilt, to avoid redrawing after every

@@ -595,7 +595,7 @@ namespace evdeRel
 						SdoMessage(12, parameter);
 						ResultCode = sd.Read((byte)parameter, ref ivalue, (byte) subitem, (byte) 0);
 						m_activity_indicator = 1;
-						if (ResultCode == -200)
+						if (ResultCode == (int) SDOReturnValue.SDO_NOT_OK)
 							DisconnectAndCleenup();
 						else
 							e.DisplayText = ivalue.ToString();
@@ -675,7 +675,7 @@ namespace evdeRel
 				}
 
 				// Sdo control
-				if (ResultCode == -200)
+				if (ResultCode == (int) SDOReturnValue.SDO_NOT_OK)
 					DisconnectAndCleenup();
 				else
 					Request_status_Refresh();

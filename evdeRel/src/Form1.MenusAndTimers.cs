@@ -300,7 +300,7 @@ namespace evdeRel {
             int polling = GetIniParamI("DRIVE_STATUS_POLLING");
             // The status is polled only when connected, polling is enabled, polling is not paused
             // and there was no other traffic since the last tick.
-            if (sd.status == 1 && polling == 1 && drive_status_pooling_disable == 0 && m_activity_indicator == 0) Request_status_Refresh();
+            if (sd.status == (int)DriveStatus.REPLY_CONNECTED && polling == 1 && drive_status_pooling_disable == 0 && m_activity_indicator == 0) Request_status_Refresh();
             m_activity_indicator = 0;
         }
         private void menuItem38_Click(object sender, EventArgs e) {
