@@ -361,7 +361,6 @@ namespace evdeRel
 				treeView1.ExpandAll();
 				LoadSDOStruct(ParameterFile);
 				evdeRel.XML_files.SDOParSet ds = ParDataSet;
-				DataTable dt = ds.Tables[0];
 
 				TreeNodeDrive = treeView1.TopNode.Nodes[0];
 				foreach (evdeRel.XML_files.SDOParSet.SDOParElRow drAboutParameter in ds.SDOParEl)
@@ -402,22 +401,18 @@ namespace evdeRel
 				Application.DoEvents();
 
 				int drive_value = 0;
-				string drive_name;
-				// Registers 0x01 to 0x03 are joined into drive_name. The reads of 0xC8, 0xC6 and
-				// 0xBB have their results overwritten, so they only give the drive a request.
+				// The replies from registers 0x01 to 0x03, 0xC8, 0xC6 and 0xBB are not used, so these
+				// reads only give the drive a request.
 				sd.Read(0x01, ref drive_value, 1, 0);
 				m_activity_indicator = 1;
-				drive_name = Int2String(drive_value);
 				progressBar1.Increment(1);
 				progressBar1_Check();
 				sd.Read(0x02, ref drive_value, 1, 0);
 				m_activity_indicator = 1;
-				drive_name += Int2String(drive_value);
 				progressBar1.Increment(1);
 				progressBar1_Check();
 				sd.Read(0x03, ref drive_value, 1, 0);
 				m_activity_indicator = 1;
-				drive_name += Int2String(drive_value);
 				progressBar1.Increment(1);
 				progressBar1_Check();
 				progressBar1.Increment(1);
@@ -488,7 +483,6 @@ namespace evdeRel
 		
 		private void listView1_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			System.Windows.Forms.TreeNode myTreeNode = treeView1.SelectedNode;
 			if (listView1.SelectedItems.Count == 1) {
 				ListViewItem mySelectedItem = listView1.SelectedItems[0];
 				// The second column holds the help topic name, and the first column holds a
@@ -502,8 +496,7 @@ namespace evdeRel
 				richTextBox1.Clear();
 				try
 				{
-					string strDescriptionValue = GetParaMeterDescription(Int32.Parse(mySelectedItem.Text.Substring(1)));
-					richTextBox1.AppendText(strDescriptionValue);
+					richTextBox1.AppendText(GetParaMeterDescription(Int32.Parse(mySelectedItem.Text.Substring(1))));
 				} catch(Exception) {
 				}
 			}
@@ -596,8 +589,7 @@ namespace evdeRel
 				for (int i = 0; i < lvSender.Columns.Count; i++) {
 					// read coulmn size from initialisation file
 					if (GetIniParamI("PARA_COLUMN_SIZE" + i.ToString()) > 0) {
-						int j = (int) GetIniParamF("PARA_COLUMN_SIZE" + i.ToString());
-						lvSender.Columns[i].Width = j;
+						lvSender.Columns[i].Width = (int) GetIniParamF("PARA_COLUMN_SIZE" + i.ToString());
 					}
 				}
 			}
@@ -634,8 +626,7 @@ namespace evdeRel
 			for (int i = 0; i < lvSender.Columns.Count; i++) {
 				// read coulmn size from initialisation file
 				if (GetIniParamI("PARA_COLUMN_SIZE_ERROR_HISTORY" + i.ToString()) > 0) {
-					int j = (int) GetIniParamF("PARA_COLUMN_SIZE_ERROR_HISTORY" + i.ToString());
-					lvSender.Columns[i].Width = j;
+					lvSender.Columns[i].Width = (int) GetIniParamF("PARA_COLUMN_SIZE_ERROR_HISTORY" + i.ToString());
 				}
 			}
 		}

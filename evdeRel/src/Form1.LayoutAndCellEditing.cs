@@ -98,37 +98,31 @@ namespace evdeRel
 
 		private void LoadPosition()
 		{
-			float floatvalue;
 			string AppName = this.Name;
 
 			// A saved Left of 0 or less is not restored, so a window at the left screen edge
 			// reopens at its default place.
 			if (GetIniParamI(AppName+"_POSITION") > 0)
 			{
-				floatvalue = GetIniParamF(AppName+"_POSITION");
-				Location = new System.Drawing.Point(GetIniParamI(AppName+"_POSITION"), (int) floatvalue);
+				Location = new System.Drawing.Point(GetIniParamI(AppName+"_POSITION"), (int) GetIniParamF(AppName+"_POSITION"));
 			}
 			if (GetIniParamI(AppName+"_SIZE") > 0)
 			{
-				floatvalue = GetIniParamF(AppName+"_SIZE");
-				Size = new System.Drawing.Size(GetIniParamI(AppName+"_SIZE"), (int) floatvalue);
+				Size = new System.Drawing.Size(GetIniParamI(AppName+"_SIZE"), (int) GetIniParamF(AppName+"_SIZE"));
 			}
 			if (GetIniParamI(AppName+"_STATE") > 0)
 			{
-				floatvalue = GetIniParamF(AppName+"_STATE");
-				WindowState = (FormWindowState)(int) floatvalue;
+				WindowState = (FormWindowState)(int) GetIniParamF(AppName+"_STATE");
 			}
 
 			if (GetIniParamI(AppName+"_SLIDER") > 0)
 			{
-				floatvalue = GetIniParamF(AppName+"_SLIDER");
-				treeView1.Width = (int) floatvalue;
+				treeView1.Width = (int) GetIniParamF(AppName+"_SLIDER");
 			}
 
 			if (GetIniParamI(AppName+"_SLIDER_HORIZONTAL") > 0)
 			{
-				floatvalue = GetIniParamF(AppName+"_SLIDER_HORIZONTAL");
-				listView1.Height = (int) floatvalue;
+				listView1.Height = (int) GetIniParamF(AppName+"_SLIDER_HORIZONTAL");
 			}
 
 
@@ -141,7 +135,6 @@ namespace evdeRel
 		private void LoadAxisPosition(int axis)
 		{
 			System.Drawing.Point MyPoint = new System.Drawing.Point(0,0);
-			float floatvalue;
 
 			ToolBarDockHolder MyToolBarDockHolder;
 
@@ -187,8 +180,7 @@ namespace evdeRel
 				// The floating position is applied even when the holder is docked, so it takes
 				// effect when the panel is floated.
 				MyPoint.X = GetIniParamI("WINDOW_AXIS"+axis.ToString()+"_LOCATION");
-				floatvalue = GetIniParamF("WINDOW_AXIS"+axis.ToString()+"_LOCATION");
-				MyPoint.Y = (int) floatvalue;
+				MyPoint.Y = (int) GetIniParamF("WINDOW_AXIS"+axis.ToString()+"_LOCATION");
 				MyToolBarDockHolder.FloatForm.Location = MyPoint;
 			}
 
@@ -215,13 +207,11 @@ namespace evdeRel
 		private void LoadStatusPosition(int axis)
 		{
 			System.Drawing.Point MyPoint = new System.Drawing.Point(0,0);
-			float floatvalue;
 
 			ToolBarDockHolder MyToolBarDockHolder;
 
 			Label label_x;
 			string label_x_name;
-			Panel panel_x;
 
 
 			switch(axis)
@@ -229,7 +219,6 @@ namespace evdeRel
 				case 1:
 					label_x = label6;
 					label_x_name = "Axis1 status";
-                    panel_x = panelAxis1;
 
 					MyToolBarDockHolder = toolBarManager.AddControl (label_x, DockStyle.Top, panelAxis1, DockStyle.Bottom);
 					MyToolBarDockHolder.ToolbarTitle = label_x_name;
@@ -237,35 +226,29 @@ namespace evdeRel
 				case 2:
 					label_x = label7;
 					label_x_name = "Axis2 status";
-                    panel_x = panelAxis2;
                     MyToolBarDockHolder = toolBarManager.AddControl(label_x, DockStyle.Top, panelAxis2, DockStyle.Bottom);
 					MyToolBarDockHolder.ToolbarTitle = label_x_name;
 					break;
 				case 3:
 					label_x = label8;
 					label_x_name = "Axis3 status";
-                    panel_x = panelAxis3;
 					MyToolBarDockHolder = toolBarManager.AddControl (label_x, DockStyle.Top, panelAxis3, DockStyle.Bottom);
 					MyToolBarDockHolder.ToolbarTitle = label_x_name;
 					break;
 				default:
 					label_x = label6;
 					label_x_name = "Axis1 status";
-				    panel_x = panelAxis1;
 					MyToolBarDockHolder = toolBarManager.AddControl (label_x, DockStyle.Top, panelAxis1, DockStyle.Bottom);
 					MyToolBarDockHolder.ToolbarTitle = label_x_name;
 					break;
 			}
-
-			DockStyle DockStyleStatusx = (DockStyle) GetIniParamI("WINDOW_STATUS_AXIS"+axis.ToString()+"_DOCKSTYLE");
 
 			/* Ermittlung der Position des Axis Fensters, je nach Zustand 'floating' oder 'docking' */
 
 			if (GetIniParamI("WINDOW_STATUS_AXIS"+axis.ToString()+"_LOCATION") > 0)
 			{
 				MyPoint.X = GetIniParamI("WINDOW_STATUS_AXIS"+axis.ToString()+"_LOCATION");
-				floatvalue = GetIniParamF("WINDOW_STATUS_AXIS"+axis.ToString()+"_LOCATION");
-				MyPoint.Y = (int) floatvalue;
+				MyPoint.Y = (int) GetIniParamF("WINDOW_STATUS_AXIS"+axis.ToString()+"_LOCATION");
 				MyToolBarDockHolder.FloatForm.Location = MyPoint;
 			}
 			switch(axis)

@@ -123,8 +123,7 @@ namespace evdeRel {
             eventLock = 0;
         }
         private void menuItem14_Click(object sender, EventArgs e) {
-            ToolBarButtonClickEventArgs args = new ToolBarButtonClickEventArgs(Refresh_);
-            Edit_toolbar_buttonClick(sender, args);
+            Edit_toolbar_buttonClick(sender, new ToolBarButtonClickEventArgs(Refresh_));
         }
         private void menuItem27_Click(object sender, EventArgs e) {
             if (MultiView != null) MultiView.Focus();
@@ -152,8 +151,7 @@ namespace evdeRel {
             }
         }
         private void menuItem28_Click(object sender, EventArgs e) {
-            ToolBarButtonClickEventArgs args = new ToolBarButtonClickEventArgs(FlashProgram);
-            FirmwareToolbar_ButtonClick(sender, args);
+            FirmwareToolbar_ButtonClick(sender, new ToolBarButtonClickEventArgs(FlashProgram));
         }
         private void menuItem32_Click(object sender, EventArgs e) {
             Help.ShowHelp(this, HelpFile);
@@ -188,8 +186,7 @@ namespace evdeRel {
             chart_point_size = GetIniParamF("CHART_POINT_SIZE");
         }
         private void menuItem5_Click(object sender, EventArgs e) {
-            ToolBarButtonClickEventArgs args = new ToolBarButtonClickEventArgs(connect);
-            toolBar1_ButtonClick(sender, args);
+            toolBar1_ButtonClick(sender, new ToolBarButtonClickEventArgs(connect));
         }
         private void progressBar1_Check() {
             if (progressBar1.Value > 0) APPWaitCursor(); else APPDefaultCursor();
@@ -388,8 +385,7 @@ namespace evdeRel {
         private void panelAxis1_Paint(object sender, PaintEventArgs e) {
         }
         private void menuItem6_Click_1(object sender, EventArgs e) {
-            ToolBarButtonClickEventArgs args = new ToolBarButtonClickEventArgs(disconnect);
-            toolBar1_ButtonClick(sender, args);
+            toolBar1_ButtonClick(sender, new ToolBarButtonClickEventArgs(disconnect));
         }
         private void label1_Click(object sender, EventArgs e) {
         }

@@ -389,7 +389,6 @@ namespace evdeRel
 			holder.ToolbarTitle = "ProgressBar";
 			holder.Width = treeView1.Width;
 			holder.AllowedBorders = AllowedBorders.Bottom;
-            int axiswidth = (this.Width - treeView1.Width) / 3;
 
             string pathSettings = WorkingDirectory + @"/settings.xml";
 			
@@ -420,22 +419,17 @@ namespace evdeRel
 				IniDataSet.WriteXml(pathSettings);
 			}
 			// parse settings for init files
-		    XML_files.NewDataSet.element1DataTable temp = (XML_files.NewDataSet.element1DataTable)IniDataSet.element1;
 			// special cases 
 			// 
 			// SERIAL DATA PARAMETERS
 			// Set timeout
-			int temp_val;
 			// The serial timeouts are copied into sd before the interface row is processed, so
 			// they are already set when DiscoveryIN runs in the loop below.
-			temp_val = GetIniParamI("Connect_Timeout");
-			sd.m_Connectio_timeout = temp_val;
+			sd.m_Connectio_timeout = GetIniParamI("Connect_Timeout");
 			// Transmission timeout
-			temp_val = GetIniParamI("TX_Timeout");
-			sd.m_Transmite_timeout = temp_val;
+			sd.m_Transmite_timeout = GetIniParamI("TX_Timeout");
 			// Receive timeout
-			temp_val = GetIniParamI("RX_Timeout");
-			sd.m_Receive_timeout = temp_val;
+			sd.m_Receive_timeout = GetIniParamI("RX_Timeout");
 
 			// parse the daga table
 			foreach(evdeRel.XML_files.NewDataSet.element1Row iniRow in IniDataSet.element1)
@@ -603,7 +597,6 @@ namespace evdeRel
 			holder.ToolbarTitle = "ProgressBar";
 			holder.Width = treeView1.Width;
 			holder.AllowedBorders = AllowedBorders.Bottom;
-            int axiswidth = (this.Width - treeView1.Width) / 3;
             string pathSettings = WorkingDirectory + @"/settings.xml";
 			
 			//
@@ -630,20 +623,15 @@ namespace evdeRel
 				IniDataSet.WriteXml(pathSettings);
 			}
 			// parse settings for init files
-		    XML_files.NewDataSet.element1DataTable temp = (XML_files.NewDataSet.element1DataTable)IniDataSet.element1;
 			// special cases 
 			// 
 			// SERIAL DATA PARAMETERS
 			// Set timeout
-			int temp_val;
-			temp_val = GetIniParamI("Connect_Timeout");
-			sd.m_Connectio_timeout = temp_val;
+			sd.m_Connectio_timeout = GetIniParamI("Connect_Timeout");
 			// Transmission timeout
-			temp_val = GetIniParamI("TX_Timeout");
-			sd.m_Transmite_timeout = temp_val;
+			sd.m_Transmite_timeout = GetIniParamI("TX_Timeout");
 			// Receive timeout
-			temp_val = GetIniParamI("RX_Timeout");
-			sd.m_Receive_timeout = temp_val;
+			sd.m_Receive_timeout = GetIniParamI("RX_Timeout");
 
 			// parse the daga table
 			foreach(evdeRel.XML_files.NewDataSet.element1Row iniRow in IniDataSet.element1)
