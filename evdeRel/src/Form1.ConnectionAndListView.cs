@@ -20,9 +20,9 @@ namespace evdeRel
 		/// </summary>
 		private void toolBar1_ButtonClick(object sender, System.Windows.Forms.ToolBarButtonClickEventArgs e)
 		{
-			int i = 0;
-			int byte_value = 0;
-			int local_count;
+			int interface_present = 0;
+			int drive_mode = 0;
+			int aktiv_value;
 			int return_value;
 			int sub_index;
 			System.Windows.Forms.TreeNode TreeNodeDrive = treeView1.Nodes[0];
@@ -130,15 +130,15 @@ namespace evdeRel
 				}
 				// Register 0xE0 gives the mode, which must be 1 to 3. An out-of-range reply is
 				// read once more before it is used.
-				return_value = sd.Read((byte)0xE0, ref byte_value, 1, 0);
-				if (byte_value > 3 || byte_value < 1) {
-					return_value = sd.Read((byte)0xE0, ref byte_value, 1, 0);
+				return_value = sd.Read((byte)0xE0, ref drive_mode, 1, 0);
+				if (drive_mode > 3 || drive_mode < 1) {
+					return_value = sd.Read((byte)0xE0, ref drive_mode, 1, 0);
 				}
 
 				m_activity_indicator = 1;
 				// Mode 2 is the bootloader. Only axis 1 stays active, no parameter tree is built,
 				// and polling stays disabled.
-				if (byte_value == 2)
+				if (drive_mode == 2)
 				{
 					connect2boot = 0;
 					this.label2.ForeColor = SystemColors.ControlDark;
@@ -153,7 +153,7 @@ namespace evdeRel
 					eventLock = 0;
 					return;
 				}
-				else if (byte_value == 3)
+				else if (drive_mode == 3)
 				{
 					// On the first hit of mode 3 the tool disconnects, waits the configured reboot
 					// timeout, and reconnects with connect2boot set. On the second hit it stays in
@@ -298,14 +298,14 @@ namespace evdeRel
 				return_value = sd.Read(0xA0, ref sub_index, 1, 0);
 				m_activity_indicator = 1;
 				sdrive_interface_exsistance = 0;
-				// A successful 0xA0 read marks the interface as present. It also sets i to 1,
-				// which later promotes Aktiv "6" parameters to "1".
+				// A successful 0xA0 read marks the interface as present. It also sets
+				// interface_present to 1, which later promotes Aktiv "6" parameters to "1".
 				if (return_value <= -1000) {
 					return_value /= 1000;
 					return_value *= (-1);
 					return_value &= 0xF;
 				} else {
-					i = 1;
+					interface_present = 1;
 					sdrive_interface_exsistance = 1;
 				}
 
@@ -365,19 +365,19 @@ namespace evdeRel
 				TreeNodeDrive = treeView1.TopNode.Nodes[0];
 				foreach (evdeRel.XML_files.SDOParSet.SDOParElRow drAboutParameter in ds.SDOParEl)
 				{
-					if (i == 1)
+					if (interface_present == 1)
 					{
 						try
 						{
 							// An Aktiv value that does not parse counts as 0 and is never
 							// promoted.
-							local_count = Int32.Parse(drAboutParameter.Aktiv);
+							aktiv_value = Int32.Parse(drAboutParameter.Aktiv);
 						}
 						catch (Exception)
 						{
-							local_count = 0;
+							aktiv_value = 0;
 						}
-						if (local_count == 6)
+						if (aktiv_value == 6)
 							drAboutParameter.Aktiv = "1";
 					}
 
@@ -638,11 +638,11 @@ namespace evdeRel
 			int[] axis = { 0, 0, 0, 0 };
 			int[] axis_offset = { 0, 0, 0 };
 			int return_value;
-			int byte_value;
+			int axis_count;
 			int value = 0;
 			int i;
 			int k;
-			int source_delay;
+			int axis_number;
 			string strValue;
 			ListViewItem lvtemp;
 			return_value = sd.Read(0xBC, ref value, 1, 0);
@@ -658,7 +658,7 @@ namespace evdeRel
 			// column is added.
 			listView1.Visible = false;
 			listView1.View = System.Windows.Forms.View.Details;
-			byte_value = 0;
+			axis_count = 0;
 			// Each axis takes five columns: a narrow spacer, the axis name, time, status and
 			// error. With all three axes plus the final wide column, the list has 16 columns.
 			if (m_axis1_existance == 1) {
@@ -674,8 +674,8 @@ namespace evdeRel
 				if (strValue == null) strValue = "I-DERROR";
 				listView1.Columns.Add(strValue, 100, HorizontalAlignment.Right);
 
-				axis[byte_value] = 1;
-				byte_value += 1;
+				axis[axis_count] = 1;
+				axis_count += 1;
 			}
 			if (m_axis2_existance == 1) {
 				listView1.Columns.Add("", 10, HorizontalAlignment.Right);
@@ -690,8 +690,8 @@ namespace evdeRel
 				if (strValue == null) strValue = "I-DERROR";
 				listView1.Columns.Add(strValue, 100, HorizontalAlignment.Right);
 
-				axis[byte_value] = 2;
-				byte_value += 1;
+				axis[axis_count] = 2;
+				axis_count += 1;
 			}
 			if (m_axis3_existance == 1) {
 				listView1.Columns.Add("", 10, HorizontalAlignment.Right);
@@ -706,8 +706,8 @@ namespace evdeRel
 				if (strValue == null) strValue = "I-DERROR";
 				listView1.Columns.Add(strValue, 100, HorizontalAlignment.Right);
 
-				axis[byte_value] = 3;
-				byte_value += 1;
+				axis[axis_count] = 3;
+				axis_count += 1;
 			}
 			listView1.Columns.Add("", 300, HorizontalAlignment.Right);
 
@@ -720,15 +720,15 @@ namespace evdeRel
 			progressBar1.Maximum = 30;
 			progressBar1.Step = 1;
 			progressBar1.Visible = true;
-			byte_value = 0;
+			axis_count = 0;
 			// Reads 11 history slots, 0x200 to 0x20A. Each row shows one slot for every axis side
 			// by side.
 			for (i = 0x200; i < 0x200 + 11; i++) {
 				lvtemp = new ListViewItem("");
 				lvtemp.UseItemStyleForSubItems = false;
 				k = 0;
-				source_delay = axis[k];
-				while (source_delay > 0) {
+				axis_number = axis[k];
+				while (axis_number > 0) {
 					// The item's own text fills the first spacer column, so only the second and
 					// later axes need an explicit spacer.
 					if (k > 0) {
@@ -736,8 +736,8 @@ namespace evdeRel
 					}
 
 					// Write stack pointer
-					sd.Write(0xF9, i, (byte)source_delay, 0);
-					return_value = sd.Read(0xFB, ref value, (byte)source_delay, 0);
+					sd.Write(0xF9, i, (byte)axis_number, 0);
+					return_value = sd.Read(0xFB, ref value, (byte)axis_number, 0);
 
 					lvtemp.SubItems.Add("", Color.Blue, Color.WhiteSmoke, new System.Drawing.Font("Arial", 8, System.Drawing.FontStyle.Regular));
 					// Slot 0x200 holds the current operating time, not an error. Axis-1's value is
@@ -765,17 +765,17 @@ namespace evdeRel
 						else {
 							lvtemp.SubItems.Add(sec2hour(value), Color.Black, Color.WhiteSmoke, new System.Drawing.Font("Arial", 8, System.Drawing.FontStyle.Regular));
 							// read error status
-							return_value = sd.Read(0xFC, ref value, (byte)source_delay, 0);
+							return_value = sd.Read(0xFC, ref value, (byte)axis_number, 0);
 							lvtemp.SubItems.Add(value.ToString(), Color.Black, Color.WhiteSmoke, new System.Drawing.Font("Arial", 8, System.Drawing.FontStyle.Regular));
 							// read error number
-							return_value = sd.Read(0xFD, ref value, (byte)source_delay, 0);
+							return_value = sd.Read(0xFD, ref value, (byte)axis_number, 0);
 							lvtemp.SubItems.Add(value.ToString(), Color.Black, Color.WhiteSmoke, new System.Drawing.Font("Arial", 8, System.Drawing.FontStyle.Regular));
 						}
 					}
 					progressBar1.Increment(1);
 					progressBar1_Check();
 					Application.DoEvents();
-					k++; source_delay = axis[k];
+					k++; axis_number = axis[k];
 				}
 
 				lvtemp.SubItems.Add("", Color.Blue, lvtemp.BackColor, new System.Drawing.Font("Arial", 8, System.Drawing.FontStyle.Regular));

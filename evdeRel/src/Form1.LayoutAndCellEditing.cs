@@ -373,35 +373,35 @@ namespace evdeRel
 
 
 
-		private void tst()
+		private void WriteDefaultXAxisScaleRow()
 		{
-			dorvaRia.XML_files.xAxisScale.xAxisScale_elRow MyMotorData = (dorvaRia.XML_files.xAxisScale.xAxisScale_elRow)xAxisDataSet.xAxisScale_el.NewRow();
+			dorvaRia.XML_files.xAxisScale.xAxisScale_elRow MyScaleRow = (dorvaRia.XML_files.xAxisScale.xAxisScale_elRow)xAxisDataSet.xAxisScale_el.NewRow();
 
-			MyMotorData.tsIndex = 0;
-			MyMotorData.triger = 0;
-			MyMotorData.MajorGridNum = 9;
-			MyMotorData._0 = 0;
-			MyMotorData._1 = 1;
-			MyMotorData._2 = 1;
-			MyMotorData._3 = 1;
-			MyMotorData._4 = 1;
-			MyMotorData._5 = 1;
-			MyMotorData._6 = 1;
-			MyMotorData._7 = 1;
-			MyMotorData._8 = 1;
-			MyMotorData._9 = 1;
-			MyMotorData._10 = 1;
-			MyMotorData._11 = 1;
-			MyMotorData._12 = 1;
-			MyMotorData._13 = 1;
-			MyMotorData._14 = 1;
-			MyMotorData._15 = 1;
-			MyMotorData._16 = 1;
-			MyMotorData._17 = 1;
-			MyMotorData._18 = 1;
-			MyMotorData._19 = 1;
+			MyScaleRow.tsIndex = 0;
+			MyScaleRow.triger = 0;
+			MyScaleRow.MajorGridNum = 9;
+			MyScaleRow._0 = 0;
+			MyScaleRow._1 = 1;
+			MyScaleRow._2 = 1;
+			MyScaleRow._3 = 1;
+			MyScaleRow._4 = 1;
+			MyScaleRow._5 = 1;
+			MyScaleRow._6 = 1;
+			MyScaleRow._7 = 1;
+			MyScaleRow._8 = 1;
+			MyScaleRow._9 = 1;
+			MyScaleRow._10 = 1;
+			MyScaleRow._11 = 1;
+			MyScaleRow._12 = 1;
+			MyScaleRow._13 = 1;
+			MyScaleRow._14 = 1;
+			MyScaleRow._15 = 1;
+			MyScaleRow._16 = 1;
+			MyScaleRow._17 = 1;
+			MyScaleRow._18 = 1;
+			MyScaleRow._19 = 1;
 
-			xAxisDataSet.xAxisScale_el.AddxAxisScale_elRow(MyMotorData);
+			xAxisDataSet.xAxisScale_el.AddxAxisScale_elRow(MyScaleRow);
 
 			// Each call adds one more row and rewrites the whole file.
 			xAxisDataSet.WriteXml(WorkingDirectory +"/XAxisValues");
@@ -501,7 +501,7 @@ namespace evdeRel
 			int ivalue = 0;
 			int subitem = 0;
 			int ResultCode;
-			int Result;
+			int charIndex;
 
 			// Guards against nested handling while a write and read-back is running. Every exit
 			// path must reset eventLock to 0, or editing stays blocked.
@@ -550,11 +550,11 @@ namespace evdeRel
 						// ASCII parameters pack up to four characters, low byte first, padded with
 						// spaces; extra characters are dropped. Example: "AB" gives 0x20204241.
 						// This overrides any number that was parsed above.
-						for (Result = 0; Result < 4; Result++)
-							if (Result < e.DisplayText.Length)
-								ivalue |= ((int)e.DisplayText[Result] << (8 * Result));
+						for (charIndex = 0; charIndex < 4; charIndex++)
+							if (charIndex < e.DisplayText.Length)
+								ivalue |= ((int)e.DisplayText[charIndex] << (8 * charIndex));
 							else
-								ivalue |= ((int)' ' << (8 * Result));
+								ivalue |= ((int)' ' << (8 * charIndex));
 					}
 
 				}
@@ -564,11 +564,11 @@ namespace evdeRel
 					if (GetParaMeterFormat(parameter) == 0)
 					{
 						ivalue =0;
-						for (Result = 0; Result < 4; Result++)
-							if (Result < e.DisplayText.Length)
-								ivalue |= ((int)e.DisplayText[Result] << (8 * Result));
+						for (charIndex = 0; charIndex < 4; charIndex++)
+							if (charIndex < e.DisplayText.Length)
+								ivalue |= ((int)e.DisplayText[charIndex] << (8 * charIndex));
 							else
-								ivalue |= ((int)' ' << (8 * Result));
+								ivalue |= ((int)' ' << (8 * charIndex));
 					}
 					else
 					{
