@@ -650,7 +650,8 @@ namespace evdeRel
 			helpProvider1.SetHelpKeyword(listView1, "");
 			helpProvider1.SetHelpKeyword(treeView1, "");
 			helpProvider1.SetHelpKeyword(textBox1, "");
-			// Edit mode is switched before the save so the list is treated as the error history.
+			// The save picks its key set by the column count of the list still shown, not by the
+			// edit mode.
 			Edit_mode = (int) EditMode.REPORTS;
 			ListViewColumnsSave();
 

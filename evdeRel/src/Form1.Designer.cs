@@ -546,7 +546,7 @@ namespace evdeRel
 			// 
 			this.notify_imagelist.ImageSize = new System.Drawing.Size(16, 16);
 			this.notify_imagelist.TransparentColor = System.Drawing.Color.Transparent;
-			// Missing art: blank placeholders up to the highest index the code uses
+			// Blank images up to the highest index the code uses
 			// (toolbar buttons 0..16, tree nodes 0..10, status icons 0..1).
 			for (int i = 0; i <= 16; i++)
 				this.ILToolbar.Images.Add(new System.Drawing.Bitmap(16, 16));

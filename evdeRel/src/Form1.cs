@@ -15,7 +15,7 @@ using evdeRel.XML_files;
 namespace evdeRel
 {
 	/// <summary>
-	/// Description of dorvaRia.
+	/// The program's main window.
 	/// </summary>
 	public partial class Form1 : System.Windows.Forms.Form
 	{
@@ -351,9 +351,9 @@ namespace evdeRel
 		
 		
         /// <summary>
-        /// Builds the main window and keeps the supplied About box. Apart from its last few
-        /// settings reads, it runs the same startup as the parameterless constructor, so a change
-        /// to one usually belongs in both.
+        /// Builds the main window and keeps the supplied About box. Apart from the status bar
+        /// holder's minimum width and borders and its last few settings reads, it runs the same
+        /// startup as the parameterless constructor, so a change to one usually belongs in both.
         /// </summary>
         public Form1(Form abbox)
         {
@@ -563,7 +563,7 @@ namespace evdeRel
         /// <summary>
         /// Designer and default constructor. It follows the same startup sequence as the
         /// constructor above, except that the status bar holder is at least 320 pixels wide and
-        /// only DRIVE_CONCURENT_REQUESTS is read at the end.
+        /// allows the bottom border, and only DRIVE_CONCURENT_REQUESTS is read at the end.
         /// </summary>
         public Form1()
 		{
