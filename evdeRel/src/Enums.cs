@@ -2,6 +2,9 @@ namespace evdeRel
 {
 	/// <summary>
 	/// What the right-hand view of Form1 shows (Edit_mode): the tree node that was selected last.
+	/// NORMAL: Drive, Settings or a parameter group; MACHINE: Service functions; ENGINEER:
+	/// Monitoring; EVVINEX_ONLY: Memory View; MONITOR: Charting; IO: Terminal; REPORTS:
+	/// Errorhistory.
 	/// </summary>
 	public enum EditMode
 	{
